@@ -1,0 +1,18 @@
+using QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation;
+
+namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.EditActions
+{
+    /// <summary>
+    /// Represents an <see cref="IEditAction"/> for extending the selection in a syntax-aware manner.
+    /// </summary>
+    public class CodeBlockSelectionExtendAction : EditActionBase
+    {
+        /// <summary>
+        /// Executes the action.
+        /// </summary>
+        /// <param name="view">The <see cref="IEditorView"/> on which to perform the action.</param>
+        public override void Execute(IEditorView view)
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation;
+
+namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.EditActions
+{
+	public class IncrementalSearchAction : EditActionBase
+	{
+		public override void Execute(IEditorView view) {
+		}
+	}
+}

@@ -1,0 +1,22 @@
+using QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation;
+
+namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.EditActions
+{
+    /// <summary>
+    /// Represents an <see cref="IEditAction"/> for moving the caret to the end.
+    /// </summary>
+    public class MoveToDocumentEndAction : EditActionBase
+    {
+        /// <summary>
+        /// Executes the action.
+        /// </summary>
+        /// <param name="view">The <see cref="IEditorView"/> on which to perform the action.</param>
+        public override void Execute(IEditorView view)
+        {
+            if (view == null)
+                throw new System.ArgumentNullException("view");
+
+            view.Selection.StartOffset = view.CurrentSnapshot.Length;
+        }
+    }
+}

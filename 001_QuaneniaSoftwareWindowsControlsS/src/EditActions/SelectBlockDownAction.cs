@@ -1,0 +1,26 @@
+using QuaneniaSoftware.Text;
+using QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation;
+
+namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.EditActions
+{
+    /// <summary>
+    /// Represents an <see cref="IEditAction"/> for selecting down within a block selection.
+    /// </summary>
+    public class SelectBlockDownAction : EditActionBase
+    {
+        /// <summary>
+        /// Executes the action.
+        /// </summary>
+        /// <param name="view">The <see cref="IEditorView"/> on which to perform the action.</param>
+        public override void Execute(IEditorView view)
+        {
+            if (view == null)
+                throw new System.ArgumentNullException("view");
+
+            if (!view.SyntaxEditor.IsSelectionModeAllowed(SelectionModes.Block))
+                return;
+
+            view.Selection.SelectRange(new TextPositionRange(view.Selection.StartPosition, view.PositionFinder.GetPositionForLineDelta(view.Selection.EndPosition, 1, true, true)), SelectionModes.Block, false);
+        }
+    }
+}

@@ -1,0 +1,33 @@
+namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.EditActions {
+	#region Using Directives
+	using System;
+	using QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation;
+	using QuaneniaSoftware.Text;
+	#endregion
+
+	/// <summary>
+	/// A selection to next word action for the editor.
+	/// </summary>
+	public class SelectToNextWordAction : EditActionBase {
+
+		/// <summary>
+		/// Executes the command.
+		/// </summary>
+		/// <param name="view">The <see cref="IEditorView"/> instance to execute within.</param>
+		/// <exception cref="ArgumentNullException">The <paramref name="view"/> is <see langword="null"/>.</exception>
+		public override void Execute(IEditorView view) {
+			// Ensure that the view is not null
+			if (view == null)
+				throw new ArgumentNullException("view");
+			
+			// Check that the selection mode is currently allowed
+			if (view.SyntaxEditor.IsSelectionModeAllowed(view.Selection.Mode)) {
+				// Move!
+				int newOffset = Helper.GetWordSelectionOffset(view, new TextSnapshotOffset(view.CurrentSnapshot, view.FindNextWordStart()), false);
+
+				// Select!
+				view.Selection.EndOffset = newOffset;
+			}
+		}
+	}
+}

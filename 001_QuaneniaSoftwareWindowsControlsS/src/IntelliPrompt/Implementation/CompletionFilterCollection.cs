@@ -1,0 +1,5 @@
+using QuaneniaSoftware.Text.Utility;
+namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.IntelliPrompt.Implementation;
+internal class CompletionFilterCollection : KeyedObservableCollection<ICompletionFilter>, ICompletionFilterCollection
+{
+}
