@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# Builds the whole solution, then runs every test project under tests/ with the xunit console
+# Builds the whole solution, then runs every test project of the solution under tests/ with the xunit console
 # runner under Mono (inside one Xvfb display, as some tests touch WinForms).
 # Ends with the line "N passed, N failed" summed over all test projects.
 set -u
@@ -12,7 +12,7 @@ dotnet build JalvoNix.sln -c Debug -nologo -v q || { echo "0 passed, 1 failed"; 
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 passed=0; failed=0; status=0
 mkdir -p artifacts
-for proj in tests/*/*.csproj; do
+for proj in $(dotnet sln JalvoNix.sln list | tr '\\' / | grep '^tests/.*\.csproj$'); do
     name=$(basename "$proj" .csproj)
     dll="$(dirname "$proj")/bin/Debug/net48/$name.dll"
     xml="artifacts/$name.xml"
