@@ -1,0 +1,11 @@
+namespace QuaneniaSoftware.Text.Searching {
+
+	/// <summary>Creates the search pattern providers a search user interface offers.</summary>
+	public interface ISearchPatternProviderFactory {
+
+		/// <summary>Creates the providers.</summary>
+		ISearchPatternProviderCollection CreateProviders();
+
+	}
+
+}
