@@ -85,7 +85,7 @@ namespace JalvoNix.Desktop.LicenseManager.Wibu.Handlers
 
             log.AppendLine("Sending update confirmation.");
             jsonReturnType = GatewayCall.ConfirmLicenseUpdate(encryptedLicenseRequest, out var jsonConfirmation);
-            error = GetError(jsonReturnType, jsonUpdate.ReturnMessage);
+            error = GetError(jsonReturnType, jsonConfirmation?.ReturnMessage);
             if (!string.IsNullOrEmpty(error))
                 throw CreateException(error);
         }

@@ -1,4 +1,4 @@
-using WibuLcGatewayApi.JsonMessage;
+using static WibuLcGatewayApi.JsonMessage;
 
 namespace JalvoNix.Desktop.LicenseManager.Wibu.Handlers
 {
