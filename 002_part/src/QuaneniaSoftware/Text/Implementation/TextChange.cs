@@ -1,0 +1,106 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+
+namespace QuaneniaSoftware.Text.Implementation {
+
+	/// <summary>Collects text operations against a snapshot and applies them to its document.</summary>
+	public class TextChange : ITextChange {
+
+		private readonly TextSnapshot snapshot;
+		private readonly List<ITextChangeOperation> operations = new List<ITextChangeOperation>();
+		private int lengthDelta;
+		private int lastTextReplacementOperationIndex = -1;
+		private bool isApplied;
+
+		internal TextChange(TextSnapshot snapshot, ITextChangeType type, ITextChangeOptions options) {
+			this.snapshot = snapshot;
+			this.Type = type;
+			this.Options = options ?? new TextChangeOptions();
+		}
+
+		/// <inheritdoc/>
+		public ITextSnapshot Snapshot {
+			get { return snapshot; }
+		}
+
+		/// <inheritdoc/>
+		public ITextChangeType Type { get; private set; }
+
+		/// <inheritdoc/>
+		public ITextChangeOptions Options { get; private set; }
+
+		/// <inheritdoc/>
+		public IList<ITextChangeOperation> Operations {
+			get { return new ReadOnlyCollection<ITextChangeOperation>(operations); }
+		}
+
+		/// <inheritdoc/>
+		public int LastTextReplacementOperationIndex {
+			get { return lastTextReplacementOperationIndex; }
+		}
+
+		/// <summary>Gets whether the change was applied.</summary>
+		public bool IsApplied {
+			get { return isApplied; }
+		}
+
+		/// <inheritdoc/>
+		public void DeleteText(int offset, int length) {
+			this.ReplaceText(offset, length, string.Empty);
+		}
+
+		/// <inheritdoc/>
+		public void DeleteText(TextRange textRange) {
+			this.ReplaceText(textRange.FirstOffset, textRange.AbsoluteLength, string.Empty);
+		}
+
+		/// <inheritdoc/>
+		public void InsertText(int offset, string text) {
+			this.ReplaceText(offset, 0, text);
+		}
+
+		/// <inheritdoc/>
+		public void ReplaceText(TextRange textRange, string text) {
+			this.ReplaceText(textRange.FirstOffset, textRange.AbsoluteLength, text);
+		}
+
+		/// <inheritdoc/>
+		public void ReplaceText(int offset, int length, string text) {
+			if (isApplied)
+				throw new InvalidOperationException();
+			if (this.Options.OffsetDelta == TextChangeOffsetDelta.SequentialOnly)
+				offset += lengthDelta;
+			if ((offset < 0) || (length < 0) || (offset + length > snapshot.Length + lengthDelta))
+				throw new ArgumentOutOfRangeException("offset");
+			TextChangeOperation operation = new TextChangeOperation(offset, length, TextSnapshot.NormalizeLineTerminators(text));
+			if ((offset == 0) && (length > 0) && (length == snapshot.Length + lengthDelta))
+				lastTextReplacementOperationIndex = operations.Count;
+			operations.Add(operation);
+			lengthDelta += operation.LengthDelta;
+		}
+
+		/// <inheritdoc/>
+		public bool Apply() {
+			if (isApplied)
+				return false;
+			isApplied = snapshot.TextDocument.ApplyTextChange(this, true);
+			return isApplied;
+		}
+
+		/// <summary>Adds an operation whose offsets are already resolved (undo and redo).</summary>
+		internal void AddResolvedOperation(int offset, int length, string text) {
+			TextChangeOperation operation = new TextChangeOperation(offset, length, text);
+			if ((offset == 0) && (length > 0) && (length == snapshot.Length + lengthDelta))
+				lastTextReplacementOperationIndex = operations.Count;
+			operations.Add(operation);
+			lengthDelta += operation.LengthDelta;
+		}
+
+		/// <summary>Applies the change without recording it in the undo history.</summary>
+		internal bool ApplyWithoutUndo() {
+			isApplied = snapshot.TextDocument.ApplyTextChange(this, false);
+			return isApplied;
+		}
+	}
+}
