@@ -1,0 +1,106 @@
+using System;
+using System.Collections.Generic;
+
+namespace QuaneniaSoftware.Text.Tagging.Implementation {
+
+	/// <summary>
+	/// Merges the tags of type <typeparamref name="T"/> of a document's taggers: those stored in the document's
+	/// properties and the one its language's <see cref="ITaggerProvider"/> creates.
+	/// </summary>
+	public class TagAggregator<T> : ITagAggregator<T>, IDisposable {
+
+		private ICodeDocument document;
+		private readonly List<ITagger<T>> taggers = new List<ITagger<T>>();
+		private ITagger<T> languageTagger;
+		private ISyntaxLanguage language;
+
+		/// <summary>Occurs when tags within a range have changed in any tagger.</summary>
+		public event EventHandler<TagsChangedEventArgs> TagsChanged;
+
+		/// <summary>Initializes a new instance of the <c>TagAggregator</c> class.</summary>
+		public TagAggregator(ICodeDocument document) {
+			if (document == null)
+				throw new ArgumentNullException("document");
+			this.document = document;
+			document.LanguageChanged += this.OnLanguageChanged;
+		}
+
+		/// <summary>Stops listening to the document and its taggers.</summary>
+		public void Dispose() {
+			if (document == null)
+				return;
+			document.LanguageChanged -= this.OnLanguageChanged;
+			foreach (ITagger<T> tagger in taggers)
+				tagger.TagsChanged -= this.OnTaggerTagsChanged;
+			taggers.Clear();
+			document = null;
+		}
+
+		/// <summary>Returns the tags of all taggers that overlap the ranges, ordered by start offset.</summary>
+		public IEnumerable<TagSnapshotRange<T>> GetTags(NormalizedTextSnapshotRangeCollection snapshotRanges, object parameter) {
+			List<TagSnapshotRange<T>> result = new List<TagSnapshotRange<T>>();
+			foreach (ITagger<T> tagger in this.UpdateTaggers()) {
+				IEnumerable<TagSnapshotRange<T>> tags = tagger.GetTags(snapshotRanges, parameter);
+				if (tags != null)
+					result.AddRange(tags);
+			}
+
+			// Stable sort by start offset
+			List<KeyValuePair<int, TagSnapshotRange<T>>> ordered = new List<KeyValuePair<int, TagSnapshotRange<T>>>(result.Count);
+			for (int index = 0; index < result.Count; index++)
+				ordered.Add(new KeyValuePair<int, TagSnapshotRange<T>>(index, result[index]));
+			ordered.Sort(delegate(KeyValuePair<int, TagSnapshotRange<T>> x, KeyValuePair<int, TagSnapshotRange<T>> y) {
+				int compare = x.Value.SnapshotRange.TextRange.FirstOffset.CompareTo(y.Value.SnapshotRange.TextRange.FirstOffset);
+				return (compare != 0 ? compare : x.Key.CompareTo(y.Key));
+			});
+			for (int index = 0; index < ordered.Count; index++)
+				result[index] = ordered[index].Value;
+			return result;
+		}
+
+		private void OnLanguageChanged(object sender, SyntaxLanguageChangedEventArgs e) {
+			this.UpdateTaggers();
+			if (document != null)
+				this.OnTaggerTagsChanged(this, new TagsChangedEventArgs(document.CurrentSnapshot.SnapshotRange));
+		}
+
+		private void OnTaggerTagsChanged(object sender, TagsChangedEventArgs e) {
+			EventHandler<TagsChangedEventArgs> handler = this.TagsChanged;
+			if (handler != null)
+				handler(this, e);
+		}
+
+		private List<ITagger<T>> UpdateTaggers() {
+			List<ITagger<T>> current = new List<ITagger<T>>();
+			if (document == null)
+				return current;
+
+			if (document.Language != language) {
+				language = document.Language;
+				ITaggerProvider provider = (language != null ? language.GetService<ITaggerProvider>() : null);
+				languageTagger = (provider != null ? provider.GetTagger<T>(document) : null);
+			}
+			if (languageTagger != null)
+				current.Add(languageTagger);
+			foreach (object value in document.Properties.Values) {
+				ITagger<T> tagger = value as ITagger<T>;
+				if ((tagger != null) && (!current.Contains(tagger)))
+					current.Add(tagger);
+			}
+
+			foreach (ITagger<T> tagger in taggers) {
+				if (!current.Contains(tagger))
+					tagger.TagsChanged -= this.OnTaggerTagsChanged;
+			}
+			foreach (ITagger<T> tagger in current) {
+				if (!taggers.Contains(tagger))
+					tagger.TagsChanged += this.OnTaggerTagsChanged;
+			}
+			taggers.Clear();
+			taggers.AddRange(current);
+			return current;
+		}
+
+	}
+
+}
