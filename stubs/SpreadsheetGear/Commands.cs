@@ -62,6 +62,42 @@ namespace SpreadsheetGear.Windows.Forms
                 return true;
             }
         }
+
+        public class Delete : Command
+        {
+            private readonly IRange m_range;
+            private readonly DeleteShiftDirection m_shift;
+            private object m_before;
+
+            public Delete(IRange range, DeleteShiftDirection shift)
+                : base(((Range)range).Sheet.Book)
+            {
+                m_range = range;
+                m_shift = shift;
+            }
+
+            public override string DisplayText
+            {
+                get
+                {
+                    Range range = (Range)m_range;
+                    return range.IsEntireRows || range.IsEntireColumns ? "Delete" : "Delete Cells";
+                }
+            }
+
+            protected internal override bool Execute()
+            {
+                m_before = ((Range)m_range).Sheet.Snapshot();
+                m_range.Delete(m_shift);
+                return true;
+            }
+
+            protected internal override bool Undo()
+            {
+                ((Range)m_range).Sheet.Restore(m_before);
+                return true;
+            }
+        }
     }
 
     // A typed entry or a cleared selection made in the view; undo writes the old formulas back.

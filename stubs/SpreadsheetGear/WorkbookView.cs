@@ -39,6 +39,7 @@ namespace SpreadsheetGear.Windows.Forms
         }
 
         private static Clip s_clip;
+        private static Range s_cutFrom;
 
         private WorkbookSet m_set;
         private Workbook m_book;
@@ -263,6 +264,14 @@ namespace SpreadsheetGear.Windows.Forms
                     };
                 }
             s_clip = clip;
+            s_cutFrom = null;
+        }
+
+        // Copies the selection; the next Paste moves the cells (clearing the source).
+        public void Cut()
+        {
+            Copy();
+            s_cutFrom = (Range)RangeSelection;
         }
 
         // Pastes the copied block at the selection; a selection that holds the block several
@@ -274,6 +283,14 @@ namespace SpreadsheetGear.Windows.Forms
                 return;
             Range sel = (Range)RangeSelection;
             Worksheet ws = sel.Sheet;
+            if (s_cutFrom != null)
+            {
+                foreach (var kv in s_cutFrom.Sheet.CellsIn(s_cutFrom.A).ToList())
+                    s_cutFrom.Sheet.CellMap.Remove(kv.Key);
+                s_cutFrom.Sheet.Touch();
+                s_cutFrom = null;
+                s_clip = null;
+            }
             int rows = sel.RowCount % clip.Rows == 0 ? sel.RowCount : clip.Rows;
             int cols = sel.ColumnCount % clip.Cols == 0 ? sel.ColumnCount : clip.Cols;
             for (int r = 0; r < rows && sel.Row + r < Worksheet.MaxRows; r++)

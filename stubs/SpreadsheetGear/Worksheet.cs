@@ -466,6 +466,28 @@ namespace SpreadsheetGear
 
         #region Insert and delete
 
+        // The sheet's cells, lines, merged areas and name references, for an exact undo.
+        internal object Snapshot()
+        {
+            Func<Cell, Cell> copyCell = c => new Cell { Value = c.Value, Formula = c.Formula, Fmt = c.Fmt == null ? null : c.Fmt.Clone(), Comment = c.Comment, CommentAutoSize = c.CommentAutoSize };
+            Func<Line, Line> copyLine = l => new Line { Size = l.Size, Hidden = l.Hidden, Fmt = l.Fmt == null ? null : l.Fmt.Clone() };
+            return Tuple.Create(CellMap.ToDictionary(kv => kv.Key, kv => copyCell(kv.Value)),
+                RowLines.ToDictionary(kv => kv.Key, kv => copyLine(kv.Value)), ColLines.ToDictionary(kv => kv.Key, kv => copyLine(kv.Value)),
+                new List<Area>(Merges), NameList.All.ToDictionary(n => n, n => n.Area));
+        }
+
+        internal void Restore(object snapshot)
+        {
+            var s = (Tuple<Dictionary<long, Cell>, Dictionary<int, Line>, Dictionary<int, Line>, List<Area>, Dictionary<Name, Area?>>)snapshot;
+            CellMap = s.Item1;
+            RowLines = s.Item2;
+            ColLines = s.Item3;
+            Merges = s.Item4;
+            foreach (var kv in s.Item5)
+                kv.Key.Area = kv.Value;
+            Touch();
+        }
+
         // Shifts the cells of a band: rows (down/up) within the band's columns, or columns
         // (right/left) within its rows. Names, merged areas and formula references follow.
         internal void Shift(Area a, bool rows, bool insert)
