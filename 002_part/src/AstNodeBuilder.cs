@@ -254,7 +254,7 @@ internal class AstNodeBuilder : IAstNodeBuilder
 		{
 			lastMatch = null;
 		}
-		else if (!production.TreeConstructor.IsList)
+		else if (!production.DefaultTreeConstructor.IsList)
 		{
 			AstNodeMatch astNodeMatch = new AstNodeMatch
 			{

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using QuaneniaSoftware.Products.Text.LLParser;
 using QuaneniaSoftware.Text.Parsing.LLParser;
+using QuaneniaSoftware.Text.Parsing.LLParser.Implementation;
 
 internal class DependencyWalker
 {

@@ -88,7 +88,7 @@ internal class ParserDebuggerState : InfiniteLifetimeObjectBase, IDebuggerState
 	/// Sets the parser runner that controls this state.
 	/// </summary>
 	/// <param name="value">The <see cref="ParserRunner"/>.</param>
-	private void SetController(ParserRunner value)
+	internal void SetController(ParserRunner value)
 	{
 		this.controller = value;
 	}
