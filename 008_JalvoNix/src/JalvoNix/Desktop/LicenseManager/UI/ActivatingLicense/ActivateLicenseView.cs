@@ -27,10 +27,7 @@ namespace JalvoNix.Desktop.LicenseManager.UI.ActivatingLicense
     protected override void InitializeBindings()
     {
       ticketBox.DataBindings.Add(nameof(ticketBox.Text), ViewModel, nameof(ViewModel.Ticket), false, DataSourceUpdateMode.OnPropertyChanged);
-      ticketBox.DataBindings.Add(nameof(ticketBox.Enabled), ViewModel, nameof(ViewModel.CanEditTicket));
-      getInformationButton.DataBindings.Add(nameof(getInformationButton.Enabled), ViewModel, nameof(ViewModel.CanGetTicketInformation));
-      okButton.DataBindings.Add(nameof(okButton.Enabled), ViewModel, nameof(ViewModel.CanActivate));
-      UpdateValidation();
+      UpdateControls();
     }
 
     protected override void SubscribeEvents()
@@ -46,11 +43,17 @@ namespace JalvoNix.Desktop.LicenseManager.UI.ActivatingLicense
 
     private void ViewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
     {
-      UpdateValidation();
+      UpdateControls();
     }
 
-    private void UpdateValidation()
+    /// <summary>
+    /// Set on each change rather than bound: under Mono a bound Enabled was not re-read on PropertyChanged.
+    /// </summary>
+    private void UpdateControls()
     {
+      ticketBox.Enabled = ViewModel.CanEditTicket;
+      getInformationButton.Enabled = ViewModel.CanGetTicketInformation;
+      okButton.Enabled = ViewModel.CanActivate;
       validationLabel.Text = ViewModel[nameof(ViewModel.Ticket)].Trim();
     }
   }
