@@ -114,7 +114,7 @@ internal class EbnfRepresentation : Dictionary<DependencyNode, TextPositionRange
 			this.Append(concatenation.Label + "> ");
 		}
 		if (isParentheticalGroup) {
-			this.Append(" ");
+			this.Append("(");
 		}
 		if (concatenation.Terms != null) {
 			for (int i = 0; i < concatenation.Terms.Count; i++) {
@@ -125,7 +125,7 @@ internal class EbnfRepresentation : Dictionary<DependencyNode, TextPositionRange
 			}
 		}
 		if (isParentheticalGroup) {
-			this.Append(" ");
+			this.Append(")");
 		}
 	}
 

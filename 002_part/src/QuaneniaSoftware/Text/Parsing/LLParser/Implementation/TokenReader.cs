@@ -124,8 +124,8 @@ namespace QuaneniaSoftware.Text.Parsing.LLParser.Implementation {
 
 	}
 
-	/// <summary>Splits a text into tokens for a grammar's terminals: at each offset the longest match wins (the first
-	/// terminal on a tie); white space is skipped; a character no terminal matches becomes a token with id -2.</summary>
+	/// <summary>Splits a text into tokens for a grammar's terminals: at each offset the longest match wins (on a tie, a
+	/// terminal matched by its key before one with a pattern, then the first); white space is skipped; a character no terminal matches becomes a token with id -2.</summary>
 	public class TerminalLexer {
 
 		private readonly List<KeyValuePair<Terminal, Regex>> patterns = new List<KeyValuePair<Terminal, Regex>>();
@@ -152,7 +152,7 @@ namespace QuaneniaSoftware.Text.Parsing.LLParser.Implementation {
 				int length = 0;
 				foreach (KeyValuePair<Terminal, Regex> pattern in patterns) {
 					Match match = pattern.Value.Match(text, offset);
-					if (match.Success && (match.Length > length)) {
+					if (match.Success && ((match.Length > length) || ((match.Length == length) && (best != null) && (best.Pattern != null) && (pattern.Key.Pattern == null)))) {
 						best = pattern.Key;
 						length = match.Length;
 					}
