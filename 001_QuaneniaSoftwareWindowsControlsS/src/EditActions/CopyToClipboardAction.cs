@@ -22,7 +22,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.EditActions {
 		/// <param name="allowEmptySelectionInsert">Whether to copy the entire line at the caret, even when there is a selection.</param>
 		[SuppressMessage("Microsoft.Maintainability", "CA1502:AvoidExcessiveComplexity")]
 		[SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling")]
-		internal static void Copy(IEditorView view, bool append, bool deleteSelection, bool allowEmptySelectionInsert) {
+		internal static void CopyTextToClipboard(IEditorView view, bool append, bool deleteSelection, bool allowEmptySelectionInsert) {
 			IDataStore dataStore = null;
 			string prependText = null;
 
@@ -163,7 +163,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.EditActions {
 		/// </summary>
 		/// <param name="view">The <see cref="IEditorView"/> context.</param>
 		public override void Execute(IEditorView view) {
-			Copy(view, this.Append,  false, false);
+			CopyTextToClipboard(view, this.Append,  false, false);
 		}
 
 

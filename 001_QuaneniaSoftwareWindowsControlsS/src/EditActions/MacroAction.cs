@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 using QuaneniaSoftware.Products.SyntaxEditor;
+using QuaneniaSoftware.Text;
+using QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation;
 
 namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.EditActions {
 	/// <summary>

@@ -74,7 +74,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.EditActions {
 			}
 
 			// Get how the text was selected when it was copied
-			ClipboardSelectionInfo selectionInfo = (dataObject.GetDataPresent(typeof(ClipboardSelectionInfo).FullName) ? dataObject.GetData(typeof(ClipboardSelectionInfo).FullName) as ClipboardSelectionInfo : null);
+			ClipboardSelectionInfo selectionInfo = (dataObject.GetDataPresent(typeof(CutZeroLengthLineInfo).FullName) ? dataObject.GetData(typeof(CutZeroLengthLineInfo).FullName) as ClipboardSelectionInfo : null);
 
 			if ((selectionInfo != null) && (selectionInfo.IsFullLine())) {
 				// Insert the text as whole lines before the current line

@@ -1,4 +1,5 @@
 using System;
+using QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation;
 
 namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.EditActions {
 	/// <summary>

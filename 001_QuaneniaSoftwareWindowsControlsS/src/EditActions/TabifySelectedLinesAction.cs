@@ -22,7 +22,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.EditActions
 					view.SyntaxEditor.BeginUndoGroup();
 					IEditorViewSelectionState selectionState = view.Selection.CaptureState();
 
-					if (ConvertSpacesToTabsAction.ConvertSpacesToTabs(view.CurrentSnapshot, new TextRange[] { textRange }, new EditorViewTextChangeOptions(view) { CheckReadOnly = true }, view.SyntaxEditor.Document.TabSize, true)) {
+					if (ConvertSpacesToTabsAction.DoConvertSpacesToTabs(view.CurrentSnapshot, new TextRange[] { textRange }, new EditorViewTextChangeOptions(view) { CheckReadOnly = true }, view.SyntaxEditor.Document.TabSize, true)) {
 						// Restore the selection state
 						selectionState.Restore();
 					}

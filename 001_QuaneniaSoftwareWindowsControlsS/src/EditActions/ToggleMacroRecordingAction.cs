@@ -1,5 +1,6 @@
 using System;
 using System.Windows;
+using QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation;
 
 namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.EditActions {
 	/// <summary>

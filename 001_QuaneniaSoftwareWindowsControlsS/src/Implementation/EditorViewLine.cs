@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using QuaneniaSoftware.Text;
 using QuaneniaSoftware.Windows.Controls.SyntaxEditor.TextFormatting;
+using TextRange = QuaneniaSoftware.Text.TextRange;
 
 #pragma warning disable 1591
 

@@ -98,7 +98,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation {
 		/// <param name="emSize">Font size.</param>
 		/// <param name="foreground">Brush that is used for the text color/fill.</param>
 		/// <returns>An instance of the <see cref="FormattedText"/> class.</returns>
-		public static FormattedText Create(UIElement element, string text, System.Globalization.CultureInfo culture, FlowDirection flowDirection, Typeface typeface, double emSize, Brush foreground) {
+		public static FormattedText CreateFormattedText(UIElement element, string text, System.Globalization.CultureInfo culture, FlowDirection flowDirection, Typeface typeface, double emSize, Brush foreground) {
 			if ((element != null) && (dummyCtor != null)) {
 				object value = element.GetValue(TextRenderingModeProperty);
 				if (dummyDpi.Equals(value)) {

@@ -427,7 +427,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation {
 				// Create a new view line layout collection
 				Rect viewportBounds = this.TransformToTextArea(this.TextAreaViewportBounds);
 
-				ViewLineLayoutCollection layouts = this.ViewLineLayoutManager.Layout(this,
+				ViewLineLayoutCollection layouts = this.ViewLineLayoutManager.LayoutView(this,
 					this.ClassificationTagAggregator,
 					this.IntraTextSpacerTagAggregator,
 					new Size(viewportBounds.Width, viewportBounds.Height),
@@ -487,7 +487,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation {
 
 				foreach (PrinterViewLine viewLine in this.viewLinesBacking) {
 					if (viewLine.Layout != null) {
-						viewLine.Layout.Arrange(this, viewportRect);
+						viewLine.Layout.Render(this, viewportRect);
 					}
 				}
 			}

@@ -232,7 +232,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation
 					Rect rect = list2[num2].Rect;
 					if (rect.IntersectsWith(list[num3].Rect))
 					{
-						Rect connector = x.a(list2[num2].Rect, list[num3].Rect);
+						Rect connector = Rect.Intersect(list2[num2].Rect, list[num3].Rect);
 						connector.Width = Math.Max(0.0, Math.Round(connector.Right) - Math.Round(connector.Left) - 1.0);
 						connector.Height += 2.0;
 						connector.X = Math.Round(connector.X) + 0.5;

@@ -103,7 +103,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation {
 		/// A <see cref="Rect"/> which contains the bounding rectangle of the line in view coordinates.
 		/// </value>
 		public Rect Bounds {
-			get { return layout.GetLineBounds(); }
+			get { return layout.GetRenderBounds(); }
 		}
 
 		/// <summary>
@@ -134,7 +134,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation {
 		/// <remarks><paramref name="characterIndex"/> is normalized into the range between <see cref="StartOffset"/> to <see cref="EndOffset"/>.</remarks>
 		public int CharacterIndexToOffset(int characterIndex) {
 			characterIndex = Math.Max(0, Math.Min(this.CharacterCount, characterIndex));
-			return layout.IndexOfCharacter(layout.TextSourceCharacterRange.Min + characterIndex);
+			return layout.CharacterIndexToOffset(layout.TextSourceCharacterRange.Min + characterIndex);
 		}
 
 		/// <summary>
@@ -212,7 +212,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation {
 		/// <remarks>If the text is not visible, i.e. the line's <see cref="ITextViewLine.Visibility"/> is <see cref="TextViewLineVisibility.NoneVisible"/> or the
 		/// line is fully collapsed, the <see cref="TextBounds.IsYValid"/> value is set to <c>false</c>.</remarks>
 		public TextBounds GetCharacterBounds(int offset) {
-			TextBounds bounds = layout.GetCharacterBounds(this.ViewCore, offset, 0);
+			TextBounds bounds = layout.GetTextBounds(this.ViewCore, offset, 0);
 			if (this.Visibility == TextViewLineVisibility.NoneVisible)
 				bounds.IsYValid = false;
 			return bounds;
@@ -231,7 +231,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation {
 			int extraColumns = ((position > lineEndPosition) ? (position.Character - lineEndPosition.Character) : 0);
 			int trailingColumns = extraColumns;
 			int offset = this.ViewCore.PositionToOffset(position);
-			TextBounds bounds = layout.GetCharacterBounds(this.ViewCore, offset, trailingColumns);
+			TextBounds bounds = layout.GetTextBounds(this.ViewCore, offset, trailingColumns);
 			if (this.Visibility == TextViewLineVisibility.NoneVisible)
 				bounds.IsYValid = false;
 			return bounds;
@@ -277,7 +277,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation {
 			if (tagKey == null)
 				throw new ArgumentNullException("tagKey");
 			//
-			return layout.GetIntraTextSpacerBounds(tagKey);
+			return layout.GetTextBounds(tagKey);
 		}
 
 		/// <summary>
@@ -287,7 +287,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation {
 		/// <returns>The <see cref="TagSnapshotRange{T}"/> where the character is located; <strong>Empty</strong> if there is no <see cref="IIntraTextSpacerTag"/> at the specified index.</returns>
 		/// <exception cref="ArgumentOutOfRangeException"><paramref name="characterIndex"/> is outside the range of 0 and <see cref="ITextViewLine.CharacterCount"/>.</exception>
 		public TagSnapshotRange<IIntraTextSpacerTag> GetIntraTextSpacerTag(int characterIndex) {
-			return layout.GetIntraTextSpacerTagAt(layout.TextSourceCharacterRange.Min + characterIndex);
+			return layout.GetIntraTextSpacerTagRange(layout.TextSourceCharacterRange.Min + characterIndex);
 		}
 
 		/// <summary>
@@ -296,7 +296,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation {
 		/// <typeparam name="TTag">The type of tag for which to retrieve intra-text spacer ranges.</typeparam>
 		/// <returns>An <see cref="IEnumerable{T}"/> of <see cref="TagSnapshotRange{T}"/> objects.</returns>
 		public IEnumerable<TagSnapshotRange<TTag>> GetIntraTextSpacerTags<TTag>() where TTag : IIntraTextSpacerTag {
-			foreach (TagSnapshotRange<TTag> item in layout.GetIntraTextSpacerTags<TTag>())
+			foreach (TagSnapshotRange<TTag> item in layout.GetIntraTextSpacerTagRanges<TTag>())
 				yield return item;
 		}
 
@@ -398,7 +398,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation {
 		/// <remarks><paramref name="offset"/> is normalized into the range between <see cref="StartOffset"/> to <see cref="EndOffset"/>.</remarks>
 		public int OffsetToCharacterIndex(int offset) {
 			offset = Math.Max(layout.StartOffset, Math.Min(layout.EndOffset, offset));
-			return (layout.TextSourceIndexOfStartOfGraphemeCluster(offset) - layout.TextSourceCharacterRange.Min);
+			return (layout.OffsetToCharacterIndex(offset) - layout.TextSourceCharacterRange.Min);
 		}
 
 		/// <summary>

@@ -27,7 +27,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives
 		/// <param name="algorithm">An algorithm indicating how to look up the specified location when the location is not over a valid view line.</param>
 		/// <returns>The view line, if found; otherwise, <c>null</c>.</returns>
 		public IEditorViewLine GetViewLine(double verticalLocation, LocationToPositionAlgorithm algorithm) {
-			foreach (IEditorViewLine viewLine in observableLineCollection) {
+			foreach (IEditorViewLine viewLine in viewLines) {
 				Rect viewLineBounds = viewLine.Bounds;
 				if (verticalLocation < viewLineBounds.Top)
 					break;
@@ -35,14 +35,14 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives
 					return viewLine;
 			}
 
-			if ((algorithm == LocationToPositionAlgorithm.Absolute) || (observableLineCollection.Count <= 0))
+			if ((algorithm == LocationToPositionAlgorithm.Absolute) || (viewLines.Count <= 0))
 				return null;
 
-			double viewTop = observableLineCollection[0].Bounds.Top;
-			double viewBottom = observableLineCollection[observableLineCollection.Count - 1].Bounds.Bottom;
+			double viewTop = viewLines[0].Bounds.Top;
+			double viewBottom = viewLines[viewLines.Count - 1].Bounds.Bottom;
 			if (verticalLocation < viewTop) {
 				double distanceFromView = viewTop - verticalLocation;
-				IEditorViewLine topmostLine = observableLineCollection[0];
+				IEditorViewLine topmostLine = viewLines[0];
 				while (!topmostLine.IsFirstLine) {
 					topmostLine = topmostLine.PreviousLine;
 					distanceFromView -= topmostLine.Bounds.Height;
@@ -53,7 +53,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives
 			}
 			else if (verticalLocation >= viewBottom) {
 				double distanceFromView = verticalLocation - viewBottom;
-				IEditorViewLine bottommostLine = observableLineCollection[observableLineCollection.Count - 1];
+				IEditorViewLine bottommostLine = viewLines[viewLines.Count - 1];
 				while (!bottommostLine.IsLastLine) {
 					bottommostLine = bottommostLine.NextLine;
 					if (bottommostLine.IsVirtualLine)
@@ -75,7 +75,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives
 		/// <b>true</b> if the user interface has focus; otherwise, <b>false</b>.
 		/// </value>
 		public bool HasFocus {
-			get { return this.flags.GetFlag(Flags.HasFocus); }
+			get { return this.flagManager.IsSet(Flags.HasFocus); }
 		}
 		
 		/// <summary>

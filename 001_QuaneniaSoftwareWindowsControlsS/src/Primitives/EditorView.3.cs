@@ -26,12 +26,12 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 			SelectionChangedEvent = EventManager.RegisterRoutedEvent("SelectionChanged", RoutingStrategy.Bubble, typeof(EventHandler<EditorViewSelectionEventArgs>), typeof(EditorView));
 
 			// Register dependency properties
-			af = DependencyPropertyEx.RegisterReadOnly("CanSplitHorizontally", typeof(bool), typeof(EditorView), new FrameworkPropertyMetadata(false));
-			ag = DependencyPropertyEx.RegisterReadOnly("CanSplitVertically", typeof(bool), typeof(EditorView), new FrameworkPropertyMetadata(false));
-			ah = DependencyPropertyEx.RegisterReadOnly("IsActive", typeof(bool), typeof(EditorView), new FrameworkPropertyMetadata(false));
-			CanSplitHorizontallyProperty = af.DependencyProperty;
-			CanSplitVerticallyProperty = ag.DependencyProperty;
-			IsActiveProperty = ah.DependencyProperty;
+			canSplitHorizontallyPropertyKey = DependencyPropertyEx.RegisterReadOnly("CanSplitHorizontally", typeof(bool), typeof(EditorView), new FrameworkPropertyMetadata(false));
+			canSplitVerticallyPropertyKey = DependencyPropertyEx.RegisterReadOnly("CanSplitVertically", typeof(bool), typeof(EditorView), new FrameworkPropertyMetadata(false));
+			isActivePropertyKey = DependencyPropertyEx.RegisterReadOnly("IsActive", typeof(bool), typeof(EditorView), new FrameworkPropertyMetadata(false));
+			CanSplitHorizontallyProperty = canSplitHorizontallyPropertyKey.DependencyProperty;
+			CanSplitVerticallyProperty = canSplitVerticallyPropertyKey.DependencyProperty;
+			IsActiveProperty = isActivePropertyKey.DependencyProperty;
 			FrameworkElement.DefaultStyleKeyProperty.OverrideMetadata(typeof(EditorView), new FrameworkPropertyMetadata(typeof(EditorView)));
 
 			Control.IsTabStopProperty.OverrideMetadata(typeof(EditorView), new FrameworkPropertyMetadata(true));
@@ -52,25 +52,25 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 		[SuppressMessage("Microsoft.Usage", "CA2214:DoNotCallOverridableMethodsInConstructors")]
 		internal EditorView(SyntaxEditor syntaxEditor, EditorViewPlacement viewPlacement) : base(syntaxEditor, syntaxEditor.Document.CurrentSnapshot) {
 
-			this.nx = viewPlacement;
+			this.placement = viewPlacement;
 
 			ViewLineLayoutManager.LayoutRequested += new EventHandler(OnViewLineLayoutManagerLayoutRequested);
 			ViewLineLayoutManager.LayoutRequired += new EventHandler(OnViewLineLayoutManagerLayoutRequired);
 
 			// Create tag aggregators
-			this.aa = this.CreateTagAggregator<IClassificationTag>();
-			this.aa.TagsChanged += new EventHandler<TagsChangedEventArgs>(OnClassificationTagAggregatorTagsChanged);
-			this.ac = this.CreateTagAggregator<IIntraTextSpacerTag>();
-			this.ac.TagsChanged += new EventHandler<TagsChangedEventArgs>(OnIntraTextSpacerTagAggregatorTagsChanged);
+			this.classificationTagAggregator = this.CreateTagAggregator<IClassificationTag>();
+			this.classificationTagAggregator.TagsChanged += new EventHandler<TagsChangedEventArgs>(OnClassificationTagAggregatorTagsChanged);
+			this.spacerTagAggregator = this.CreateTagAggregator<IIntraTextSpacerTag>();
+			this.spacerTagAggregator.TagsChanged += new EventHandler<TagsChangedEventArgs>(OnIntraTextSpacerTagAggregatorTagsChanged);
 
 			// Create other managers
-			this.nj = new Implementation.CollapsedRegionManager(this);
-			this.nj.RegionsChanged += new EventHandler<TextSnapshotRangeEventArgs>(OnCollapsedRegionManagerRegionsChanged);
-			this.ns = new EditorViewScrollBarManager(this);
+			this.collapsedRegionManager = new QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation.CollapsedRegionManager(this);
+			this.collapsedRegionManager.RegionsChanged += new EventHandler<TextSnapshotRangeEventArgs>(OnCollapsedRegionManagerRegionsChanged);
+			this.scrollBarManager = new EditorViewScrollBarManager(this);
 
 			// Create the lines
-			this.r = new System.Collections.ObjectModel.ObservableCollection<IEditorViewLine>();
-			this.s = new EditorViewLineCollection(this.r);
+			this.viewLines = new System.Collections.ObjectModel.ObservableCollection<IEditorViewLine>();
+			this.viewLineCollection = new EditorViewLineCollection(this.viewLines);
 
 			this.OnDocumentChanged();
 			this.RetokenizeFromStart();
@@ -129,9 +129,9 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 
 			// Focus the view on a left button press
 			if ((e.LeftButton == MouseButtonState.Pressed) && (!FocusHelper.IsFocusWithin(this))) {
-				this.ab.Set(Flags.IsFocusingFromMouse, true);
+				this.flagManager.Set(Flags.IsFocusingFromMouse, true);
 				this.Focus();
-				this.ab.Set(Flags.IsFocusingFromMouse, false);
+				this.flagManager.Set(Flags.IsFocusingFromMouse, false);
 			}
 
 			bool isControlKeyDown = ((Keyboard.Modifiers & ModifierKeys.Control) == ModifierKeys.Control);
@@ -140,7 +140,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 
 			int clickCount = e.ClickCount;
 
-			TextPosition textPosition = LocationToPosition(e.GetPosition(this.nt), LocationToPositionAlgorithm.BestFit);
+			TextPosition textPosition = LocationToPosition(e.GetPosition(this.layerStack), LocationToPositionAlgorithm.BestFit);
 			if (textPosition == TextPosition.Empty) return;
 
 			// Scroll the character into view
@@ -152,133 +152,133 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 
 			if ((e.ChangedButton == MouseButton.Left) && (e.ButtonState == MouseButtonState.Pressed)) {
 				if (this.IsMouseOverTextArea(e)) {
-					this.x.AnchorWordOffset = this.PositionToOffset(textPosition);
-					this.x.AnchorInTextArea = true;
+					this.mouseSelectionData.AnchorWordOffset = this.PositionToOffset(textPosition);
+					this.mouseSelectionData.AnchorInTextArea = true;
 
 					if (clickCount % 2 == 0) {
 						// Track double click
 						if (this.SyntaxEditor.IsSelectionModeAllowed(SelectionModes.ContinuousStream)) {
-							this.ad.SelectRange(this.CurrentSnapshot.GetWordTextRange(this.x.AnchorWordOffset), SelectionModes.ContinuousStream);
-							this.x.AnchorViewLineStartPosition = this.GetViewLine(textPosition).StartPosition;
+							this.selection.SelectRange(this.CurrentSnapshot.GetWordTextRange(this.mouseSelectionData.AnchorWordOffset), SelectionModes.ContinuousStream);
+							this.mouseSelectionData.AnchorViewLineStartPosition = this.GetViewLine(textPosition).StartPosition;
 							this.UpdateSelectionState(SelectionState.SelectingContinuousStreamWords);
 						}
 						else
-							this.ad.SelectRange(new TextPositionRange(textPosition, textPosition), SelectionModes.ContinuousStream);
+							this.selection.SelectRange(new TextPositionRange(textPosition, textPosition), SelectionModes.ContinuousStream);
 
 					} else if (isControlKeyDown && isAltKeyDown && isShiftKeyDown) {
 						// Extend a block selection by words
 						if (this.SyntaxEditor.IsSelectionModeAllowed(SelectionModes.Block)) {
-							TextRange currentWordTextRange = this.CurrentSnapshot.GetWordTextRange(this.ad.StartOffset);
-							TextRange anchorWordTextRange = this.CurrentSnapshot.GetWordTextRange(this.x.AnchorWordOffset);
+							TextRange currentWordTextRange = this.CurrentSnapshot.GetWordTextRange(this.selection.StartOffset);
+							TextRange anchorWordTextRange = this.CurrentSnapshot.GetWordTextRange(this.mouseSelectionData.AnchorWordOffset);
 
 							// The anchor word is before the current word
 							if (currentWordTextRange.StartOffset > anchorWordTextRange.StartOffset) {
-								this.ad.SelectRange(new TextRange(currentWordTextRange.EndOffset, anchorWordTextRange.StartOffset), SelectionModes.Block);
+								this.selection.SelectRange(new TextRange(currentWordTextRange.EndOffset, anchorWordTextRange.StartOffset), SelectionModes.Block);
 							} else {
-								this.ad.SelectRange(new TextRange(currentWordTextRange.StartOffset, anchorWordTextRange.EndOffset), SelectionModes.Block);
+								this.selection.SelectRange(new TextRange(currentWordTextRange.StartOffset, anchorWordTextRange.EndOffset), SelectionModes.Block);
 							}
-							this.x.AnchorViewLineStartPosition = this.GetViewLine(textPosition).StartPosition;
+							this.mouseSelectionData.AnchorViewLineStartPosition = this.GetViewLine(textPosition).StartPosition;
 							this.UpdateSelectionState(SelectionState.SelectingBlockWords);
 						}
 
 					} else if (isAltKeyDown && isShiftKeyDown) {
 						// Extend a block selection by characters
 						if (this.SyntaxEditor.IsSelectionModeAllowed(SelectionModes.Block)) {
-							this.ad.SelectRange(this.ad.StartPosition, textPosition, SelectionModes.Block);
-							this.x.AnchorViewLineStartPosition = this.GetViewLine(textPosition).StartPosition;
+							this.selection.SelectRange(this.selection.StartPosition, textPosition, SelectionModes.Block);
+							this.mouseSelectionData.AnchorViewLineStartPosition = this.GetViewLine(textPosition).StartPosition;
 							this.UpdateSelectionState(SelectionState.SelectingBlockCharacters);
 						}
 
 					} else if (isAltKeyDown) {
 						// Start a block selection
 						if (this.SyntaxEditor.IsSelectionModeAllowed(SelectionModes.Block)) {
-							this.ad.SelectRange(textPosition, textPosition, SelectionModes.Block);
-							this.x.AnchorViewLineStartPosition = this.GetViewLine(textPosition).StartPosition;
+							this.selection.SelectRange(textPosition, textPosition, SelectionModes.Block);
+							this.mouseSelectionData.AnchorViewLineStartPosition = this.GetViewLine(textPosition).StartPosition;
 							this.UpdateSelectionState(SelectionState.SelectingBlockCharacters);
 						}
 
 					} else if (isControlKeyDown && isShiftKeyDown) {
 						// Extend a continuous stream selection by words
 						if (this.SyntaxEditor.IsSelectionModeAllowed(SelectionModes.ContinuousStream)) {
-							TextRange currentWordTextRange = this.CurrentSnapshot.GetWordTextRange(this.ad.StartOffset);
-							TextRange anchorWordTextRange = this.CurrentSnapshot.GetWordTextRange(this.x.AnchorWordOffset);
+							TextRange currentWordTextRange = this.CurrentSnapshot.GetWordTextRange(this.selection.StartOffset);
+							TextRange anchorWordTextRange = this.CurrentSnapshot.GetWordTextRange(this.mouseSelectionData.AnchorWordOffset);
 
 							// The anchor word is before the current word
 							if (currentWordTextRange.StartOffset > anchorWordTextRange.StartOffset) {
-								this.ad.SelectRange(new TextRange(currentWordTextRange.EndOffset, anchorWordTextRange.StartOffset), SelectionModes.ContinuousStream);
+								this.selection.SelectRange(new TextRange(currentWordTextRange.EndOffset, anchorWordTextRange.StartOffset), SelectionModes.ContinuousStream);
 							} else {
-								this.ad.SelectRange(new TextRange(currentWordTextRange.StartOffset, anchorWordTextRange.EndOffset), SelectionModes.ContinuousStream);
+								this.selection.SelectRange(new TextRange(currentWordTextRange.StartOffset, anchorWordTextRange.EndOffset), SelectionModes.ContinuousStream);
 							}
-							this.x.AnchorViewLineStartPosition = this.GetViewLine(textPosition).StartPosition;
+							this.mouseSelectionData.AnchorViewLineStartPosition = this.GetViewLine(textPosition).StartPosition;
 							this.UpdateSelectionState(SelectionState.SelectingContinuousStreamWords);
 						}
 
 					} else if (isControlKeyDown) {
 						// Select the word
 						if (this.SyntaxEditor.IsSelectionModeAllowed(SelectionModes.ContinuousStream)) {
-							this.ad.SelectRange(this.CurrentSnapshot.GetWordTextRange(this.x.AnchorWordOffset), SelectionModes.ContinuousStream);
-							this.x.AnchorViewLineStartPosition = this.GetViewLine(textPosition).StartPosition;
+							this.selection.SelectRange(this.CurrentSnapshot.GetWordTextRange(this.mouseSelectionData.AnchorWordOffset), SelectionModes.ContinuousStream);
+							this.mouseSelectionData.AnchorViewLineStartPosition = this.GetViewLine(textPosition).StartPosition;
 							this.UpdateSelectionState(SelectionState.SelectingContinuousStreamWords);
 						}
 
 					} else if (isShiftKeyDown) {
 						// Extend a continuous stream selection by characters
 						if (this.SyntaxEditor.IsSelectionModeAllowed(SelectionModes.ContinuousStream)) {
-							this.ad.SelectRange(new TextPositionRange(this.ad.StartPosition, textPosition), SelectionModes.ContinuousStream);
-							this.x.AnchorViewLineStartPosition = this.GetViewLine(textPosition).StartPosition;
+							this.selection.SelectRange(new TextPositionRange(this.selection.StartPosition, textPosition), SelectionModes.ContinuousStream);
+							this.mouseSelectionData.AnchorViewLineStartPosition = this.GetViewLine(textPosition).StartPosition;
 							this.UpdateSelectionState(SelectionState.SelectingContinuousStreamCharacters);
 						}
 
 					} else {
 						// Handle a simple mouse down
-						this.ad.SelectRange(new TextPositionRange(textPosition, textPosition), SelectionModes.ContinuousStream);
+						this.selection.SelectRange(new TextPositionRange(textPosition, textPosition), SelectionModes.ContinuousStream);
 						if (this.SyntaxEditor.IsSelectionModeAllowed(SelectionModes.ContinuousStream)) {
-							this.x.AnchorViewLineStartPosition = this.GetViewLine(textPosition).StartPosition;
+							this.mouseSelectionData.AnchorViewLineStartPosition = this.GetViewLine(textPosition).StartPosition;
 							this.UpdateSelectionState(SelectionState.SelectingContinuousStreamCharacters);
 						}
 					}
 
 				} else {
 					// The mouse is outside of the text area, so select by lines
-					this.x.AnchorInTextArea = false;
+					this.mouseSelectionData.AnchorInTextArea = false;
 					IEditorViewLine viewLine = this.GetViewLine(textPosition);
 
 					if (!this.SyntaxEditor.IsSelectionModeAllowed(SelectionModes.ContinuousStream)) {
-						this.ad.SelectRange(new TextPositionRange(viewLine.StartPosition, viewLine.StartPosition), SelectionModes.ContinuousStream);
+						this.selection.SelectRange(new TextPositionRange(viewLine.StartPosition, viewLine.StartPosition), SelectionModes.ContinuousStream);
 					} else if (isShiftKeyDown) {
 						// Ensure the anchor view line is within the selection
-						TextPositionRange selectionRange = this.ad.PositionRange.NormalizedTextPositionRange;
-						if (!selectionRange.IntersectsWith(this.x.AnchorViewLineStartPosition))
-							this.x.AnchorViewLineStartPosition = this.GetViewLine(this.ad.EndPosition).StartPosition;
+						TextPositionRange selectionRange = this.selection.PositionRange.NormalizedTextPositionRange;
+						if (!selectionRange.IntersectsWith(this.mouseSelectionData.AnchorViewLineStartPosition))
+							this.mouseSelectionData.AnchorViewLineStartPosition = this.GetViewLine(this.selection.EndPosition).StartPosition;
 
 						// If the mouse position occurs at or after the anchor view line start position,
 						// extend the selection to the start of the line after the one the mouse is over
-						if (textPosition >= this.x.AnchorViewLineStartPosition) {
+						if (textPosition >= this.mouseSelectionData.AnchorViewLineStartPosition) {
 							if (viewLine.IsLastLine) {
-								this.ad.SelectRange(new TextPositionRange(this.x.AnchorViewLineStartPosition, viewLine.EndPosition), SelectionModes.ContinuousStream);
+								this.selection.SelectRange(new TextPositionRange(this.mouseSelectionData.AnchorViewLineStartPosition, viewLine.EndPosition), SelectionModes.ContinuousStream);
 							} else {
-								this.ad.SelectRange(new TextPositionRange(this.x.AnchorViewLineStartPosition, viewLine.NextLine.StartPosition), SelectionModes.ContinuousStream);
+								this.selection.SelectRange(new TextPositionRange(this.mouseSelectionData.AnchorViewLineStartPosition, viewLine.NextLine.StartPosition), SelectionModes.ContinuousStream);
 							}
 
 						// If the mouse position occurs before the anchor view line start position,
 						// extend the selection from the anchor line to the start of the line the mouse is over
 						} else {
-							IEditorViewLine anchorViewLine = this.GetViewLine(this.x.AnchorViewLineStartPosition);
+							IEditorViewLine anchorViewLine = this.GetViewLine(this.mouseSelectionData.AnchorViewLineStartPosition);
 							if (anchorViewLine.IsLastLine) {
-								this.ad.SelectRange(new TextPositionRange(this.x.AnchorViewLineStartPosition, viewLine.StartPosition), SelectionModes.ContinuousStream);
+								this.selection.SelectRange(new TextPositionRange(this.mouseSelectionData.AnchorViewLineStartPosition, viewLine.StartPosition), SelectionModes.ContinuousStream);
 							} else {
-								this.ad.SelectRange(new TextPositionRange(anchorViewLine.NextLine.StartPosition, viewLine.StartPosition), SelectionModes.ContinuousStream);
+								this.selection.SelectRange(new TextPositionRange(anchorViewLine.NextLine.StartPosition, viewLine.StartPosition), SelectionModes.ContinuousStream);
 							}
 						}
 						this.UpdateSelectionState(SelectionState.SelectingContinuousStreamCharacters);
 
 					} else {
 						// Select the line the mouse is over
-						this.x.AnchorViewLineStartPosition = this.GetViewLine(textPosition).StartPosition;
+						this.mouseSelectionData.AnchorViewLineStartPosition = this.GetViewLine(textPosition).StartPosition;
 						if (viewLine.IsLastLine) {
-							this.ad.SelectRange(new TextPositionRange(viewLine.StartPosition, viewLine.EndPosition), SelectionModes.ContinuousStream);
+							this.selection.SelectRange(new TextPositionRange(viewLine.StartPosition, viewLine.EndPosition), SelectionModes.ContinuousStream);
 						} else {
-							this.ad.SelectRange(new TextPositionRange(viewLine.StartPosition, viewLine.NextLine.StartPosition), SelectionModes.ContinuousStream);
+							this.selection.SelectRange(new TextPositionRange(viewLine.StartPosition, viewLine.NextLine.StartPosition), SelectionModes.ContinuousStream);
 						}
 						this.UpdateSelectionState(SelectionState.SelectingContinuousStreamCharacters);
 					}
@@ -289,8 +289,8 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 			} else if ((e.ChangedButton == MouseButton.Right) && (e.ButtonState == MouseButtonState.Pressed)) {
 				// Move the caret on right click, if allowed
 				if ((this.SyntaxEditor.CanMoveCaretOnMouseRightClick) && (this.IsMouseOverTextArea(e))) {
-					if (!this.ad.Contains(textPosition))
-						this.ad.StartPosition = textPosition;
+					if (!this.selection.Contains(textPosition))
+						this.selection.StartPosition = textPosition;
 				}
 			}
 		}

@@ -40,9 +40,9 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 
 			// Determine the kind of selection that is being replaced
 			SelectionModes selectionMode;
-			if (ad.IsZeroLength)
+			if (selection.IsZeroLength)
 				selectionMode = SelectionModes.None;
-			else if ((ad.Mode == SelectionModes.Block) && (ad.PositionRange.Lines > 1))
+			else if ((selection.Mode == SelectionModes.Block) && (selection.PositionRange.Lines > 1))
 				selectionMode = SelectionModes.Block;
 			else
 				selectionMode = SelectionModes.ContinuousStream;
@@ -69,13 +69,13 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 			int trailingWhitespaceLength = 0;
 			// These values are captured before any change is applied, because applying a change
 			// moves the selection.
-			int startOffset = ad.FirstOffset;
-			int length = ad.Length;
-			TextPosition firstPosition = ad.FirstPosition;
+			int startOffset = selection.FirstOffset;
+			int length = selection.Length;
+			TextPosition firstPosition = selection.FirstPosition;
 			ITextChange textChange = this.CurrentSnapshot.CreateTextChange(changeType, options);
 			// The state is taken before the edit so the original selection can be restored when
 			// SelectInsertedText is set.
-			IEditorViewSelectionState selectionState = ad.CaptureState();
+			IEditorViewSelectionState selectionState = selection.CaptureState();
 
 			// *******************************************************************************************************************
 			// Handle a block selection
@@ -85,7 +85,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 				int caretOffset = -1;
 				if ((textMode == SelectionModes.None) || (textMode == SelectionModes.ContinuousStream)) {
 					// Delete the text of each range, from the last to the first
-					TextRange[] textRanges = ad.GetTextRanges();
+					TextRange[] textRanges = selection.GetTextRanges();
 					// Ranges are deleted from last to first so that removing one range does not
 					// shift the offsets of the ranges before it. caretOffset starts at the start
 					// of the last range and moves back by the length of each earlier range, so it
@@ -103,8 +103,8 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 				else {
 					// Replace each range with its line of the block text
 					string[] columnTokens = text.Split('\n');
-					Range[] characterIndexRanges = ad.GetCharacterIndexRanges(true, columnTokens.Length);
-					IEditorViewLine editorViewLine = GetViewLine(ad.FirstPosition);
+					Range[] characterIndexRanges = selection.GetCharacterIndexRanges(true, columnTokens.Length);
+					IEditorViewLine editorViewLine = GetViewLine(selection.FirstPosition);
 					for (int index = 1; index < characterIndexRanges.Length; index++)
 						editorViewLine = GetViewLine(editorViewLine, 1, true);
 
@@ -140,7 +140,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 					if (options.SelectInsertedText)
 						selectionState.Restore();
 					else if (caretOffset != -1)
-						ad.StartOffset = caretOffset;
+						selection.StartOffset = caretOffset;
 					return true;
 				}
 			}
@@ -159,12 +159,12 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 						// The default indent copies the indent of the line where the selection
 						// starts. Smart mode may override it, and the result is clamped so it is
 						// never negative.
-						int indentAmount = this.CurrentSnapshot.Lines[ad.FirstPosition.Line].IndentAmount;
+						int indentAmount = this.CurrentSnapshot.Lines[selection.FirstPosition.Line].IndentAmount;
 						if ((indentProvider != null) && (indentProvider.Mode == IndentMode.Smart))
-							indentAmount = Math.Max(0, indentProvider.GetIndentAmount(new TextSnapshotOffset(this.CurrentSnapshot, ad.FirstOffset), indentAmount));
+							indentAmount = Math.Max(0, indentProvider.GetIndentAmount(new TextSnapshotOffset(this.CurrentSnapshot, selection.FirstOffset), indentAmount));
 
 						// Skip the whitespace that follows the selection on the same line
-						ITextBufferReader textBufferReader = this.CurrentSnapshot.GetReader(ad.LastOffset).BufferReader;
+						ITextBufferReader textBufferReader = this.CurrentSnapshot.GetReader(selection.LastOffset).BufferReader;
 						while (!textBufferReader.IsAtEnd) {
 							// A non-whitespace character after the selection means text follows
 							// the caret. With smart indenting and a positive indent, the indent is
@@ -202,11 +202,11 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 					return false;
 
 				if ((insertLength > 0) && options.SelectInsertedText)
-					ad.SelectRange(startOffset, insertLength);
+					selection.SelectRange(startOffset, insertLength);
 
 				// Apply the indent as a separate change
 				if (autoIndentSeparately)
-					return this.SyntaxEditor.Document.ReplaceText(TextChangeTypes.AutoIndent, ad.EndOffset, trailingWhitespaceLength, indentText, options);
+					return this.SyntaxEditor.Document.ReplaceText(TextChangeTypes.AutoIndent, selection.EndOffset, trailingWhitespaceLength, indentText, options);
 				return true;
 			}
 
@@ -216,8 +216,8 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 
 			else {
 				string[] lines = text.Split('\n');
-				Range[] lineCharacterIndexRangeList = ad.GetCharacterIndexRanges(false, lines.Length);
-				IEditorViewLine viewLine = GetViewLine(ad.FirstPosition);
+				Range[] lineCharacterIndexRangeList = selection.GetCharacterIndexRanges(false, lines.Length);
+				IEditorViewLine viewLine = GetViewLine(selection.FirstPosition);
 				for (int index = 1; index < lineCharacterIndexRangeList.Length; index++)
 					viewLine = GetViewLine(viewLine, 1, true);
 
@@ -246,8 +246,8 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 					// For a stream selection, each line's column range is widened to include the
 					// part of the selection on that line, so the selected text is replaced as
 					// well.
-					if ((selectionMode == SelectionModes.ContinuousStream) && ad.TextRange.OverlapsWith(viewLine.TextRange))
-						range = TextRange.Union(range, new TextRange(Math.Max(ad.FirstOffset, viewLine.StartOffset), Math.Min(ad.LastOffset, viewLine.EndOffset)));
+					if ((selectionMode == SelectionModes.ContinuousStream) && selection.TextRange.OverlapsWith(viewLine.TextRange))
+						range = TextRange.Union(range, new TextRange(Math.Max(selection.FirstOffset, viewLine.StartOffset), Math.Min(selection.LastOffset, viewLine.EndOffset)));
 					if (caretOffset == -1)
 						caretOffset = range.EndOffset;
 
@@ -266,7 +266,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 				if (options.SelectInsertedText)
 					selectionState.Restore();
 				else if (caretOffset != -1)
-					ad.StartOffset = caretOffset;
+					selection.StartOffset = caretOffset;
 				return true;
 			}
 		}
@@ -279,19 +279,19 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 			this.ViewLineLayoutManager.LayoutRequested -= new System.EventHandler(this.OnViewLineLayoutManagerLayoutRequested);
 			this.ViewLineLayoutManager.LayoutRequired -= new System.EventHandler(this.OnViewLineLayoutManagerLayoutRequired);
 
-			if (aa != null) {
-				this.aa.TagsChanged -= new EventHandler<TagsChangedEventArgs>(this.OnClassificationTagAggregatorTagsChanged);
-				this.aa = null;
+			if (classificationTagAggregator != null) {
+				this.classificationTagAggregator.TagsChanged -= new EventHandler<TagsChangedEventArgs>(this.OnClassificationTagAggregatorTagsChanged);
+				this.classificationTagAggregator = null;
 			}
 
-			if (ac != null) {
-				this.ac.TagsChanged -= new EventHandler<TagsChangedEventArgs>(this.OnIntraTextSpacerTagAggregatorTagsChanged);
-				this.ac = null;
+			if (spacerTagAggregator != null) {
+				this.spacerTagAggregator.TagsChanged -= new EventHandler<TagsChangedEventArgs>(this.OnIntraTextSpacerTagAggregatorTagsChanged);
+				this.spacerTagAggregator = null;
 			}
 
-			if (nj != null) {
-				this.nj.RegionsChanged -= new System.EventHandler<TextSnapshotRangeEventArgs>(this.OnCollapsedRegionManagerRegionsChanged);
-				this.nj = null;
+			if (collapsedRegionManager != null) {
+				this.collapsedRegionManager.RegionsChanged -= new System.EventHandler<TextSnapshotRangeEventArgs>(this.OnCollapsedRegionManagerRegionsChanged);
+				this.collapsedRegionManager = null;
 			}
 
 			SyntaxEditor ao = this.SyntaxEditor;
@@ -301,8 +301,8 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 			ao.RaiseEvent((System.Windows.RoutedEventArgs)ak);
 			this.OnClosed();
 			this.ClearLines();
-			this.nu.NativeContentLayer = null;
-			this.nv.NativeContentLayer = null;
+			this.backgroundLayer.NativeContentLayer = null;
+			this.foregroundLayer.NativeContentLayer = null;
 		}
 
 		private void OnClassificationTagAggregatorTagsChanged(object A_0, TagsChangedEventArgs A_1) => this.OnViewLineLineChanged(((TextSnapshotRangeEventArgs)A_1).SnapshotRange);

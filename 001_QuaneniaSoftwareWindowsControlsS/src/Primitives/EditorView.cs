@@ -111,7 +111,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives
 		/// <summary>
 		/// Gets the collection of view lines representing the view contents and formatting.
 		/// </summary>
-		ITextViewLineCollection ITextView.VisibleViewLines => viewLineCollection.a();
+		ITextViewLineCollection ITextView.VisibleViewLines => viewLineCollection.ToTextViewLineCollection();
 
 
 		private MarginPanel GetMarginPanel(EditorViewMarginPlacement placement)
@@ -237,7 +237,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives
 
 		private void ClearMargins()
 		{
-			r();
+			OnMarginsDestroyed();
 
 			if (marginPanels != null)
 			{
@@ -288,16 +288,16 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives
 			innerGrid.Children.Add(scrollableCanvas);
 
 			var transform = new ScaleTransform();
-			transform.SetBinding(ScaleTransform.ScaleXProperty, new Binding() { Source = SyntaxEditor, Path = new PropertyPath(QuaneniaSoftware.Windows.Controls.SyntaxEditor.SyntaxEditor.ZoomLevelAnimatedProperty) });
-			transform.SetBinding(ScaleTransform.ScaleYProperty, new Binding() { Source = SyntaxEditor, Path = new PropertyPath(QuaneniaSoftware.Windows.Controls.SyntaxEditor.SyntaxEditor.ZoomLevelAnimatedProperty) });
+			BindingOperations.SetBinding(transform, ScaleTransform.ScaleXProperty, new Binding() { Source = SyntaxEditor, Path = new PropertyPath(QuaneniaSoftware.Windows.Controls.SyntaxEditor.SyntaxEditor.ZoomLevelAnimatedProperty) });
+			BindingOperations.SetBinding(transform, ScaleTransform.ScaleYProperty, new Binding() { Source = SyntaxEditor, Path = new PropertyPath(QuaneniaSoftware.Windows.Controls.SyntaxEditor.SyntaxEditor.ZoomLevelAnimatedProperty) });
 			innerGrid.LayoutTransform = transform;
 
 			layerStack = new TextViewLayerStack { Cursor = Cursors.IBeam };
 			selection = new EditorViewSelection(this);
 			backgroundLayer = new QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation.TextAreaContentLayer(false);
-			layerStack.a(backgroundLayer);
+			layerStack.AddViewLayer(backgroundLayer);
 			foregroundLayer = new QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation.TextAreaContentLayer(true);
-			layerStack.a(foregroundLayer);
+			layerStack.AddViewLayer(foregroundLayer);
 			caret = new QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation.EditorViewCaret(this);
 
 			scrollableCanvas.Children.Add(layerStack); // Add the text area layer stack
@@ -334,7 +334,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives
 			scrollBarTrayContainer.Children.Add(scrollBarTray2);
 
 			// Add horizontal scroll bar
-			var scrollBarView = scrollBarManager.b();
+			var scrollBarView = scrollBarManager.CreateHorizontalScrollBar();
 			Grid.SetColumn(scrollBarView, 2);
 			scrollBarTrayContainer.Children.Add(scrollBarView);
 
@@ -369,7 +369,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives
 			scrollBarTrayContainer2.Children.Add(topScrollBarTray);
 
 			// Add vertical scroll bar
-			var scrollBarView2 = scrollBarManager.c();
+			var scrollBarView2 = scrollBarManager.CreateVerticalScrollBar();
 			Grid.SetRow(scrollBarView2, 2);
 			scrollBarTrayContainer2.Children.Add(scrollBarView2);
 

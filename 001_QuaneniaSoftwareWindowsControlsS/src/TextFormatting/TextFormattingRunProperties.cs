@@ -1,5 +1,6 @@
 using System; using System.Collections.Generic; using System.Diagnostics.CodeAnalysis; using System.Globalization;
 using System.Windows; using System.Windows.Documents; using System.Windows.Media; using System.Windows.Media.TextFormatting;
+using QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation;
 
 namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.TextFormatting {
 

@@ -84,7 +84,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.TextFormatting {
 					return;
 
 				if (this.layout.textTokenTransforms != null) {
-					int renderIndex = this.layout.textTokenTransforms.a(this.layout.StartOffset);
+					int renderIndex = this.layout.textTokenTransforms.BinarySearch(this.layout.StartOffset);
 					if (renderIndex < 0)
 						renderIndex = ~renderIndex;
 
@@ -107,7 +107,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.TextFormatting {
 							IList<TextBounds> renderBoundsPositions = this.layout.GetLayoutBounds(renderBounds, new Range(startOffset, endOffset), caretAtEndOfLine);
 							if (renderBoundsPositions != null) {
 								foreach (TextBounds textBounds in renderBoundsPositions)
-									renderContext.DrawRectangle(this.layout.textTokenTransforms[renderIndex].ab().Background, null, textBounds.Rect);
+									renderContext.DrawRectangle(this.layout.textTokenTransforms[renderIndex].Background, null, textBounds.Rect);
 							}
 
 							renderIndex++;
@@ -153,7 +153,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.TextFormatting {
 								textRunRelativeOffset = 0;
 							}
 
-							string textRunText = textRunTransform.a();
+							string textRunText = textRunTransform.Text;
 							int textRunLength = textRunText.Length;
 							int lastSpaceIndex = textRunRelativeOffset;
 
@@ -308,7 +308,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.TextFormatting {
 					foreach (System.Windows.Media.TextFormatting.TextBounds detectedBounds in detectedTextBounds) {
 						TextBounds textBounds = new TextBounds(renderingBounds.Left + detectedBounds.Rectangle.Left, renderingBounds.Top, detectedBounds.Rectangle.Width, renderingBounds.Height, detectedBounds.FlowDirection);
 
-						if ((lastTextBoundsLeg.Width > 0) && (lastTextBoundsLeg.a(textBounds))) {
+						if ((lastTextBoundsLeg.Width > 0) && (lastTextBoundsLeg.TryMerge(textBounds))) {
 							resultBounds[resultBounds.Count - 1] = lastTextBoundsLeg;
 							continue;
 						}
@@ -337,7 +337,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.TextFormatting {
 
 					double endOfLineX = renderingBounds.Left + this.textLine.GetDistanceFromCharacterHit(new CharacterHit(Math.Max(0, offsetRange.Max - 1), 0));
 					TextBounds charTextBounds = new TextBounds(endOfLineX, renderingBounds.Top, endOfLineSpaceWidth, renderingBounds.Height, FlowDirection.LeftToRight);
-					if ((lastTextBoundsLeg.Width > 0) && (lastTextBoundsLeg.a(charTextBounds)))
+					if ((lastTextBoundsLeg.Width > 0) && (lastTextBoundsLeg.TryMerge(charTextBounds)))
 						resultBounds[resultBounds.Count - 1] = lastTextBoundsLeg;
 					else
 						resultBounds.Add(charTextBounds);

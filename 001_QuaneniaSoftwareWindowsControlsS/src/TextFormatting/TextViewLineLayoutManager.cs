@@ -270,7 +270,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.TextFormatting {
 			pendingSnapshot = snapshot;
 			
 			// Check event handler
-			EventHandler handler = this.PendingSnapshotAvailable;
+			EventHandler handler = this.LayoutRequired;
 			
 			// Check handler
 			if (handler == null) return;
@@ -310,7 +310,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.TextFormatting {
 			this.RequestInvalidateAll();
 			
 			// Check event handler
-			EventHandler handler = this.LayoutInvalidated;
+			EventHandler handler = this.LayoutRequested;
 			
 			// Check handler
 			if (handler == null) return;
@@ -344,7 +344,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.TextFormatting {
 			this.AddInvalidationRange(currentRange, 0);
 			
 			// Check event handler
-			EventHandler handler = this.LayoutInvalidated;
+			EventHandler handler = this.LayoutRequested;
 			
 			// Check handler
 			if (handler == null) return;
@@ -366,8 +366,8 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.TextFormatting {
 
 		// Events
 		// ++++++
-		public event EventHandler LayoutInvalidated;
-		public event EventHandler PendingSnapshotAvailable;
+		public event EventHandler LayoutRequested;
+		public event EventHandler LayoutRequired;
 
 
 		// Fields

@@ -5,6 +5,7 @@ using QuaneniaSoftware.Text.Tagging;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
+using QuaneniaSoftware.Windows.Controls.SyntaxEditor.TextFormatting;
 
 namespace QuaneniaSoftware.Internal.Implementation
 {
@@ -13,7 +14,7 @@ namespace QuaneniaSoftware.Internal.Implementation
 	/// </summary>
 	internal class LineWrapPointCollection
 	{
-		private List<@as> points = new List<@as>();
+		private List<TextViewLineCacheRange> points = new List<TextViewLineCacheRange>();
 
 		/// <summary>
 		/// Binary-searches for a matched line wrap point within the specified range.
@@ -70,10 +71,10 @@ namespace QuaneniaSoftware.Internal.Implementation
 		/// Returns the matched line wrap point.
 		/// </returns>
 		[SuppressMessage("Microsoft.Reliability", "CA2000:Dispose objects before losing scope")]
-		private @as GetOrCreatePoint(QuaneniaSoftware.Windows.Controls.SyntaxEditor.ITextView textView, ITagAggregator<IClassificationTag> tagAggregator, ITagAggregator<IIntraTextSpacerTag> intraTextSpacerTagAggregator, QuaneniaSoftware.Text.TextRange findTextRange)
+		private TextViewLineCacheRange GetOrCreatePoint(QuaneniaSoftware.Windows.Controls.SyntaxEditor.ITextView textView, ITagAggregator<IClassificationTag> tagAggregator, ITagAggregator<IIntraTextSpacerTag> intraTextSpacerTagAggregator, QuaneniaSoftware.Text.TextRange findTextRange)
 		{
 			int offset = findTextRange.StartOffset;
-			@as point = null;
+			TextViewLineCacheRange point = null;
 			int index = this.FindIndex(offset);
 			if (index < 0)
 			{
@@ -91,7 +92,7 @@ namespace QuaneniaSoftware.Internal.Implementation
 			// Build a new point here. The point built for this range may start before the
 			// requested offset, so the insertion index below is moved to keep the list ordered by
 			// start offset.
-			point = e.a(textView, tagAggregator, intraTextSpacerTagAggregator, findTextRange);
+			point = TextViewLineCacheRange.Create(textView, tagAggregator, intraTextSpacerTagAggregator, findTextRange);
 			if (point.TextRange.StartOffset != offset)
 			{
 				offset = point.TextRange.StartOffset;
@@ -152,7 +153,7 @@ namespace QuaneniaSoftware.Internal.Implementation
 				lineCount = Math.Max(1, (int)(Math.Max(0d, availableWidth) / Math.Max(1d, availableHeight)));
 			}
 
-			@as nextPoint = null;
+			TextViewLineCacheRange nextPoint = null;
 			// A cached point that follows the offset bounds how far gathering may run, so an
 			// existing entry is not covered again.
 			if (lineCount > 1)
@@ -267,7 +268,7 @@ namespace QuaneniaSoftware.Internal.Implementation
 		/// <param name="intraTextSpacerTagAggregator">An optional tag aggregator of <see cref="T:QuaneniaSoftware.Text.Tagging.IIntraTextSpacerTag" /> objects.</param>
 		/// <param name="offset">The offset.</param>
 		/// <returns>The line wrap point, or <c>null</c> if there is not exactly one display line.</returns>
-		public @as GetPoint(QuaneniaSoftware.Windows.Controls.SyntaxEditor.ITextView textView, ITagAggregator<IClassificationTag> tagAggregator, ITagAggregator<IIntraTextSpacerTag> intraTextSpacerTagAggregator, int offset)
+		public TextViewLineCacheRange GetPoint(QuaneniaSoftware.Windows.Controls.SyntaxEditor.ITextView textView, ITagAggregator<IClassificationTag> tagAggregator, ITagAggregator<IIntraTextSpacerTag> intraTextSpacerTagAggregator, int offset)
 		{
 			// Zero width and height always produce one line when word wrap is off. With word wrap
 			// on the count is also one, so null is returned only when the offset lies past the
@@ -290,9 +291,9 @@ namespace QuaneniaSoftware.Internal.Implementation
 		/// <param name="availableWidth">The width available for rendering.</param>
 		/// <param name="availableHeight">The height available for rendering.</param>
 		/// <returns>The collection of line wrap points.</returns>
-		public IList<@as> GetPoints(QuaneniaSoftware.Windows.Controls.SyntaxEditor.ITextView textView, ITagAggregator<IClassificationTag> tagAggregator, ITagAggregator<IIntraTextSpacerTag> intraTextSpacerTagAggregator, int offset, double availableWidth, double availableHeight)
+		public IList<TextViewLineCacheRange> GetPoints(QuaneniaSoftware.Windows.Controls.SyntaxEditor.ITextView textView, ITagAggregator<IClassificationTag> tagAggregator, ITagAggregator<IIntraTextSpacerTag> intraTextSpacerTagAggregator, int offset, double availableWidth, double availableHeight)
 		{
-			List<@as> list = new List<@as>();
+			List<TextViewLineCacheRange> list = new List<TextViewLineCacheRange>();
 			IList<QuaneniaSoftware.Text.TextRange> displayLineTextRanges = this.GetDisplayLineTextRanges(textView, offset, availableWidth, availableHeight);
 			if (displayLineTextRanges.Count > 0)
 			{
@@ -334,7 +335,7 @@ namespace QuaneniaSoftware.Internal.Implementation
 			// given the count.
 			while (num < this.points.Count)
 			{
-				this.points[num].b(containerModificationCount);
+				this.points[num].ApplyOffsetDelta(containerModificationCount);
 				num++;
 			}
 		}

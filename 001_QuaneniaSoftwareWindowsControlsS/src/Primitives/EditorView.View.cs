@@ -1,0 +1,952 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
+using QuaneniaSoftware.Text;
+using QuaneniaSoftware.Text.Searching;
+using QuaneniaSoftware.Text.Tagging;
+using QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation;
+using QuaneniaSoftware.Windows.Controls.SyntaxEditor.Margins;
+using QuaneniaSoftware.Windows.Controls.SyntaxEditor.TextFormatting;
+
+namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
+
+	public partial class EditorView {
+
+		/// <summary>
+		/// The state flags of the view.
+		/// </summary>
+		[Flags]
+		private enum Flags {
+			None = 0x0,
+			HasFocus = 0x1,
+			IsFocusingFromMouse = 0x2,
+			IsLayingOut = 0x4,
+			IsClosed = 0x8
+		}
+
+		/// <summary>
+		/// The kinds of mouse selection in progress.
+		/// </summary>
+		private enum SelectionState {
+			None,
+			SelectingContinuousStreamCharacters,
+			SelectingContinuousStreamWords,
+			SelectingBlockCharacters,
+			SelectingBlockWords
+		}
+
+		private TextPosition firstVisiblePosition = new TextPosition(0, 0);
+		private double firstVisibleX;
+		private bool scrollToCaretOnSelectionChange = true;
+		private SelectionState mouseSelectionState = SelectionState.None;
+		private SelectionLayer selectionLayer;
+		private UniversalTimer hoverTimer;
+
+		#region Properties
+
+		public IEditorViewSelection Selection {
+			get { return this.selection; }
+		}
+
+		public ITextPositionFinder PositionFinder {
+			get { return this; }
+		}
+
+		public IEditorViewScroller Scroller {
+			get { return this; }
+		}
+
+		public IEditorViewSearcher Searcher {
+			get { return this; }
+		}
+
+		public IEditorViewTextChangeActions TextChangeActions {
+			get { return this; }
+		}
+
+		public ICollapsedRegionManager CollapsedRegionManager {
+			get { return this.collapsedRegionManager; }
+		}
+
+		public ITextViewLineFormattingOptions ViewLineFormattingOptions {
+			get { return this; }
+		}
+
+		public bool IsWhitespaceVisible { get; set; }
+
+		public IEditorViewLineCollection VisibleViewLines {
+			get { return this.viewLineCollection; }
+		}
+
+		public IEditorViewLine CurrentViewLine {
+			get { return this.GetViewLine(this.selection.EndPosition); }
+		}
+
+		public EditorViewPlacement Placement {
+			get { return this.placement; }
+		}
+
+		public bool CanSplitHorizontally {
+			get { return (bool)this.GetValue(CanSplitHorizontallyProperty); }
+			internal set { this.SetValue(canSplitHorizontallyPropertyKey, value); }
+		}
+
+		public bool CanSplitVertically {
+			get { return (bool)this.GetValue(CanSplitVerticallyProperty); }
+			internal set { this.SetValue(canSplitVerticallyPropertyKey, value); }
+		}
+
+		public bool IsActive {
+			get { return (bool)this.GetValue(IsActiveProperty); }
+			internal set { this.SetValue(isActivePropertyKey, value); }
+		}
+
+		public bool ScrollToCaretOnSelectionChange {
+			get { return this.scrollToCaretOnSelectionChange; }
+			set { this.scrollToCaretOnSelectionChange = value; }
+		}
+
+		public string SelectedText {
+			get {
+				StringBuilder text = new StringBuilder();
+				TextRange[] ranges = this.selection.GetTextRanges();
+				for (int index = 0; index < ranges.Length; index++) {
+					if (index > 0)
+						text.Append(Environment.NewLine);
+					text.Append(this.CurrentSnapshot.GetSubstring(ranges[index].NormalizedTextRange, LineTerminator.CarriageReturnNewline));
+				}
+				return text.ToString();
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets the position shown at the top of the view.
+		/// </summary>
+		public TextPosition FirstVisiblePosition {
+			get { return this.firstVisiblePosition; }
+			set {
+				int offset = this.PositionToOffset(value);
+				IEditorViewLine line = this.GetViewLine(offset);
+				TextPosition position = (line != null ? line.StartPosition : new TextPosition(0, 0));
+				if (position == this.firstVisiblePosition)
+					return;
+				this.firstVisiblePosition = position;
+				this.InvalidateArrange();
+				if (this.scrollBarManager != null)
+					this.scrollBarManager.UpdateFirstVisiblePosition(position);
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets the horizontal scroll position of the text area.
+		/// </summary>
+		public double FirstVisibleX {
+			get { return this.firstVisibleX; }
+			set {
+				value = Math.Max(0, value);
+				if (value == this.firstVisibleX)
+					return;
+				this.firstVisibleX = value;
+				if (this.layerStack != null)
+					Canvas.SetLeft(this.layerStack, -value);
+				this.InvalidateArrange();
+				if (this.scrollBarManager != null)
+					this.scrollBarManager.UpdateHorizontalOffset((int)value);
+			}
+		}
+
+		public Rect TextAreaViewportBounds {
+			get {
+				if (this.scrollableCanvas == null)
+					return Rect.Empty;
+				return VisualHelper.GetTransformToAncestor(this.scrollableCanvas, this).TransformBounds(new Rect(new Point(0, 0), this.scrollableCanvas.RenderSize));
+			}
+		}
+
+		#endregion
+
+		#region Transforms
+
+		public Point TransformFromTextArea(Point location) {
+			return VisualHelper.GetTransformToAncestor(this.layerStack, this).Transform(location);
+		}
+
+		public Rect TransformFromTextArea(Rect bounds) {
+			return VisualHelper.GetTransformToAncestor(this.layerStack, this).TransformBounds(bounds);
+		}
+
+		public Point TransformToTextArea(Point location) {
+			return VisualHelper.GetTransformToDescendant(this, this.layerStack).Transform(location);
+		}
+
+		public Rect TransformToTextArea(Rect bounds) {
+			return VisualHelper.GetTransformToDescendant(this, this.layerStack).TransformBounds(bounds);
+		}
+
+		#endregion
+
+		#region Setup and teardown
+
+		/// <summary>
+		/// Builds the layout and margins for the editor's document.
+		/// </summary>
+		internal void OnDocumentChanged() {
+			if (this.mouseSelectionData == null)
+				this.mouseSelectionData = new MouseSelectionData();
+			if (this.outerGrid == null) {
+				this.marginCollection = new EditorViewMarginCollection();
+				this.CreateLayout();
+				this.selectionLayer = new SelectionLayer(this);
+				this.layerStack.AddViewLayer(this.selectionLayer);
+			}
+			else {
+				this.ClearMargins();
+				this.selection.SelectRange(new TextPositionRange(new TextPosition(0, 0)), SelectionModes.ContinuousStream);
+			}
+			this.firstVisiblePosition = new TextPosition(0, 0);
+
+			// Create the margins
+			this.marginCollection.AddRange(new DefaultEditorViewMarginFactory().CreateMargins(this));
+			foreach (EditorViewMarginPlacement marginPlacement in Enum.GetValues(typeof(EditorViewMarginPlacement))) {
+				IEditorViewMargin[] margins = this.marginCollection.Get(marginPlacement);
+				if (margins.Length == 0)
+					continue;
+				if ((marginPlacement == EditorViewMarginPlacement.ScrollableLeft) || (marginPlacement == EditorViewMarginPlacement.FixedLeft)
+					|| (marginPlacement == EditorViewMarginPlacement.ScrollableTop) || (marginPlacement == EditorViewMarginPlacement.FixedTop))
+					Array.Reverse(margins);
+				MarginPanel panel = this.GetMarginPanel(marginPlacement);
+				foreach (IEditorViewMargin margin in margins)
+					panel.Children.Add(margin.VisualElement);
+			}
+			this.InvalidateAll();
+		}
+
+		/// <summary>
+		/// Drops all laid out lines so they are formatted again from the document start.
+		/// </summary>
+		internal void RetokenizeFromStart() {
+			this.ViewLineLayoutManager.InvalidateAll();
+			this.InvalidateArrange();
+		}
+
+		internal void Shutdown() {
+			this.flagManager.Set(Flags.IsClosed, true);
+			this.MouseHoverTimerStop();
+			if (this.caret != null)
+				this.caret.Hide();
+			this.CloseView();
+			this.ClearMargins();
+		}
+
+		internal void OnClosed() {
+			if (this.collapsedRegionManager is IDisposable)
+				((IDisposable)this.collapsedRegionManager).Dispose();
+		}
+
+		private void OnMarginsDestroyed() {
+			this.RaiseMarginsDestroyed();
+		}
+
+		internal void ClearLines() {
+			this.viewLines.Clear();
+			if (this.backgroundLayer != null)
+				this.backgroundLayer.OnLayoutChanged();
+			if (this.foregroundLayer != null)
+				this.foregroundLayer.OnLayoutChanged();
+		}
+
+		internal void Invalidate() {
+			this.InvalidateArrange();
+			if (this.selectionLayer != null)
+				this.selectionLayer.InvalidateVisual();
+		}
+
+		internal void InvalidateAll() {
+			this.ViewLineLayoutManager.InvalidateAll();
+			this.Invalidate();
+		}
+
+		internal void InvalidateLayout(bool updatePlacementLayout, bool updateNonPlacementLayout) {
+			if (updatePlacementLayout)
+				this.InvalidateMeasure();
+			if (updateNonPlacementLayout)
+				this.InvalidateAll();
+		}
+
+		internal void INTERNAL_ClearCache() {
+			this.ViewLineLayoutManager.InvalidateAll();
+		}
+
+		internal void Refresh() {
+			this.InvalidateAll();
+			this.UpdateLayout();
+		}
+
+		internal void Reset() {
+			this.FirstVisiblePosition = new TextPosition(0, 0);
+			this.FirstVisibleX = 0;
+			this.selection.SelectRange(new TextPositionRange(new TextPosition(0, 0)), SelectionModes.ContinuousStream);
+			this.InvalidateAll();
+		}
+
+		internal void InvalidateCaret() {
+			if (this.selectionLayer != null)
+				this.selectionLayer.InvalidateVisual();
+		}
+
+		#endregion
+
+		#region Text changes
+
+		internal override void INTERNAL_InvalidateTextSnapshot(ITextSnapshot snapshot, ITextChange change) {
+			int anchor = this.PositionToOffset(this.selection.StartPosition);
+			int caretOffset = this.PositionToOffset(this.selection.EndPosition);
+			int firstVisible = this.PositionToOffset(this.firstVisiblePosition);
+			bool retain = (change != null) && (change.Options != null) && change.Options.RetainSelection;
+			if (change != null) {
+				foreach (ITextChangeOperation operation in change.Operations) {
+					ITextChangeRangedOperation ranged = operation as ITextChangeRangedOperation;
+					if (ranged == null)
+						continue;
+					anchor = TranslateOffset(anchor, ranged);
+					caretOffset = TranslateOffset(caretOffset, ranged);
+					firstVisible = TranslateOffset(firstVisible, ranged);
+				}
+			}
+			base.INTERNAL_InvalidateTextSnapshot(snapshot, change);
+			this.firstVisiblePosition = snapshot.OffsetToPosition(Math.Min(snapshot.Length, firstVisible));
+			if (!retain)
+				((EditorViewSelection)this.selection).SetOffsets(Math.Min(snapshot.Length, anchor), Math.Min(snapshot.Length, caretOffset));
+			this.Invalidate();
+		}
+
+		private static int TranslateOffset(int offset, ITextChangeRangedOperation operation) {
+			if (offset >= operation.DeletionEndOffset)
+				return offset + operation.LengthDelta;
+			if (offset > operation.StartOffset)
+				return Math.Max(operation.StartOffset, operation.DeletionEndOffset + operation.LengthDelta);
+			return offset;
+		}
+
+		private void OnViewLineLineChanged(TextSnapshotRange snapshotRange) {
+			this.INTERNAL_InvalidateTextSnapshot(snapshotRange);
+		}
+
+		private void OnCollapsedRegionManagerRegionsChanged(object sender, TextSnapshotRangeEventArgs e) {
+			this.INTERNAL_InvalidateTextSnapshot(e.SnapshotRange);
+		}
+
+		private void OnViewLineLayoutManagerLayoutRequested(object sender, EventArgs e) {
+			this.InvalidateArrange();
+		}
+
+		private void OnViewLineLayoutManagerLayoutRequired(object sender, EventArgs e) {
+			this.InvalidateArrange();
+		}
+
+		/// <summary>
+		/// Runs an edit action against this view, recording it when a macro is recording.
+		/// </summary>
+		public void ExecuteEditAction(IEditAction action) {
+			if (action == null)
+				throw new ArgumentNullException("action");
+			if (!action.CanExecute(this))
+				return;
+			this.SyntaxEditor.MacroRecording.Add(action);
+			action.Execute(this);
+		}
+
+		public bool ReplaceSelectedText(ITextChangeType type, string text, IEditorViewTextChangeOptions options) {
+			if (options == null)
+				options = new EditorViewTextChangeOptions(this);
+			if (options.CheckReadOnly && (this.SyntaxEditor.Document.IsReadOnly || this.selection.IsReadOnly))
+				return false;
+			return this.OnPerform_LogicalSelection(type, text, options);
+		}
+
+		public bool DeleteSelectedText(ITextChangeType type, IEditorViewTextChangeOptions options) {
+			return this.ReplaceSelectedText(type, string.Empty, options);
+		}
+
+		#endregion
+
+		#region Lines
+
+		/// <summary>
+		/// Returns the view line that holds the offset.
+		/// </summary>
+		public IEditorViewLine GetViewLine(int offset) {
+			ITextSnapshot snapshot = this.CurrentSnapshot;
+			offset = Math.Max(0, Math.Min(snapshot.Length, offset));
+			foreach (IEditorViewLine line in this.viewLines) {
+				if ((offset >= line.StartOffset) && ((offset < line.EndOffset) || (line.EndOffset == line.StartOffset) || (line.HasHardLineBreak && (offset == line.EndOffset))))
+					return line;
+			}
+			TextViewLineLayout layout = this.ViewLineLayoutManager.GetLineLayout(this, this.classificationTagAggregator, this.spacerTagAggregator, offset);
+			if (layout == null)
+				return null;
+			EditorViewLine viewLine = new EditorViewLine(this, layout);
+			viewLine.SetVisibility(TextViewLineVisibility.NoneVisible);
+			return viewLine;
+		}
+
+		public IEditorViewLine GetViewLine(TextPosition position) {
+			return this.GetViewLine(this.PositionToOffset(position));
+		}
+
+		public IEditorViewLine GetViewLine(IEditorViewLine viewLine, int lineDelta) {
+			return this.GetViewLine(viewLine, lineDelta, false);
+		}
+
+		/// <summary>
+		/// Returns the view line that is a number of lines away from another, stopping at the document edges.
+		/// </summary>
+		public IEditorViewLine GetViewLine(IEditorViewLine viewLine, int lineDelta, bool allowVirtualLines) {
+			IEditorViewLine current = viewLine;
+			while ((lineDelta > 0) && (current != null) && !current.IsLastLine) {
+				current = this.GetViewLine(current.HasHardLineBreak ? current.EndOffset + 1 : current.EndOffset);
+				lineDelta--;
+			}
+			while ((lineDelta < 0) && (current != null) && !current.IsFirstLine) {
+				current = this.GetViewLine(current.StartOffset - 1);
+				lineDelta++;
+			}
+			return current;
+		}
+
+		public TextBounds GetCharacterBounds(TextPosition position) {
+			IEditorViewLine line = this.GetViewLine(position);
+			return (line != null ? line.GetCharacterBounds(position) : TextBounds.Empty);
+		}
+
+		public bool IsVirtualLine(int lineIndex) {
+			return (lineIndex >= this.CurrentSnapshot.Lines.Count);
+		}
+
+		public bool IsVirtualLine(TextPosition position) {
+			return this.IsVirtualLine(position.Line);
+		}
+
+		public bool IsVirtualCharacter(TextPosition position, bool lineTerminatorsAreVirtual) {
+			if (this.IsVirtualLine(position.Line))
+				return true;
+			int length = this.CurrentSnapshot.Lines[position.Line].Length;
+			return (position.Character > length) || (lineTerminatorsAreVirtual && (position.Character == length));
+		}
+
+		/// <summary>
+		/// Returns the whitespace that fills the virtual space up to a position past its line end.
+		/// </summary>
+		public string GetVirtualCharacterFillString(TextPosition position, bool fill) {
+			if (!fill || this.IsVirtualLine(position.Line))
+				return string.Empty;
+			int length = this.CurrentSnapshot.Lines[position.Line].Length;
+			int count = position.Character - length;
+			if (count <= 0)
+				return string.Empty;
+			if (this.SyntaxEditor.Document.AutoConvertTabsToSpaces)
+				return new string(' ', count);
+			int tabSize = Math.Max(1, this.SyntaxEditor.Document.TabSize);
+			StringBuilder text = new StringBuilder();
+			int column = length;
+			while (column < position.Character) {
+				int nextStop = (column / tabSize + 1) * tabSize;
+				if (nextStop <= position.Character) {
+					text.Append('\t');
+					column = nextStop;
+				}
+				else {
+					text.Append(' ', position.Character - column);
+					column = position.Character;
+				}
+			}
+			return text.ToString();
+		}
+
+		public int GetCharacterColumn(TextPosition position) {
+			TextViewLine line = this.GetViewLine(position) as TextViewLine;
+			return (line != null ? line.GetCharacterColumn(position) : position.Character);
+		}
+
+		public TextRange GetCurrentWordTextRange() {
+			return this.CurrentSnapshot.GetWordTextRange(Math.Min(this.CurrentSnapshot.Length, this.selection.EndOffset));
+		}
+
+		public int FindNextWordStart() {
+			ITextSnapshotReader reader = this.CurrentSnapshot.GetReader(Math.Min(this.CurrentSnapshot.Length, this.selection.EndOffset));
+			reader.GoToNextWordStart();
+			return reader.Offset;
+		}
+
+		public int FindPreviousWordStart() {
+			ITextSnapshotReader reader = this.CurrentSnapshot.GetReader(Math.Min(this.CurrentSnapshot.Length, this.selection.EndOffset));
+			reader.GoToPreviousWordStart();
+			return reader.Offset;
+		}
+
+		#endregion
+
+		#region Position finder
+
+		public TextPosition GetPositionForLineDelta(TextPosition position, int lineDelta, bool usePreferredLocation, bool allowVirtualSpace) {
+			IEditorViewLine line = this.GetViewLine(position);
+			if (line == null)
+				return position;
+			IEditorViewLine target = this.GetViewLine(line, lineDelta, allowVirtualSpace);
+			if ((target == null) || (lineDelta == 0))
+				return position;
+			double x = this.selection.PreferredHorizontalLocation;
+			if (!usePreferredLocation || double.IsNaN(x)) {
+				x = line.GetCharacterBounds(position).Left;
+				if (usePreferredLocation)
+					this.selection.PreferredHorizontalLocation = x;
+			}
+			return target.LocationToPosition(x, LocationToPositionAlgorithm.BestFit, allowVirtualSpace);
+		}
+
+		public TextPosition GetPositionForCharacterDelta(TextPosition position, int characterDelta, bool moveToAdjacentLines, bool allowVirtualSpace) {
+			ITextSnapshotLineCollection lines = this.CurrentSnapshot.Lines;
+			bool virtualSpace = allowVirtualSpace || this.SyntaxEditor.IsVirtualSpaceAtLineEndEnabled;
+			int line = Math.Min(position.Line, lines.Count - 1);
+			int character = position.Character;
+			while (characterDelta > 0) {
+				ITextSnapshotLine snapshotLine = lines[line];
+				if (character < snapshotLine.Length) {
+					character++;
+					if ((character < snapshotLine.Length) && char.IsLowSurrogate(this.CurrentSnapshot[snapshotLine.StartOffset + character]))
+						character++;
+				}
+				else if (virtualSpace)
+					character++;
+				else if (moveToAdjacentLines && (line < lines.Count - 1)) {
+					line++;
+					character = 0;
+				}
+				characterDelta--;
+			}
+			while (characterDelta < 0) {
+				ITextSnapshotLine snapshotLine = lines[line];
+				if (character > snapshotLine.Length)
+					character = (virtualSpace ? character - 1 : snapshotLine.Length);
+				else if (character > 0) {
+					character--;
+					if ((character > 0) && char.IsLowSurrogate(this.CurrentSnapshot[snapshotLine.StartOffset + character]))
+						character--;
+				}
+				else if (moveToAdjacentLines && (line > 0)) {
+					line--;
+					character = lines[line].Length;
+				}
+				characterDelta++;
+			}
+			return new TextPosition(line, character);
+		}
+
+		public TextPosition GetPositionForLineEnd(TextPosition position) {
+			IEditorViewLine line = this.GetViewLine(position);
+			return (line != null ? line.EndPosition : position);
+		}
+
+		#endregion
+
+		#region Scroller
+
+		public void ScrollVerticallyByLine(int lineDelta) {
+			IEditorViewLine line = this.GetViewLine(this.firstVisiblePosition);
+			if (line == null)
+				return;
+			IEditorViewLine target = this.GetViewLine(line, lineDelta);
+			if (!this.SyntaxEditor.CanScrollPastDocumentEnd && (lineDelta > 0)) {
+				IEditorViewLine last = this.GetViewLine(this.CurrentSnapshot.Length);
+				IEditorViewLine lowest = this.GetViewLine(last, -(this.viewLineCollection.FullyVisibleCount - 1));
+				if ((lowest != null) && (target.StartOffset > lowest.StartOffset))
+					target = lowest;
+			}
+			this.FirstVisiblePosition = target.StartPosition;
+		}
+
+		/// <summary>
+		/// Scrolls so the caret is in view.
+		/// </summary>
+		public void ScrollToCaret() {
+			IEditorViewLine caretLine = this.GetViewLine(this.selection.EndPosition);
+			if (caretLine == null)
+				return;
+			IEditorViewLine firstLine = this.GetViewLine(this.firstVisiblePosition);
+			int fullyVisible = this.viewLineCollection.FullyVisibleCount;
+			if ((firstLine != null) && (caretLine.StartOffset < firstLine.StartOffset))
+				this.FirstVisiblePosition = caretLine.StartPosition;
+			else if ((this.viewLines.Count > 0) && (caretLine.Visibility != TextViewLineVisibility.FullyVisible))
+				this.FirstVisiblePosition = this.GetViewLine(caretLine, -(fullyVisible - 1)).StartPosition;
+
+			TextBounds bounds = caretLine.GetCharacterBounds(this.selection.EndPosition);
+			Rect viewport = this.TextAreaViewportBounds;
+			if (!bounds.Rect.IsEmpty && !viewport.IsEmpty) {
+				if (bounds.Left < this.firstVisibleX)
+					this.FirstVisibleX = Math.Max(0, bounds.Left - viewport.Width / 4);
+				else if (bounds.Right > this.firstVisibleX + viewport.Width)
+					this.FirstVisibleX = bounds.Right - viewport.Width + viewport.Width / 4;
+			}
+		}
+
+		#endregion
+
+		#region Searcher
+
+		public ISearchResultSet FindNext(IEditorSearchOptions options) {
+			return this.Search(options, false, false);
+		}
+
+		public ISearchResultSet ReplaceNext(IEditorSearchOptions options) {
+			return this.Search(options, true, false);
+		}
+
+		public ISearchResultSet ReplaceAll(IEditorSearchOptions options) {
+			return this.Search(options, true, true);
+		}
+
+		/// <summary>
+		/// Finds (and replaces) the next match from the selection, or every match, selecting the last one found.
+		/// </summary>
+		private ISearchResultSet Search(IEditorSearchOptions options, bool replace, bool all) {
+			if (options == null)
+				throw new ArgumentNullException("options");
+			QuaneniaSoftware.Text.Searching.Implementation.SearchResultSet resultSet = new QuaneniaSoftware.Text.Searching.Implementation.SearchResultSet();
+			if (string.IsNullOrEmpty(options.FindText))
+				return resultSet;
+			ISearchPatternProvider provider = options.PatternProvider ?? SearchPatternProviders.Normal;
+			string pattern = provider.GetFindPattern(options.FindText);
+			if (options.MatchWholeWord)
+				pattern = @"\b" + pattern + @"\b";
+			System.Text.RegularExpressions.RegexOptions regexOptions = System.Text.RegularExpressions.RegexOptions.Multiline | (options.MatchCase ? System.Text.RegularExpressions.RegexOptions.None : System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+			if (options.SearchUp && !all)
+				regexOptions |= System.Text.RegularExpressions.RegexOptions.RightToLeft;
+			System.Text.RegularExpressions.Regex regex;
+			try {
+				regex = new System.Text.RegularExpressions.Regex(pattern, regexOptions);
+			}
+			catch (ArgumentException ex) {
+				throw new QuaneniaSoftware.Text.RegularExpressions.InvalidRegexPatternException(ex.Message, pattern, ex);
+			}
+			string replacePattern = provider.GetReplacePattern(options.ReplaceText ?? string.Empty);
+			string text = this.CurrentSnapshot.Text;
+
+			if (all) {
+				foreach (System.Text.RegularExpressions.Match match in regex.Matches(text))
+					resultSet.Results.Add(new QuaneniaSoftware.Text.Searching.Implementation.SearchResult(new TextRange(match.Index, match.Index + match.Length), new TextRange(match.Index, match.Index + match.Length), match.Result(replacePattern)));
+				if (replace && (resultSet.Results.Count > 0)) {
+					ITextChange change = this.CurrentSnapshot.CreateTextChange(TextChangeTypes.TextReplacement, new EditorViewTextChangeOptions(this) { CheckReadOnly = true });
+					for (int index = resultSet.Results.Count - 1; index >= 0; index--)
+						change.ReplaceText(resultSet.Results[index].ReplaceRange, resultSet.Results[index].ReplaceText);
+					change.Apply();
+				}
+				return resultSet;
+			}
+
+			TextRange selectionRange = this.selection.TextRange.NormalizedTextRange;
+			if (replace && !selectionRange.IsZeroLength) {
+				// Replace the selection when it is a match
+				System.Text.RegularExpressions.Match selected = regex.Match(this.CurrentSnapshot.GetSubstring(selectionRange));
+				if (selected.Success && (selected.Index == 0) && (selected.Length == selectionRange.Length)) {
+					string replacement = selected.Result(replacePattern);
+					this.ReplaceSelectedText(TextChangeTypes.TextReplacement, replacement, new EditorViewTextChangeOptions(this) { CheckReadOnly = true });
+					selectionRange = new TextRange(selectionRange.StartOffset + replacement.Length);
+					text = this.CurrentSnapshot.Text;
+				}
+			}
+			int start = (options.SearchUp ? selectionRange.StartOffset : selectionRange.EndOffset);
+			System.Text.RegularExpressions.Match next = regex.Match(text, Math.Min(start, text.Length));
+			if (!next.Success || (next.Length == 0 && next.Index == start)) {
+				next = (options.SearchUp ? regex.Match(text, text.Length) : regex.Match(text, 0));
+				resultSet.PassedDocumentEnd = true;
+			}
+			if (next.Success) {
+				TextRange found = new TextRange(next.Index, next.Index + next.Length);
+				resultSet.Results.Add(new QuaneniaSoftware.Text.Searching.Implementation.SearchResult(found, found, next.Result(replacePattern)));
+				this.selection.SelectRange(found, SelectionModes.ContinuousStream);
+			}
+			return resultSet;
+		}
+
+		#endregion
+
+		#region Layout
+
+		/// <summary>
+		/// Lays out the visible lines and arranges the view.
+		/// </summary>
+		protected override Size ArrangeOverride(Size arrangeBounds) {
+			Size result = base.ArrangeOverride(arrangeBounds);
+			this.RealizeViewLines();
+			return result;
+		}
+
+		private void RealizeViewLines() {
+			if ((this.layerStack == null) || this.flagManager.IsSet(Flags.IsLayingOut) || this.flagManager.IsSet(Flags.IsClosed))
+				return;
+			double width = this.scrollableCanvas.ActualWidth, height = this.scrollableCanvas.ActualHeight;
+			if ((width <= 0) || (height <= 0))
+				return;
+			this.flagManager.Set(Flags.IsLayingOut, true);
+			List<EditorViewLine> previousLines = new List<EditorViewLine>();
+			List<double> previousTops = new List<double>();
+			try {
+				foreach (IEditorViewLine line in this.viewLines) {
+					previousLines.Add((EditorViewLine)line);
+					previousTops.Add(line.Bounds.Top);
+				}
+				TextViewLines layouts = this.ViewLineLayoutManager.LayoutView(this, this.classificationTagAggregator, this.spacerTagAggregator, new Size(width, height), this.firstVisiblePosition, false);
+				this.viewLines.Clear();
+				if (layouts == null)
+					return;
+				double top = 0;
+				CreateViewLine<EditorViewLine> create = (layout => new EditorViewLine(this, layout));
+				foreach (TextViewLineLayout layout in layouts) {
+					EditorViewLine line = TextView.InitializePrinterViewLine<EditorViewLine>(previousLines, previousTops, layout, create);
+					top += layout.Size.Height;
+					line.SetVisibility(top <= height ? TextViewLineVisibility.FullyVisible : TextViewLineVisibility.PartiallyVisible);
+					this.viewLines.Add(line);
+				}
+				foreach (EditorViewLine line in previousLines)
+					line.Change = TextViewLineChange.Removed;
+
+				this.layerStack.Width = Math.Max(width + this.firstVisibleX, this.viewLineCollection.GetMaximumWidth());
+				this.layerStack.Height = height;
+				this.layerStack.Snapshot = this.CurrentSnapshot;
+				this.backgroundLayer.OnLayoutChanged(layouts);
+				this.foregroundLayer.OnLayoutChanged(layouts);
+				Rect clip = new Rect(this.firstVisibleX, 0, width, height);
+				foreach (TextViewLineLayout layout in layouts)
+					layout.Render(this, clip);
+				this.selectionLayer.InvalidateVisual();
+			}
+			finally {
+				this.flagManager.Set(Flags.IsLayingOut, false);
+			}
+			if (this.scrollBarManager != null)
+				this.scrollBarManager.UpdateScrollBars();
+			this.RaiseTextAreaLayoutEvent(new TextViewTextAreaLayoutEventArgs(this, previousLines));
+		}
+
+		private void OnScrollableCanvasSizeChanged(object sender, SizeChangedEventArgs e) {
+			if (this.SyntaxEditor.IsWordWrapEnabled && (e.PreviousSize.Width != e.NewSize.Width))
+				this.InvalidateWordWrap();
+			this.InvalidateArrange();
+		}
+
+		#endregion
+
+		#region Focus and selection events
+
+		internal void OnSelectionChanged() {
+			if (this.caret != null)
+				this.caret.Show();
+			if (this.scrollToCaretOnSelectionChange && (this.viewLines.Count > 0))
+				this.ScrollToCaret();
+			this.InvalidateCaret();
+			if (this.selectionEventArgs == null)
+				this.selectionEventArgs = new EditorViewSelectionEventArgs(this);
+			this.RaiseEvent(new EditorViewSelectionEventArgs(this) { RoutedEvent = SelectionChangedEvent, Source = this });
+		}
+
+		private static void OnSelectionChangedEvent(object sender, EditorViewSelectionEventArgs e) {
+			// The event bubbles on to the editor; the view has nothing more to do
+		}
+
+		private static void OnMouseHoverEvent(object sender, MouseEventArgs e) {
+			EditorView view = sender as EditorView;
+			if (view != null)
+				view.OnMouseHover(e);
+		}
+
+		private static void OnRequestBringIntoView(object sender, RequestBringIntoViewEventArgs e) {
+			// The view scrolls itself; its parents are not asked to scroll
+			if (sender is EditorView)
+				e.Handled = true;
+		}
+
+		public void Activate() {
+			this.SyntaxEditor.ActivateView(this);
+		}
+
+		private void OnFocusGained() {
+			this.flagManager.Set(Flags.HasFocus, true);
+			this.Activate();
+			if (this.caret != null)
+				this.caret.Show();
+		}
+
+		private void OnFocusLost() {
+			this.flagManager.Set(Flags.HasFocus, false);
+			if (this.caret != null)
+				this.caret.Hide();
+			this.SetMouseSelectionState(SelectionState.None);
+			this.InvalidateCaret();
+		}
+
+		#endregion
+
+		#region Mouse and text input
+
+		private bool IsMouseOverTextArea(MouseEventArgs e) {
+			if (this.scrollableCanvas == null)
+				return false;
+			Point location = e.GetPosition(this.scrollableCanvas);
+			return (location.X >= 0) && (location.Y >= 0) && (location.X < this.scrollableCanvas.ActualWidth) && (location.Y < this.scrollableCanvas.ActualHeight);
+		}
+
+		private TextPosition LocationToPositionInternal(Point location, LocationToPositionAlgorithm algorithm, bool forceVirtualSpace) {
+			IEditorViewLine line = this.GetViewLine(location.Y, algorithm);
+			if (line == null)
+				return TextPosition.Empty;
+			return line.LocationToPosition(location.X, algorithm, forceVirtualSpace || (algorithm == LocationToPositionAlgorithm.Block));
+		}
+
+		private void SetMouseSelectionState(SelectionState state) {
+			this.mouseSelectionState = state;
+			if (state == SelectionState.None) {
+				if (this.IsMouseCaptured)
+					this.ReleaseMouseCapture();
+			}
+		}
+
+		private void UpdateSelectionState(SelectionState state) {
+			this.mouseSelectionState = state;
+			if ((state != SelectionState.None) && !this.IsMouseCaptured)
+				this.CaptureMouse();
+		}
+
+		private void ProcessOnMouseLeftButtonDown(MouseButtonEventArgs e) {
+			this.StartMouseSelection(e);
+		}
+
+		private void ProcessOnMouseMove(MouseEventArgs e) {
+			this.lastMouseEventArgs = e;
+			if ((this.mouseSelectionState == SelectionState.None) || (e.LeftButton != MouseButtonState.Pressed))
+				return;
+			bool block = (this.mouseSelectionState == SelectionState.SelectingBlockCharacters) || (this.mouseSelectionState == SelectionState.SelectingBlockWords);
+			TextPosition position = this.LocationToPosition(e.GetPosition(this.layerStack), block ? LocationToPositionAlgorithm.Block : LocationToPositionAlgorithm.BestFit);
+			if (position == TextPosition.Empty)
+				return;
+			switch (this.mouseSelectionState) {
+				case SelectionState.SelectingContinuousStreamWords:
+				case SelectionState.SelectingBlockWords: {
+						TextRange anchorWord = this.CurrentSnapshot.GetWordTextRange(this.mouseSelectionData.AnchorWordOffset);
+						TextRange word = this.CurrentSnapshot.GetWordTextRange(this.PositionToOffset(position));
+						SelectionModes mode = block ? SelectionModes.Block : SelectionModes.ContinuousStream;
+						if (word.StartOffset < anchorWord.StartOffset)
+							this.selection.SelectRange(new TextRange(anchorWord.EndOffset, word.StartOffset), mode);
+						else
+							this.selection.SelectRange(new TextRange(anchorWord.StartOffset, word.EndOffset), mode);
+						break;
+					}
+				default:
+					this.selection.SelectRange(this.selection.StartPosition, position, block ? SelectionModes.Block : SelectionModes.ContinuousStream);
+					break;
+			}
+		}
+
+		private void ProcessOnMouseWheel(MouseWheelEventArgs e) {
+			this.ScrollVerticallyByLine(-Math.Sign(e.Delta) * 3);
+			e.Handled = true;
+		}
+
+		private void OnMouseUpGeneric(MouseButtonEventArgs e) {
+			if (e.ChangedButton == MouseButton.Left)
+				this.SetMouseSelectionState(SelectionState.None);
+		}
+
+		private void ProcessOnTextInput(TextCompositionEventArgs e) {
+			if (string.IsNullOrEmpty(e.Text) || (e.Text == "\b") || (e.Text == "\u001b") || char.IsControl(e.Text[0]) && (e.Text != "\t"))
+				return;
+			this.ExecuteEditAction(new EditActions.TypingAction(e.Text, this.SyntaxEditor.IsOverwriteModeActive));
+			e.Handled = true;
+		}
+
+		private void MouseHoverTimerStart(MouseEventArgs e) {
+			this.lastMouseEventArgs = e;
+			if (this.hoverTimer == null)
+				this.hoverTimer = new UniversalTimer(this.OnHoverTimerTick, MouseHoverDelay);
+			this.hoverTimer.Start(MouseHoverDelay);
+		}
+
+		private void MouseHoverTimerRestart(MouseEventArgs e) {
+			this.MouseHoverTimerStart(e);
+		}
+
+		private void MouseHoverTimerStop() {
+			if (this.hoverTimer != null)
+				this.hoverTimer.Stop();
+		}
+
+		private void OnHoverTimerTick(UniversalTimer timer) {
+			if ((this.lastMouseEventArgs != null) && this.IsMouseOver)
+				this.RaiseEvent(new MouseEventArgs(Mouse.PrimaryDevice, Environment.TickCount) { RoutedEvent = MouseHoverEvent, Source = this });
+		}
+
+		#endregion
+
+		/// <summary>
+		/// Draws the selection and the caret over the text.
+		/// </summary>
+		private class SelectionLayer : FrameworkElement, ITextViewLayer {
+			private EditorView view;
+
+			public SelectionLayer(EditorView view) {
+				this.view = view;
+				this.IsHitTestVisible = false;
+			}
+
+			public string Key {
+				get { return "Selection"; }
+			}
+
+			public FrameworkElement VisualElement {
+				get { return this; }
+			}
+
+			protected override void OnRender(DrawingContext drawingContext) {
+				IEditorViewSelection selection = this.view.selection;
+				if (selection == null)
+					return;
+				Brush selectionBrush = new SolidColorBrush(Color.FromArgb(0x60, SystemColors.HighlightColor.R, SystemColors.HighlightColor.G, SystemColors.HighlightColor.B));
+				if (!selection.IsZeroLength) {
+					TextPositionRange positionRange = selection.PositionRange.NormalizedTextPositionRange;
+					foreach (IEditorViewLine line in this.view.viewLines) {
+						if ((line.EndPosition < positionRange.StartPosition) || (line.StartPosition > positionRange.EndPosition))
+							continue;
+						IList<TextBounds> bounds;
+						if (selection.Mode == SelectionModes.Block) {
+							TextPosition start = line.LocationToPosition(Math.Min(this.view.GetCharacterBounds(positionRange.StartPosition).Left, this.view.GetCharacterBounds(positionRange.EndPosition).Left), LocationToPositionAlgorithm.Block, true);
+							TextPosition end = line.LocationToPosition(Math.Max(this.view.GetCharacterBounds(positionRange.StartPosition).Left, this.view.GetCharacterBounds(positionRange.EndPosition).Left), LocationToPositionAlgorithm.Block, true);
+							bounds = line.GetTextBounds(new TextPositionRange(start, end));
+						}
+						else {
+							TextPosition start = (positionRange.StartPosition > line.StartPosition ? positionRange.StartPosition : line.StartPosition);
+							TextPosition end = (positionRange.EndPosition < line.EndPosition ? positionRange.EndPosition : line.EndPosition);
+							bounds = line.GetTextBounds(new TextPositionRange(start, end));
+						}
+						foreach (TextBounds textBounds in bounds)
+							drawingContext.DrawRectangle(selectionBrush, null, textBounds.Rect);
+					}
+				}
+				EditorViewCaret caret = this.view.caret;
+				if ((caret != null) && caret.IsVisible && this.view.HasFocus) {
+					IEditorViewLine caretLine = this.view.GetViewLine(selection.EndPosition);
+					if ((caretLine != null) && (caretLine.Visibility != TextViewLineVisibility.NoneVisible)) {
+						TextBounds caretBounds = caretLine.GetCharacterBounds(selection.EndPosition);
+						if (!caretBounds.Rect.IsEmpty) {
+							bool overwrite = this.view.SyntaxEditor.IsOverwriteModeActive;
+							double width = (overwrite ? Math.Max(2, caretBounds.Width) : Math.Max(1, caret.InsertWidth));
+							drawingContext.DrawRectangle(this.view.SyntaxEditor.Foreground, null, new Rect(caretBounds.Left, caretBounds.Top, width, caretBounds.Height));
+						}
+					}
+				}
+			}
+		}
+	}
+}
