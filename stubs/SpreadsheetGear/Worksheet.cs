@@ -328,7 +328,7 @@ namespace SpreadsheetGear
         // Reads one format property over an area: true with the value when all cells agree.
         internal bool Uniform<T>(Area a, string key, Func<Fmt, T> get, out T value)
         {
-            string cacheKey = a.Size > SmallArea ? key + a.R1 + "," + a.C1 + "," + a.R2 + "," + a.C2 : null;
+            string cacheKey = a.Size > 64 ? key + a.R1 + "," + a.C1 + "," + a.R2 + "," + a.C2 : null;
             object cached;
             if (cacheKey != null && m_readCache.TryGetValue(cacheKey, out cached))
             {
@@ -642,7 +642,8 @@ namespace SpreadsheetGear
                 if (!Area.HasValue)
                     return "=#REF!";
                 Area a = Area.Value;
-                return "=" + m_sheet.Name + "!" + Formulas.Address(a, true, true, ReferenceStyle.A1, null);
+                string sheet = m_sheet.Name.All(char.IsLetterOrDigit) ? m_sheet.Name : "'" + m_sheet.Name + "'";
+                return "=" + sheet + "!" + Formulas.Address(a, true, true, ReferenceStyle.A1, null);
             }
             set
             {
