@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using QuaneniaSoftware.Text.Lexing;
 
 namespace QuaneniaSoftware.Text.Parsing.LLParser.Debugging {
 
