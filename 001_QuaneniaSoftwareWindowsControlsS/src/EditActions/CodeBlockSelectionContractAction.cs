@@ -13,6 +13,8 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.EditActions
         /// <param name="view">The <see cref="IEditorView"/> on which to perform the action.</param>
         public override void Execute(IEditorView view)
         {
+            if (view == null) throw new System.ArgumentNullException("view");
+            BracketHelper.ContractBlockSelection(view);
         }
     }
 }

@@ -13,6 +13,10 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.EditActions
 		/// <param name="view">The <see cref="IEditorView"/> to perform the action on.</param>
 		/// <exception cref="ArgumentNullException"><paramref name="view"/> is <see langword="null"/>.</exception>
 		public override void Execute(IEditorView view) {
+			if (view == null) throw new ArgumentNullException("view");
+			int offset = QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation.BracketHelper.GetMatchingBracketCaretOffset(view);
+			if (offset != -1)
+				view.Selection.StartOffset = offset;
 		}
 	}
 }

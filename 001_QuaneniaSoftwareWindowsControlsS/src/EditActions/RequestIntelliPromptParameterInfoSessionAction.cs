@@ -11,6 +11,17 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.EditActions {
 		/// </summary>
 		/// <param name="view">The context view.</param>
 		public override void Execute(IEditorView view) {
+			if (view == null) throw new System.ArgumentNullException("view");
+
+			// A language is required
+			if (view.SyntaxEditor.Document.Language == null) return;
+
+			view.Activate();
+			foreach (QuaneniaSoftware.Windows.Controls.SyntaxEditor.IntelliPrompt.IParameterInfoProvider provider in view.SyntaxEditor.GetServices<QuaneniaSoftware.Windows.Controls.SyntaxEditor.IntelliPrompt.IParameterInfoProvider>(true)) {
+				// Stop at the first provider that opens a session
+				if (provider.RequestSession(view))
+					return;
+			}
 		}
 		
 	}

@@ -12,6 +12,10 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.EditActions {
 		/// </summary>
 		/// <param name="view">The <see cref="IEditorView"/> instance to execute within.</param>
 		public override void Execute(IEditorView view) {
+			if (view == null) throw new System.ArgumentNullException("view");
+			int offset = BracketHelper.GetMatchingBracketCaretOffset(view);
+			if (offset != -1)
+				view.Selection.EndOffset = offset;
 		}
 	}
 }
