@@ -7,7 +7,9 @@ namespace QuaneniaSoftware.Text.Implementation {
 	/// <summary>Collects text operations against a snapshot and applies them to its document.</summary>
 	public class TextChange : ITextChange {
 
-		private readonly TextSnapshot snapshot;
+		// Held weakly once applied, so the undo history and version chain keep only the operations' texts
+		private TextSnapshot snapshot;
+		private WeakReference<TextSnapshot> appliedSnapshot;
 		private readonly List<ITextChangeOperation> operations = new List<ITextChangeOperation>();
 		private int lengthDelta;
 		private int lastTextReplacementOperationIndex = -1;
@@ -21,7 +23,12 @@ namespace QuaneniaSoftware.Text.Implementation {
 
 		/// <inheritdoc/>
 		public ITextSnapshot Snapshot {
-			get { return snapshot; }
+			get {
+				TextSnapshot target = snapshot;
+				if ((target == null) && (appliedSnapshot != null))
+					appliedSnapshot.TryGetTarget(out target);
+				return target;
+			}
 		}
 
 		/// <inheritdoc/>
@@ -84,8 +91,7 @@ namespace QuaneniaSoftware.Text.Implementation {
 		public bool Apply() {
 			if (isApplied)
 				return false;
-			isApplied = snapshot.TextDocument.ApplyTextChange(this, true);
-			return isApplied;
+			return this.Apply(true);
 		}
 
 		/// <summary>Adds an operation whose offsets are already resolved (undo and redo).</summary>
@@ -99,7 +105,15 @@ namespace QuaneniaSoftware.Text.Implementation {
 
 		/// <summary>Applies the change without recording it in the undo history.</summary>
 		internal bool ApplyWithoutUndo() {
-			isApplied = snapshot.TextDocument.ApplyTextChange(this, false);
+			return this.Apply(false);
+		}
+
+		private bool Apply(bool recordUndo) {
+			isApplied = snapshot.TextDocument.ApplyTextChange(this, recordUndo);
+			if (isApplied) {
+				appliedSnapshot = new WeakReference<TextSnapshot>(snapshot);
+				snapshot = null;
+			}
 			return isApplied;
 		}
 	}
