@@ -57,10 +57,5 @@ namespace SpreadsheetGear.Drawing
         {
             return m_argb;
         }
-
-        public override string ToString()
-        {
-            return m_argb.ToString("X8");
-        }
     }
 }

@@ -22,7 +22,7 @@ namespace SpreadsheetGear.Windows.Forms
             Message = message;
         }
 
-        public string Message { get; private set; }
+        internal string Message { get; private set; }
 
         public bool Handled { get; set; }
     }
