@@ -45,6 +45,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 		private SelectionState mouseSelectionState = SelectionState.None;
 		private SelectionLayer selectionLayer;
 		private UniversalTimer hoverTimer;
+		private IEditorViewSearcher textSearcher;
 
 		#region Properties
 
@@ -598,78 +599,15 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 		#region Searcher
 
 		public ISearchResultSet FindNext(IEditorSearchOptions options) {
-			return this.Search(options, false, false);
+			return new EditorViewSearcher(this).FindNext(options);
 		}
 
 		public ISearchResultSet ReplaceNext(IEditorSearchOptions options) {
-			return this.Search(options, true, false);
+			return new EditorViewSearcher(this).ReplaceNext(options);
 		}
 
 		public ISearchResultSet ReplaceAll(IEditorSearchOptions options) {
-			return this.Search(options, true, true);
-		}
-
-		/// <summary>
-		/// Finds (and replaces) the next match from the selection, or every match, selecting the last one found.
-		/// </summary>
-		private ISearchResultSet Search(IEditorSearchOptions options, bool replace, bool all) {
-			if (options == null)
-				throw new ArgumentNullException("options");
-			QuaneniaSoftware.Text.Searching.Implementation.SearchResultSet resultSet = new QuaneniaSoftware.Text.Searching.Implementation.SearchResultSet();
-			if (string.IsNullOrEmpty(options.FindText))
-				return resultSet;
-			ISearchPatternProvider provider = options.PatternProvider ?? SearchPatternProviders.Normal;
-			string pattern = provider.GetFindPattern(options.FindText);
-			if (options.MatchWholeWord)
-				pattern = @"\b" + pattern + @"\b";
-			System.Text.RegularExpressions.RegexOptions regexOptions = System.Text.RegularExpressions.RegexOptions.Multiline | (options.MatchCase ? System.Text.RegularExpressions.RegexOptions.None : System.Text.RegularExpressions.RegexOptions.IgnoreCase);
-			if (options.SearchUp && !all)
-				regexOptions |= System.Text.RegularExpressions.RegexOptions.RightToLeft;
-			System.Text.RegularExpressions.Regex regex;
-			try {
-				regex = new System.Text.RegularExpressions.Regex(pattern, regexOptions);
-			}
-			catch (ArgumentException ex) {
-				throw new QuaneniaSoftware.Text.RegularExpressions.InvalidRegexPatternException(ex.Message, pattern, ex);
-			}
-			string replacePattern = provider.GetReplacePattern(options.ReplaceText ?? string.Empty);
-			string text = this.CurrentSnapshot.Text;
-
-			if (all) {
-				foreach (System.Text.RegularExpressions.Match match in regex.Matches(text))
-					resultSet.Results.Add(new QuaneniaSoftware.Text.Searching.Implementation.SearchResult(new TextRange(match.Index, match.Index + match.Length), new TextRange(match.Index, match.Index + match.Length), match.Result(replacePattern)));
-				if (replace && (resultSet.Results.Count > 0)) {
-					ITextChange change = this.CurrentSnapshot.CreateTextChange(TextChangeTypes.TextReplacement, new EditorViewTextChangeOptions(this) { CheckReadOnly = true });
-					for (int index = resultSet.Results.Count - 1; index >= 0; index--)
-						change.ReplaceText(resultSet.Results[index].ReplaceRange, resultSet.Results[index].ReplaceText);
-					change.Apply();
-				}
-				return resultSet;
-			}
-
-			TextRange selectionRange = this.selection.TextRange.NormalizedTextRange;
-			if (replace && !selectionRange.IsZeroLength) {
-				// Replace the selection when it is a match
-				System.Text.RegularExpressions.Match selected = regex.Match(this.CurrentSnapshot.GetSubstring(selectionRange));
-				if (selected.Success && (selected.Index == 0) && (selected.Length == selectionRange.Length)) {
-					string replacement = selected.Result(replacePattern);
-					this.ReplaceSelectedText(TextChangeTypes.TextReplacement, replacement, new EditorViewTextChangeOptions(this) { CheckReadOnly = true });
-					selectionRange = new TextRange(selectionRange.StartOffset + replacement.Length);
-					text = this.CurrentSnapshot.Text;
-				}
-			}
-			int start = (options.SearchUp ? selectionRange.StartOffset : selectionRange.EndOffset);
-			System.Text.RegularExpressions.Match next = regex.Match(text, Math.Min(start, text.Length));
-			if (!next.Success || (next.Length == 0 && next.Index == start)) {
-				next = (options.SearchUp ? regex.Match(text, text.Length) : regex.Match(text, 0));
-				resultSet.PassedDocumentEnd = true;
-			}
-			if (next.Success) {
-				TextRange found = new TextRange(next.Index, next.Index + next.Length);
-				resultSet.Results.Add(new QuaneniaSoftware.Text.Searching.Implementation.SearchResult(found, found, next.Result(replacePattern)));
-				this.selection.SelectRange(found, SelectionModes.ContinuousStream);
-			}
-			return resultSet;
+			return new EditorViewSearcher(this).ReplaceAll(options);
 		}
 
 		#endregion

@@ -16,6 +16,14 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.IntelliPrompt.Implement
 		internal string regexText;
 
 		/// <summary>
+		/// Gets or sets the regular expression generated for the last matched text.
+		/// </summary>
+		protected Regex Regex {
+			get { return this.regex; }
+			set { this.regex = value; }
+		}
+
+		/// <summary>
 		/// Returns the text ranges that should be highlighted in the display text of the specified completion item.
 		/// </summary>
 		/// <param name="session">The <see cref="ICompletionSession"/> instance that is filtering the items.</param>

@@ -5,35 +5,36 @@ namespace QuaneniaSoftware.Text.Tagging.Implementation {
 
 	/// <summary>
 	/// Merges the tags of type <typeparamref name="T"/> of a document's taggers: those stored in the document's
-	/// properties and the one its language's <see cref="ITaggerProvider"/> creates.
+	/// properties and the one its language provides as a service.
 	/// </summary>
 	public class TagAggregator<T> : ITagAggregator<T>, IDisposable {
 
-		private ICodeDocument document;
+		private readonly ICodeDocument document;
 		private readonly List<ITagger<T>> taggers = new List<ITagger<T>>();
-		private ITagger<T> languageTagger;
-		private ISyntaxLanguage language;
 
 		/// <summary>Occurs when tags within a range have changed in any tagger.</summary>
 		public event EventHandler<TagsChangedEventArgs> TagsChanged;
+
+		/// <summary>Initializes a new instance of the <c>TagAggregator</c> class for a document that <see cref="Document"/> supplies.</summary>
+		protected TagAggregator() {}
 
 		/// <summary>Initializes a new instance of the <c>TagAggregator</c> class.</summary>
 		public TagAggregator(ICodeDocument document) {
 			if (document == null)
 				throw new ArgumentNullException("document");
 			this.document = document;
-			document.LanguageChanged += this.OnLanguageChanged;
 		}
 
-		/// <summary>Stops listening to the document and its taggers.</summary>
+		/// <summary>Stops listening to the taggers.</summary>
 		public void Dispose() {
-			if (document == null)
-				return;
-			document.LanguageChanged -= this.OnLanguageChanged;
 			foreach (ITagger<T> tagger in taggers)
 				tagger.TagsChanged -= this.OnTaggerTagsChanged;
 			taggers.Clear();
-			document = null;
+		}
+
+		/// <summary>Gets the document whose taggers are merged, or <c>null</c>.</summary>
+		protected virtual ICodeDocument Document {
+			get { return document; }
 		}
 
 		/// <summary>Returns the tags of all taggers that overlap the ranges, ordered by start offset.</summary>
@@ -58,12 +59,6 @@ namespace QuaneniaSoftware.Text.Tagging.Implementation {
 			return result;
 		}
 
-		private void OnLanguageChanged(object sender, SyntaxLanguageChangedEventArgs e) {
-			this.UpdateTaggers();
-			if (document != null)
-				this.OnTaggerTagsChanged(this, new TagsChangedEventArgs(document.CurrentSnapshot.SnapshotRange));
-		}
-
 		private void OnTaggerTagsChanged(object sender, TagsChangedEventArgs e) {
 			EventHandler<TagsChangedEventArgs> handler = this.TagsChanged;
 			if (handler != null)
@@ -72,20 +67,18 @@ namespace QuaneniaSoftware.Text.Tagging.Implementation {
 
 		private List<ITagger<T>> UpdateTaggers() {
 			List<ITagger<T>> current = new List<ITagger<T>>();
-			if (document == null)
-				return current;
-
-			if (document.Language != language) {
-				language = document.Language;
-				ITaggerProvider provider = (language != null ? language.GetService<ITaggerProvider>() : null);
-				languageTagger = (provider != null ? provider.GetTagger<T>(document) : null);
-			}
-			if (languageTagger != null)
-				current.Add(languageTagger);
-			foreach (object value in document.Properties.Values) {
-				ITagger<T> tagger = value as ITagger<T>;
-				if ((tagger != null) && (!current.Contains(tagger)))
-					current.Add(tagger);
+			ICodeDocument codeDocument = this.Document;
+			if (codeDocument != null) {
+				if (codeDocument.Language != null) {
+					ITagger<T> languageTagger = codeDocument.Language.GetService<ITagger<T>>();
+					if (languageTagger != null)
+						current.Add(languageTagger);
+				}
+				foreach (object value in codeDocument.Properties.Values) {
+					ITagger<T> tagger = value as ITagger<T>;
+					if ((tagger != null) && (!current.Contains(tagger)))
+						current.Add(tagger);
+				}
 			}
 
 			foreach (ITagger<T> tagger in taggers) {

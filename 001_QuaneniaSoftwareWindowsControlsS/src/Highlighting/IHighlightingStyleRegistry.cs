@@ -1,0 +1,21 @@
+using QuaneniaSoftware.Text;
+
+namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Highlighting {
+
+	/// <summary>
+	/// Maps classification types to the highlighting styles that display them.
+	/// </summary>
+	public interface IHighlightingStyleRegistry {
+
+		/// <summary>Gets the style registered for the classification type, or <c>null</c>.</summary>
+		IHighlightingStyle this[IClassificationType classificationType] { get; }
+
+		/// <summary>Registers a style for a classification type, replacing any previous one.</summary>
+		void Register(IClassificationType classificationType, IHighlightingStyle style);
+
+		/// <summary>Removes the style registered for a classification type.</summary>
+		bool Unregister(IClassificationType classificationType);
+
+	}
+
+}
