@@ -15,7 +15,6 @@ namespace QuaneniaSoftware.Text.Tests {
 			language.RegisterService<ILineCommenter>(new LineCommenter("//"));
 			CodeDocument document = new CodeDocument("  a\n    b\n\nc");
 			document.Language = language;
-			Assert.Null(document.Language.GetTextFormatter());
 
 			ILineCommenter commenter = ((IServiceLocator)document.Language).GetService<ILineCommenter>();
 			// The range ends at the start of the last line, which is left out
@@ -24,6 +23,12 @@ namespace QuaneniaSoftware.Text.Tests {
 			Assert.True(commenter.Uncomment(document.CurrentSnapshot.SnapshotRange, null));
 			Assert.Equal("  a\n    b\n\nc", document.CurrentSnapshot.Text);
 			Assert.False(commenter.Uncomment(document.CurrentSnapshot.SnapshotRange, null));
+
+			// The plain formatter trims the trailing whitespace of the touched lines
+			language.RegisterService<ITextFormatter>(new TextFormatter());
+			document.SetText("a \nb\t\nc  ");
+			document.Language.GetTextFormatter().Format(new TextSnapshotRange(document.CurrentSnapshot, 3, 5));
+			Assert.Equal("a \nb\nc  ", document.CurrentSnapshot.Text);
 		}
 
 		[Fact]
