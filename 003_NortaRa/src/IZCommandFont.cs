@@ -194,12 +194,11 @@ namespace NortaRa
                                 AddObject(IZCommandCriteria.FontUnderline, rangeI[(int)i, (int)j].Row, rangeI[(int)i, (int)j].Column, fontInner.Underline);
                             }
                         }
-
-                        SetDisplayText(IZResourceManager.GetString("JalvoNix.CommandFontUnderline"));
                     }
 
                     // Writes only Single or None.
                     m_range.Font.Underline = m_data.m_fUnderline == true ? UnderlineStyle.Single : UnderlineStyle.None;
+                    SetDisplayText(IZResourceManager.GetString("JalvoNix.CommandFontUnderline"));
                 }
 
                 if (m_data.m_fStrikeThroughChanged)

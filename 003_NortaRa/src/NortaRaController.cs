@@ -129,7 +129,7 @@ namespace NortaRa
 				m_frmGrid = new NortaRaForm(this);
 
 				// TouchMode handling for increasing toolbar/menubar size:
-				if (GetSystemMetrics(11) > 48)
+				if (Environment.OSVersion.Platform == PlatformID.Win32NT && GetSystemMetrics(11) > 48)
 				{ // A large system icon width calls for larger toolbar and menubar images.
 					m_frmGrid.menuMain.ImageScalingSize = new Size(48, 48);
 					m_frmGrid.toolstripMain.ImageScalingSize = new Size(48, 48);
@@ -183,8 +183,8 @@ namespace NortaRa
 			{
 				m_view.GetLock();
 				// UsedRange bottom and right values are 1-based (see the helpers below). The row
-				// limit is compared with > 65536, and the column limit with > 255.
-				fHasTooMany = this.GetBottomMostUsedRow() > 65536 || this.GetRightMostUsedColumn() > 255;
+				// limit is compared with > 65536, and the column limit with > 256.
+				fHasTooMany = this.GetBottomMostUsedRow() > 65536 || this.GetRightMostUsedColumn() > 256;
 			}
 			catch (Exception e)
 			{
@@ -337,9 +337,8 @@ namespace NortaRa
 				// Set the Workbook.FullName to _strFileName
 				m_view.ActiveWorkbook.FullName = _strFileName;
 
-				// String switch matching is ordinal and case-sensitive. ".XLSX" therefore falls
-				// through to Save(), which keeps the workbook's current format.
-				switch (strExtension)
+				// Matched in lower case, so ".XLSX" saves as .xlsx too.
+				switch (strExtension.ToLowerInvariant())
 				{
 					case ".xlsx":
 						m_view.ActiveWorkbook.SaveAs(m_view.ActiveWorkbook.FullName, SpreadsheetGear.FileFormat.OpenXMLWorkbook);
@@ -654,8 +653,8 @@ namespace NortaRa
 					// This colors the header row only.
 					m_sheet.Cells[m_nRow1 - 1, m_nClm1 - 1, m_nRow1 - 1, m_nClm2 - 1].Interior.Color = (SpreadsheetGear.Drawing.Color)System.Drawing.Color.FromArgb(0x99, 0xcc, 0xff);
 
-					// Decrement m_nClm1 for the case below that doesn't subtract the leftmost frame column count:
-					m_nClm1--;
+					// Decrement m_nClm1 by the left frame column count, so that cell (row, clm) indexes m_range as in the named range case above:
+					m_nClm1 -= m_cnFrameClmsLeft;
 
 					// Set the range's edge borders:
 					IBorder border = m_range.Borders[BordersIndex.EdgeRight];
@@ -1266,9 +1265,11 @@ namespace NortaRa
 			try
 			{
 				m_view.GetLock();
-				// Deleting the sheet leaves m_sheet referring to the deleted worksheet until
-				// another sheet is assigned.
+				// Deleting the sheet moves m_sheet on to the first remaining (or a new) worksheet.
 				m_sheet.Delete();
+				m_sheet = m_view.ActiveWorkbook.Worksheets[0];
+				if (m_sheet == null)
+					m_sheet = m_view.ActiveWorkbook.Worksheets.Add();
 			}
 			catch(Exception e)
 			{
