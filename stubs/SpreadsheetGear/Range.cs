@@ -377,8 +377,9 @@ namespace SpreadsheetGear
             for (int i = lo; i <= hi; i++)
             {
                 double size;
-                Sheet.GetLine(rows, i, true).Size = sizes.TryGetValue(i, out size) ? size
-                    : rows ? Sheet.Default.FontSize * 1.275 : double.NaN;
+                Line line = Sheet.GetLine(rows, i, sizes.ContainsKey(i) || rows);
+                if (line != null)
+                    line.Size = sizes.TryGetValue(i, out size) ? size : rows ? Sheet.Default.FontSize * 1.275 : double.NaN;
             }
             Sheet.Touch();
         }
