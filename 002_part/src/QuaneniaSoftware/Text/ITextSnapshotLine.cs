@@ -5,12 +5,6 @@ namespace QuaneniaSoftware.Text {
 	/// <summary>A line of an <see cref="ITextSnapshot"/>.</summary>
 	public interface ITextSnapshotLine {
 
-		/// <summary>Gets the snapshot.</summary>
-		ITextSnapshot Snapshot { get; }
-
-		/// <summary>Gets the zero-based line index.</summary>
-		int Index { get; }
-
 		/// <summary>Gets the offset of the line's first character.</summary>
 		int StartOffset { get; }
 

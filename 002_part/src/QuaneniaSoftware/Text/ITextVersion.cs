@@ -22,9 +22,6 @@ namespace QuaneniaSoftware.Text {
 		/// <summary>Gets the document.</summary>
 		ITextDocument Document { get; }
 
-		/// <summary>Gets how the range is tracked.</summary>
-		TextRangeTrackingModes TrackingModes { get; }
-
 		/// <summary>Returns the range as it stands in <paramref name="snapshot"/> (<see cref="TextSnapshotRange.Deleted"/> when lost).</summary>
 		TextSnapshotRange Translate(ITextSnapshot snapshot);
 	}

@@ -43,8 +43,6 @@ namespace QuaneniaSoftware.Text {
 	public enum IndentMode {
 		/// <summary>No indent.</summary>
 		None,
-		/// <summary>The indent of the previous line is kept.</summary>
-		Block,
 		/// <summary>The language's indent provider decides.</summary>
 		Smart
 	}

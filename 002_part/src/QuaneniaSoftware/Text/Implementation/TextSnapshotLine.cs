@@ -8,21 +8,11 @@ namespace QuaneniaSoftware.Text.Implementation {
 	internal class TextSnapshotLine : ITextSnapshotLine {
 
 		private readonly TextSnapshot snapshot;
-		private readonly int index;
 		private readonly TextRange textRange;
 
-		internal TextSnapshotLine(TextSnapshot snapshot, int index, TextRange textRange) {
+		internal TextSnapshotLine(TextSnapshot snapshot, TextRange textRange) {
 			this.snapshot = snapshot;
-			this.index = index;
 			this.textRange = textRange;
-		}
-
-		public ITextSnapshot Snapshot {
-			get { return snapshot; }
-		}
-
-		public int Index {
-			get { return index; }
 		}
 
 		public int StartOffset {
@@ -92,7 +82,7 @@ namespace QuaneniaSoftware.Text.Implementation {
 		}
 
 		public ITextSnapshotLine this[int index] {
-			get { return new TextSnapshotLine(snapshot, index, this.GetLineTextRange(index)); }
+			get { return new TextSnapshotLine(snapshot, this.GetLineTextRange(index)); }
 		}
 
 		public TextRange GetLineTextRange(int index) {

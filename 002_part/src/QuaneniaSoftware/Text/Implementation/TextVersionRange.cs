@@ -21,10 +21,6 @@ namespace QuaneniaSoftware.Text.Implementation {
 			get { return version.Document; }
 		}
 
-		public TextRangeTrackingModes TrackingModes {
-			get { return trackingModes; }
-		}
-
 		public TextSnapshotRange Translate(ITextSnapshot snapshot) {
 			ITextVersion target = snapshot.Version;
 			TextRange range;
