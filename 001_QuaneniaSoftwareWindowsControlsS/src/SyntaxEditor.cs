@@ -61,6 +61,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor {
 
 		public SyntaxEditor() {
 			this.macroRecording = new MacroRecording(this);
+			this.services.Add(new EditorKeyBindings());
 			this.Document = new EditorDocument();
 			this.CanCutCopyDragWithHtml = true;
 			this.CanCutCopyDragWithRtf = true;
