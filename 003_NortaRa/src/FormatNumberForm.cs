@@ -241,17 +241,17 @@ namespace NortaRa
           AddFormat(IZFormatManager.GetFormatString(IZFormatStrings.Nummer000));
           AddFormat(IZFormatManager.GetFormatString(IZFormatStrings.Nummer0000));
           AddFormat("0");
-          AddFormat("0,00");
-          AddFormat("#.##0");
-          AddFormat("#.##0,00");
+          AddFormat("0.00");
+          AddFormat("#,##0");
+          AddFormat("#,##0.00");
           AddFormat("# ?:?");
           AddFormat("# ??:??");
-          AddFormat("_(#.##0_);(#.##0)");
-          AddFormat("_(#.##0_);[Red](#.##0)");
-          AddFormat("_(#.##0,00_);(#.##0,00)");
-          AddFormat("_(#.##0,00_);[Red](#.##0,00)");
-          AddFormat("_(* #.##0_);_(* (#.##0);_(* \"-\"_);_(@_)");
-          AddFormat("_(* #.##0,00_);_(* (#.##0,00);_(* \" - \"??_);_(@_)");
+          AddFormat("_(#,##0_);(#,##0)");
+          AddFormat("_(#,##0_);[Red](#,##0)");
+          AddFormat("_(#,##0.00_);(#,##0.00)");
+          AddFormat("_(#,##0.00_);[Red](#,##0.00)");
+          AddFormat("_(* #,##0_);_(* (#,##0);_(* \"-\"_);_(@_)");
+          AddFormat("_(* #,##0.00_);_(* (#,##0.00);_(* \" - \"??_);_(@_)");
           break;
 
         case 2:  // currency
@@ -260,12 +260,12 @@ namespace NortaRa
           AddFormat(IZFormatManager.GetFormatString(IZFormatStrings.Waehrung0000));
           AddFormat(IZFormatManager.GetFormatString(IZFormatStrings.Waehrung00000));
 
-          AddFormat("€#.##0_);(€#.##0)");
-          AddFormat("€#.##0_);[Red](€#.##0)");
-          AddFormat("€#.##0,00_);(€#.##0,00)");
-          AddFormat("€#.##0,00_);[Red](€#.##0,00)");
-          AddFormat("_(€* #.##0_);_(€* (#.##0);_(€* \" - \"_);_(@_)");
-          AddFormat("_(€* #.##0,00_);_(€* (#.##0,00);_(€* \" - \"??_);_(@_)");
+          AddFormat("€#,##0_);(€#,##0)");
+          AddFormat("€#,##0_);[Red](€#,##0)");
+          AddFormat("€#,##0.00_);(€#,##0.00)");
+          AddFormat("€#,##0.00_);[Red](€#,##0.00)");
+          AddFormat("_(€* #,##0_);_(€* (#,##0);_(€* \" - \"_);_(@_)");
+          AddFormat("_(€* #,##0.00_);_(€* (#,##0.00);_(€* \" - \"??_);_(@_)");
           break;
 
         case 3:  // Date
@@ -315,8 +315,8 @@ namespace NortaRa
           break;
 
         case 7:  // scientific
-          AddFormat("0,00E+00");
-          AddFormat("##0,0E+0");
+          AddFormat("0.00E+00");
+          AddFormat("##0.0E+0");
           break;
 
         case 8:  // text
