@@ -162,6 +162,23 @@ namespace NortaRa.Tests
 		}
 
 		[Fact]
+		public void FontAndAlignmentButtons_ChangeTheSelection()
+		{
+			IWorksheet sheet;
+			NortaRaController ctrllr = Fed(out sheet);
+			foreach (ToolStripItem item in Grid.Form(ctrllr).toolstripFont.Items)
+				if (item.Text == "Bold" || item.Text == "Center")
+					item.PerformClick();
+			Assert.True(sheet.Cells[3, 2].Font.Bold);
+			Assert.Equal(HAlign.Center, sheet.Cells[3, 2].HorizontalAlignment);
+			Assert.Equal("Alignment", ctrllr.CommandManager.UndoDisplayText);
+			Undo(ctrllr);
+			Undo(ctrllr);
+			Assert.False(sheet.Cells[3, 2].Font.Bold);
+			Assert.Equal(HAlign.General, sheet.Cells[3, 2].HorizontalAlignment);
+		}
+
+		[Fact]
 		public void AutoSum_OnOneCell_SumsTheNumbersAboveIt()
 		{
 			IWorksheet sheet;
