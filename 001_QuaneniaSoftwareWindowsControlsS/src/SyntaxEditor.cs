@@ -281,6 +281,17 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor {
 			set { this.SetValue(VisibleWhitespaceForegroundProperty, value); }
 		}
 
+		/// <summary>
+		/// Prints the document, after a print dialog when <paramref name="showDialog"/> is set.
+		/// </summary>
+		public void Print(bool showDialog) {
+			PrintDialog dialog = new PrintDialog();
+			if (showDialog && (dialog.ShowDialog() != true))
+				return;
+			EditorDocumentPaginator paginator = new EditorDocumentPaginator(this, this.document.CurrentSnapshot, new Size(dialog.PrintableAreaWidth, dialog.PrintableAreaHeight));
+			dialog.PrintDocument(paginator, this.printSettings.DocumentTitle ?? string.Empty);
+		}
+
 		public bool IsSelectionModeAllowed(SelectionModes mode) {
 			return ((this.AllowedSelectionModes & mode) == mode);
 		}

@@ -46,6 +46,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 		private SelectionLayer selectionLayer;
 		private UniversalTimer hoverTimer;
 		private IEditorViewSearcher textSearcher;
+		private bool isUpdatingScrollBars;
 
 		#region Properties
 
@@ -136,9 +137,9 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 				if (position == this.firstVisiblePosition)
 					return;
 				this.firstVisiblePosition = position;
+				this.RealizeViewLines();
 				this.InvalidateArrange();
-				if (this.scrollBarManager != null)
-					this.scrollBarManager.UpdateFirstVisiblePosition(position);
+				this.UpdateScrollBars();
 			}
 		}
 
@@ -303,6 +304,24 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 
 		#region Text changes
 
+		/// <summary>
+		/// Sets the scroll bar ranges and positions from the view.
+		/// </summary>
+		private void UpdateScrollBars() {
+			if ((this.scrollBarManager == null) || this.isUpdatingScrollBars || (this.viewLines.Count == 0))
+				return;
+			this.isUpdatingScrollBars = true;
+			try {
+				this.scrollBarManager.UpdateScrollBars();
+				this.scrollBarManager.UpdateScrollRanges(true, true);
+				this.scrollBarManager.UpdateFirstVisiblePosition(this.firstVisiblePosition);
+				this.scrollBarManager.UpdateHorizontalOffset((int)this.firstVisibleX);
+			}
+			finally {
+				this.isUpdatingScrollBars = false;
+			}
+		}
+
 		internal override void INTERNAL_InvalidateTextSnapshot(ITextSnapshot snapshot, ITextChange change) {
 			int anchor = this.PositionToOffset(this.selection.StartPosition);
 			int caretOffset = this.PositionToOffset(this.selection.EndPosition);
@@ -319,17 +338,22 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 				}
 			}
 			base.INTERNAL_InvalidateTextSnapshot(snapshot, change);
-			this.firstVisiblePosition = snapshot.OffsetToPosition(Math.Min(snapshot.Length, firstVisible));
+			this.firstVisiblePosition = snapshot.OffsetToPosition(Math.Max(0, Math.Min(snapshot.Length, firstVisible)));
+			this.RealizeViewLines();
 			if (!retain)
-				((EditorViewSelection)this.selection).SetOffsets(Math.Min(snapshot.Length, anchor), Math.Min(snapshot.Length, caretOffset));
+				((EditorViewSelection)this.selection).SetOffsets(Math.Max(0, Math.Min(snapshot.Length, anchor)), Math.Max(0, Math.Min(snapshot.Length, caretOffset)));
 			this.Invalidate();
 		}
 
+		/// <summary>
+		/// Moves an offset through a text change: offsets after the changed range shift with it, and offsets in
+		/// the replaced text move to the end of the inserted text.
+		/// </summary>
 		private static int TranslateOffset(int offset, ITextChangeRangedOperation operation) {
 			if (offset >= operation.DeletionEndOffset)
 				return offset + operation.LengthDelta;
-			if (offset > operation.StartOffset)
-				return Math.Max(operation.StartOffset, operation.DeletionEndOffset + operation.LengthDelta);
+			if (offset >= operation.StartOffset)
+				return operation.DeletionEndOffset + operation.LengthDelta;
 			return offset;
 		}
 
@@ -384,7 +408,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 			ITextSnapshot snapshot = this.CurrentSnapshot;
 			offset = Math.Max(0, Math.Min(snapshot.Length, offset));
 			foreach (IEditorViewLine line in this.viewLines) {
-				if ((offset >= line.StartOffset) && ((offset < line.EndOffset) || (line.EndOffset == line.StartOffset) || (line.HasHardLineBreak && (offset == line.EndOffset))))
+				if ((offset >= line.StartOffset) && ((offset < line.EndOffset) || ((offset == line.EndOffset) && (line.HasHardLineBreak || line.IsLastLine))))
 					return line;
 			}
 			TextViewLineLayout layout = this.ViewLineLayoutManager.GetLineLayout(this, this.classificationTagAggregator, this.spacerTagAggregator, offset);
@@ -500,11 +524,14 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 			IEditorViewLine target = this.GetViewLine(line, lineDelta, allowVirtualSpace);
 			if ((target == null) || (lineDelta == 0))
 				return position;
-			double x = this.selection.PreferredHorizontalLocation;
-			if (!usePreferredLocation || double.IsNaN(x)) {
-				x = line.GetCharacterBounds(position).Left;
-				if (usePreferredLocation)
-					this.selection.PreferredHorizontalLocation = x;
+			double x;
+			if (usePreferredLocation) {
+				x = this.selection.PreferredHorizontalLocation;
+				this.selection.PreferredHorizontalLocation = x;
+			}
+			else {
+				TextBounds bounds = line.GetCharacterBounds(position);
+				x = (bounds.Rect.IsEmpty ? 0 : bounds.Left);
 			}
 			return target.LocationToPosition(x, LocationToPositionAlgorithm.BestFit, allowVirtualSpace);
 		}
@@ -665,8 +692,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 			finally {
 				this.flagManager.Set(Flags.IsLayingOut, false);
 			}
-			if (this.scrollBarManager != null)
-				this.scrollBarManager.UpdateScrollBars();
+			this.UpdateScrollBars();
 			this.RaiseTextAreaLayoutEvent(new TextViewTextAreaLayoutEventArgs(this, previousLines));
 		}
 

@@ -109,8 +109,16 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 			get { return new TextSnapshotRange(this.view.CurrentSnapshot, this.TextRange.NormalizedTextRange); }
 		}
 
+		/// <summary>
+		/// Gets or sets the location that vertical caret moves keep; unset, it is the caret's location.
+		/// </summary>
 		public double PreferredHorizontalLocation {
-			get { return this.preferredHorizontalLocation; }
+			get {
+				if (!double.IsNaN(this.preferredHorizontalLocation))
+					return this.preferredHorizontalLocation;
+				TextBounds bounds = this.view.GetCharacterBounds(this.endPosition);
+				return (bounds.Rect.IsEmpty ? 0 : bounds.Left);
+			}
 			set { this.preferredHorizontalLocation = value; }
 		}
 
