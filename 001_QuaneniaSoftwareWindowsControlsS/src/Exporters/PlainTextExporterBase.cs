@@ -35,7 +35,6 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Exporters {
 				return null;
 
 			LineTerminator lineTerminator = (this.UseLineTerminatorStructure ? this.LineTerminator : LineTerminator.Newline);
-			IHighlightingStyleRegistry registry = this.GetHighlightingStyleRegistry() ?? AmbientHighlightingStyleRegistry.Instance;
 			ITagger<IClassificationTag> classificationTagger = null;
 			ICodeDocument codeDocument = snapshot.Document as ICodeDocument;
 			if ((this.UseHighlightingStyles) && (codeDocument != null)) {
@@ -43,6 +42,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Exporters {
 				if (codeDocument.Properties.TryGetValue<ITagger<ITokenTag>>(typeof(ITagger<ITokenTag>), out tokenTagger))
 					classificationTagger = tokenTagger as ITagger<IClassificationTag>;
 			}
+			IHighlightingStyleRegistry registry = (classificationTagger != null ? this.GetHighlightingStyleRegistry() ?? AmbientHighlightingStyleRegistry.Instance : null);
 
 			StringBuilder builder = new StringBuilder();
 			bool isFirst = true;

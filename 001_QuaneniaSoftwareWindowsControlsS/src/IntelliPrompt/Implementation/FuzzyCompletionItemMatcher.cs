@@ -41,13 +41,13 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.IntelliPrompt.Implement
 			// Create the regular expression pattern
 			StringBuilder builder = new StringBuilder();
 			if (char.IsLetter(text[0])) {
-				builder.Append("\\A.*?[" + Regex.Escape(char.ToLowerInvariant(text[0]).ToString()) + Regex.Escape(char.ToUpperInvariant(text[0]).ToString()) + "]");
+				builder.Append("\\A.*?([" + Regex.Escape(char.ToLowerInvariant(text[0]).ToString()) + Regex.Escape(char.ToUpperInvariant(text[0]).ToString()) + "])");
 			} else {
-				builder.Append("\\A.*?[" + Regex.Escape(text[0].ToString()) + "]");
+				builder.Append("\\A.*?([" + Regex.Escape(text[0].ToString()) + "])");
 			}
 			for (int index = 1; index < text.Length; index++) {
 				builder.Append(".*?");
-				builder.Append("[" + Regex.Escape(text[index].ToString()) + "]");
+				builder.Append("([" + Regex.Escape(text[index].ToString()) + "])");
 			}
 
 			// Create and return the regular expression

@@ -55,7 +55,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.IntelliPrompt.Implement
 
 			// Highlight any matches
 			Match match = regEx.Match(displayText);
-			if (match.Groups.Count > 1) {
+			if ((match.Success) && (match.Groups.Count > 1)) {
 				List<TextRange> ranges = new List<TextRange>();
 				for (int index = 1; index < match.Groups.Count; index++)
 					ranges.Add(TextRange.FromSpan(match.Groups[index].Index, match.Groups[index].Length));

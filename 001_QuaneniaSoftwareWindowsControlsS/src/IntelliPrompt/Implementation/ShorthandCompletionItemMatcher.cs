@@ -68,7 +68,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.IntelliPrompt.Implement
 			for (int index = 0; index < text.Length; index++) {
 				if (index > 0)
 					builder.Append(".*");
-				builder.Append(".*" + Regex.Escape(text[index].ToString()) + ".*");
+				builder.Append(".*(" + Regex.Escape(text[index].ToString()) + ").*");
 			}
 
 			// Create and return the regular expression

@@ -86,7 +86,7 @@ internal class StartsWithCompletionItemMatcher : RegexCompletionItemMatcherBase
 
 	private static Regex GetRegex(string text, bool ignoreCase)
 	{
-		string pattern = "^" + Regex.Escape(text) + ".*$";
+		string pattern = "^(" + Regex.Escape(text) + ").*$";
 		return new Regex(pattern, RegexOptions.Singleline | (ignoreCase ? RegexOptions.IgnoreCase : RegexOptions.None));
 	}
 }

@@ -481,7 +481,7 @@ namespace QuaneniaSoftware.SyntaxEditor
 			this.MoveTo(offset);
 			if (!this.mNode.IsRoot && this.mNode.IsCollapsed && offset > this.StartOffset)
 				this.mManager.SetCollapsed(this, false);
-			if (offset > this.StartOffset && this.mCurrentIndex < this.mNode.Nodes.Count)
+			if ((offset > this.StartOffset || this.mNode.IsRoot) && this.mCurrentIndex < this.mNode.Nodes.Count)
 				this.SelectNode(this.mCurrentIndex);
 
 			while (!this.mNode.IsRoot)
