@@ -108,7 +108,7 @@ namespace NortaRa
 					if (!cbxFontSize.Focused)
 						cbxFontSize.Text = font.Size.ToString(CultureInfo.CurrentCulture);
 					lblAddress.Text = range[0, 0].GetAddress(false, false, ReferenceStyle.A1, false, null);
-					etfFormula.Text = range[0, 0].Formula;
+					lblFormula.Text = range[0, 0].Formula;
 				}
 			}
 			catch (Exception e)
@@ -591,11 +591,8 @@ namespace NortaRa
 			this.lblAddress = new ToolStripLabel();
 			this.lblAddress.AutoSize = false;
 			this.lblAddress.Width = 60;
-			this.etfFormula = new ToolStripTextBox("etfFormula");
-			this.etfFormula.ReadOnly = true;
-			this.etfFormula.AutoSize = false;
-			this.etfFormula.Width = 500;
-			this.toolstripFormula.Items.AddRange(new ToolStripItem[] { lblAddress, etfFormula });
+			this.lblFormula = new ToolStripLabel();
+			this.toolstripFormula.Items.AddRange(new ToolStripItem[] { lblAddress, new ToolStripSeparator(), lblFormula });
 			this.toolstripFormula.Name = "toolstripFormula";
 			this.toolstripFormula.GripStyle = ToolStripGripStyle.Hidden;
 
@@ -635,7 +632,7 @@ namespace NortaRa
 		private ToolStripComboBox cbxFontName;
 		private ToolStripComboBox cbxFontSize;
 		private ToolStripLabel lblAddress;
-		private ToolStripTextBox etfFormula;
+		private ToolStripLabel lblFormula;
 
 		#endregion
 	}
