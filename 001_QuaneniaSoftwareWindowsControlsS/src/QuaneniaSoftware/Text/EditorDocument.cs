@@ -18,6 +18,7 @@ namespace QuaneniaSoftware.Text {
 	/// </summary>
 	public class EditorDocument : CodeDocument, IEditorDocument {
 		private OutliningManager outliningManager;
+		private OutliningMode outliningMode;
 
 		public EditorDocument() : this(string.Empty) {
 		}
@@ -34,9 +35,15 @@ namespace QuaneniaSoftware.Text {
 		}
 
 		/// <summary>
-		/// Gets or sets the outlining modes the document allows.
+		/// Gets or sets the outlining modes the document allows; the outlining manager starts in this mode.
 		/// </summary>
-		public OutliningMode OutliningMode { get; set; }
+		public OutliningMode OutliningMode {
+			get { return this.outliningMode; }
+			set {
+				this.outliningMode = value;
+				this.outliningManager.ActiveMode = value;
+			}
+		}
 
 		public WhitespaceTrimModes WhitespaceTrimModes { get; set; }
 	}
