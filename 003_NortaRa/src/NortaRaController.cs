@@ -216,7 +216,7 @@ namespace NortaRa
 		}
 
 		// GetRightMostUsedColumn() - A method to get the ending column of the worksheet data that has values in it.  This is needed to check if there
-		//							  are more than 255 columns, which cannot be saved as an .xls file.
+		//							  are more than 256 columns, which cannot be saved as an .xls file.
 		internal int GetRightMostUsedColumn()
 		{
 			// Ending Column of the report
@@ -857,7 +857,7 @@ namespace NortaRa
 			try
 			{
 				// _nClm is 1-based in sheet terms and relative to m_nClm1. After the non-report
-				// SetDataRange, m_nClm1 has been decremented by one.
+				// SetDataRange, m_nClm1 has been decremented by the left frame column count.
 				SpreadsheetGear.IComment commentCurrent = m_range[0, _nClm - m_nClm1].Comment;
 				if(commentCurrent != null)
 				{
