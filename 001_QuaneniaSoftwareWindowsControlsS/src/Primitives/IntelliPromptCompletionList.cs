@@ -38,6 +38,9 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 			this.session = session;
 			SetSession(this, session);
 			this.Focusable = false;
+			Style itemStyle = new Style(typeof(ListBoxItem));
+			itemStyle.Setters.Add(new Setter(UIElement.FocusableProperty, false));
+			this.ItemContainerStyle = itemStyle;
 			this.MaxHeight = 220;
 			this.MinWidth = 160;
 			this.SetValue(ScrollViewer.HorizontalScrollBarVisibilityProperty, ScrollBarVisibility.Disabled);

@@ -45,11 +45,11 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.IntelliPrompt.Implement
 		/// <summary>Inserts the selected item in place of the typed text and closes the session.</summary>
 		public void Commit() {
 			IEditorView view = this.View;
-			if ((view == null) || (selection == null)) {
+			ICompletionItem item = ((list != null) && (list.SelectedItem is ICompletionItem) ? (ICompletionItem)list.SelectedItem : (selection != null ? selection.Item : null));
+			if ((view == null) || (item == null)) {
 				this.Close(true);
 				return;
 			}
-			ICompletionItem item = selection.Item;
 			string text = item.AutoCompletePreText ?? item.Text ?? string.Empty;
 			int caretOffset = view.Selection.EndOffset;
 			int start = Math.Min(this.Offset, caretOffset);
@@ -191,6 +191,8 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.IntelliPrompt.Implement
 				throw new ArgumentNullException("view");
 			if (items.Count == 0)
 				return false;
+			if (this.IsOpen)
+				this.Close(false);
 
 			list = new IntelliPromptCompletionList(this);
 			this.OpenPopup(view, typedTextRange.FirstOffset, list);
