@@ -63,8 +63,6 @@ namespace NortaRa
 			btnBold.Image = LocalizedBitmap("BitmapBold", strLang);
 			btnItalic.Image = LocalizedBitmap("BitmapItalic", strLang);
 			btnUnderline.Image = LocalizedBitmap("BitmapUnderline", strLang);
-			btnUndo.ToolTipText = mnuUndo.Text;
-			btnRedo.ToolTipText = mnuRedo.Text;
 		}
 
 		public void SetColorPickerColors(Color _clrFont, Color _clrBack)
