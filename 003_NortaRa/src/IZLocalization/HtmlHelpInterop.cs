@@ -1,3 +1,4 @@
+// Stand-in for the Windows HTML Help API (hhctrl): there is no HTML Help window here.
 namespace IZLocalization
 {
 	/// <summary>

@@ -1,3 +1,4 @@
+// Stand-in for user32 PostMessage/SendMessage to the native host window: an in-process event instead.
 namespace IZLocalization
 {
 	public delegate void Win32MessageHandler(int hWnd, int msg, int wParam, uint lParam);
