@@ -22,11 +22,21 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.IntelliPrompt.Implement
 		/// <summary>Occurs when the session is closed with notification.</summary>
 		public event EventHandler Closed;
 
-		/// <summary>Closes the open sessions of the view.</summary>
-		public static void CloseAll(IEditorView view) {
+		/// <summary>
+		/// Returns the sessions of the view; they follow the view's layout and close when the view loses the keyboard focus.
+		/// </summary>
+		private static IntelliPromptSessionCollection GetSessions(IEditorView view) {
 			IntelliPromptSessionCollection sessions;
-			if ((view != null) && sessionsByView.TryGetValue(view, out sessions))
-				sessions.CloseAll();
+			if (!sessionsByView.TryGetValue(view, out sessions)) {
+				sessions = new IntelliPromptSessionCollection();
+				sessionsByView.Add(view, sessions);
+				view.TextAreaLayout += delegate { sessions.Reposition(); };
+				view.VisualElement.IsKeyboardFocusWithinChanged += delegate(object sender, DependencyPropertyChangedEventArgs e) {
+					if (!(bool)e.NewValue)
+						sessions.CloseAll();
+				};
+			}
+			return sessions;
 		}
 
 		/// <summary>Closes the session.</summary>
@@ -96,7 +106,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.IntelliPrompt.Implement
 			popup.AllowsTransparency = true;
 
 			view.SyntaxEditor.Services.Add(this);
-			sessionsByView.GetOrCreateValue(view).Add(this);
+			GetSessions(view).Add(this);
 			this.Reposition();
 			popup.IsOpen = true;
 		}
