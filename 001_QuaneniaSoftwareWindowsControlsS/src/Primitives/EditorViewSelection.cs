@@ -168,8 +168,8 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 		private void SetPositions(TextPosition startPosition, TextPosition endPosition, SelectionModes mode, bool resetPreferredHorizontalLocation) {
 			if ((mode == SelectionModes.None) || !this.view.SyntaxEditor.IsSelectionModeAllowed(mode))
 				mode = SelectionModes.ContinuousStream;
-			startPosition = this.Clamp(startPosition);
-			endPosition = this.Clamp(endPosition);
+			startPosition = this.Clamp(startPosition, mode);
+			endPosition = this.Clamp(endPosition, mode);
 			if (resetPreferredHorizontalLocation)
 				this.preferredHorizontalLocation = double.NaN;
 			if ((startPosition == this.startPosition) && (endPosition == this.endPosition) && (mode == this.mode))
@@ -183,11 +183,11 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 		/// <summary>
 		/// Keeps a position within the document's lines; past a line end only with virtual space or in block mode.
 		/// </summary>
-		private TextPosition Clamp(TextPosition position) {
+		private TextPosition Clamp(TextPosition position, SelectionModes mode) {
 			ITextSnapshotLineCollection lines = this.view.CurrentSnapshot.Lines;
 			int line = Math.Max(0, Math.Min(lines.Count - 1, position.Line));
 			int character = Math.Max(0, position.Character);
-			if ((line != position.Line) || (!this.view.SyntaxEditor.IsVirtualSpaceAtLineEndEnabled && (this.mode != SelectionModes.Block) && (character > lines[line].Length)))
+			if ((line != position.Line) || (!this.view.SyntaxEditor.IsVirtualSpaceAtLineEndEnabled && (mode != SelectionModes.Block) && (character > lines[line].Length)))
 				character = Math.Min(character, lines[line].Length);
 			return new TextPosition(line, character);
 		}

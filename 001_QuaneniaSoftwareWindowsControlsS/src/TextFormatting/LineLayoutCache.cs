@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Text;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Media.TextFormatting;
@@ -24,7 +25,13 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.TextFormatting {
 			this.Typeface = new Typeface(editor.FontFamily, editor.FontStyle, editor.FontWeight, editor.FontStretch);
 			this.DefaultTextRunProperties = new TextFormattingRunProperties(editor, this.Typeface, editor.FontSize, editor.Foreground, null, null);
 			this.TextFormatter = TextFormatter.Create(TextFormattingMode.Display);
+			this.CollapsedTextRunProperties = new TextFormattingRunProperties(editor, this.Typeface, editor.FontSize, Brushes.Gray, null, null);
 		}
+
+		/// <summary>
+		/// Gets the run properties of the marker shown for a collapsed region.
+		/// </summary>
+		public TextFormattingRunProperties CollapsedTextRunProperties { get; private set; }
 
 		public Typeface Typeface { get; private set; }
 		public TextFormattingRunProperties DefaultTextRunProperties { get; private set; }
@@ -197,29 +204,29 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.TextFormatting {
 			ITextSnapshot snapshot = view.CurrentSnapshot;
 			RenderingCache cache = view.SyntaxEditor.RenderingCache;
 			TextFormattingRunProperties defaultProperties = cache.DefaultTextRunProperties;
-			string text = snapshot.GetSubstring(textRange, LineTerminator.None).Replace('\n', ' ').Replace('\r', ' ');
 
-			// Split the text into classified runs
+			// Build the source text: the visible text, with a short marker in place of each collapsed region
+			StringBuilder source = new StringBuilder();
 			List<TextTagTransform> runs = new List<TextTagTransform>();
-			int position = 0;
-			if ((classificationTagAggregator != null) && (text.Length > 0)) {
-				IHighlightingStyleRegistry registry = view.SyntaxEditor.HighlightingStyleRegistryResolved;
-				NormalizedTextSnapshotRangeCollection ranges = new NormalizedTextSnapshotRangeCollection(new TextSnapshotRange[] { new TextSnapshotRange(snapshot, textRange) });
-				foreach (TagSnapshotRange<IClassificationTag> tagRange in classificationTagAggregator.GetTags(ranges, null)) {
-					TextRange tagTextRange = tagRange.SnapshotRange.TranslateTo(snapshot, TextRangeTrackingModes.Default).TextRange;
-					int start = Math.Max(position, tagTextRange.StartOffset - textRange.StartOffset);
-					int end = Math.Min(text.Length, tagTextRange.EndOffset - textRange.StartOffset);
-					if (end <= start)
-						continue;
-					if (start > position)
-						runs.Add(new TextTagTransform(text, position, start - position, defaultProperties, new TextRange(textRange.StartOffset + position, textRange.StartOffset + start)));
-					IHighlightingStyle style = ((registry != null) && (tagRange.Tag != null)) ? registry[tagRange.Tag.ClassificationType] : null;
-					runs.Add(new TextTagTransform(text, start, end - start, cache.GetRunProperties(style), new TextRange(textRange.StartOffset + start, textRange.StartOffset + end)));
-					position = end;
-				}
+			List<TextRangeTagSnapshotItem> hiddenItems = new List<TextRangeTagSnapshotItem>();
+			List<KeyValuePair<int, TextRange>> pieces = new List<KeyValuePair<int, TextRange>>();
+			List<TextFormattingRunProperties> pieceProperties = new List<TextFormattingRunProperties>();
+			int offset = textRange.StartOffset;
+			foreach (TextRange hidden in GetCollapsedRanges(view, textRange)) {
+				AddVisibleText(view, classificationTagAggregator, new TextRange(offset, hidden.StartOffset), source, pieces, pieceProperties);
+				int markerLength = Math.Min(CollapsedMarker.Length, hidden.Length);
+				pieces.Add(new KeyValuePair<int, TextRange>(source.Length, new TextRange(hidden.StartOffset, hidden.StartOffset + markerLength)));
+				pieceProperties.Add(cache.CollapsedTextRunProperties);
+				source.Append(CollapsedMarker, 0, markerLength);
+				hiddenItems.Add(new TextRangeTagSnapshotItem(source.Length, hidden.Length - markerLength, null));
+				offset = hidden.EndOffset;
 			}
-			if (position < text.Length)
-				runs.Add(new TextTagTransform(text, position, text.Length - position, defaultProperties, new TextRange(textRange.StartOffset + position, textRange.EndOffset)));
+			AddVisibleText(view, classificationTagAggregator, new TextRange(offset, textRange.EndOffset), source, pieces, pieceProperties);
+			string text = source.ToString();
+			for (int index = 0; index < pieces.Count; index++) {
+				TextRange pieceRange = pieces[index].Value;
+				runs.Add(new TextTagTransform(text, pieces[index].Key, pieceRange.Length, pieceProperties[index], pieceRange));
+			}
 
 			TextTokenLineTransformCollection transforms = new TextTokenLineTransformCollection();
 			foreach (TextTagTransform run in runs) {
@@ -232,7 +239,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.TextFormatting {
 			double width = wrap ? Math.Max(defaultProperties.CharacterSize.Width * 4, view.TextAreaViewportBounds.Width) : TextViewLineLayoutManager.MaxLineWidth;
 			double tabWidth = Math.Max(1, view.SyntaxEditor.Document.TabSize) * defaultProperties.SpaceSize.Width;
 			LineParagraphProperties paragraph = new LineParagraphProperties(defaultProperties, (wrap ? TextWrapping.Wrap : TextWrapping.NoWrap), tabWidth);
-			LineTextSource source = new LineTextSource(text, runs, defaultProperties);
+			LineTextSource textSource = new LineTextSource(text, runs, defaultProperties);
 			double lineHeight = defaultProperties.CharacterSize.Height;
 
 			List<TextViewLineLayout> lines = new List<TextViewLineLayout>();
@@ -240,9 +247,14 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.TextFormatting {
 			TextLineBreak lineBreak = null;
 			int wordWrapIndex = 0;
 			while (true) {
-				TextLine textLine = cache.TextFormatter.FormatLine(source, characterIndex, width, paragraph, lineBreak);
+				TextLine textLine = cache.TextFormatter.FormatLine(textSource, characterIndex, width, paragraph, lineBreak);
 				bool isLast = (characterIndex + textLine.Length > text.Length);
-				TextViewLineLayout layout = new TextViewLineLayout(wordWrapIndex++, textRange.StartOffset + characterIndex, characterIndex, isLast, lineHeight, textLine, transforms, null);
+				int startOffset = textRange.StartOffset + characterIndex;
+				foreach (TextRangeTagSnapshotItem item in hiddenItems) {
+					if (item.a() <= characterIndex)
+						startOffset += item.b();
+				}
+				TextViewLineLayout layout = new TextViewLineLayout(wordWrapIndex++, startOffset, characterIndex, isLast, lineHeight, textLine, transforms, (hiddenItems.Count > 0 ? hiddenItems : null));
 				layout.Transform = new TextViewLineTransform(1, 1);
 				lines.Add(layout);
 				characterIndex += textLine.Length;
@@ -253,6 +265,66 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.TextFormatting {
 
 			// The range covers the text and its line terminator
 			return new TextViewLineCacheRange(new TextRange(textRange.StartOffset, textRange.EndOffset + 1), lines);
+		}
+
+		private const string CollapsedMarker = "...";
+
+		/// <summary>
+		/// Returns the collapsed ranges within a display line range, in order.
+		/// </summary>
+		private static IList<TextRange> GetCollapsedRanges(ITextView view, TextRange textRange) {
+			List<TextRange> ranges = new List<TextRange>();
+			if ((view.CollapsedRegionManager == null) || textRange.IsZeroLength)
+				return ranges;
+			NormalizedTextSnapshotRangeCollection collapsed = view.CollapsedRegionManager.GetCollapsedRanges(new TextSnapshotRange(view.CurrentSnapshot, textRange));
+			if (collapsed == null)
+				return ranges;
+			int offset = textRange.StartOffset;
+			foreach (TextSnapshotRange snapshotRange in collapsed) {
+				TextRange range = snapshotRange.TranslateTo(view.CurrentSnapshot, TextRangeTrackingModes.Default).TextRange;
+				int start = Math.Max(offset, range.StartOffset), end = Math.Min(textRange.EndOffset, range.EndOffset);
+				if (end <= start)
+					continue;
+				ranges.Add(new TextRange(start, end));
+				offset = end;
+			}
+			return ranges;
+		}
+
+		/// <summary>
+		/// Appends the text of a visible range, split into runs by its classification.
+		/// </summary>
+		private static void AddVisibleText(ITextView view, ITagAggregator<IClassificationTag> classificationTagAggregator, TextRange range, StringBuilder source, List<KeyValuePair<int, TextRange>> pieces, List<TextFormattingRunProperties> pieceProperties) {
+			if (range.Length <= 0)
+				return;
+			ITextSnapshot snapshot = view.CurrentSnapshot;
+			RenderingCache cache = view.SyntaxEditor.RenderingCache;
+			int sourceStart = source.Length;
+			source.Append(snapshot.GetSubstring(range, LineTerminator.None).Replace('\n', ' ').Replace('\r', ' '));
+			int position = range.StartOffset;
+			if (classificationTagAggregator != null) {
+				IHighlightingStyleRegistry registry = view.SyntaxEditor.HighlightingStyleRegistryResolved;
+				NormalizedTextSnapshotRangeCollection ranges = new NormalizedTextSnapshotRangeCollection(new TextSnapshotRange[] { new TextSnapshotRange(snapshot, range) });
+				foreach (TagSnapshotRange<IClassificationTag> tagRange in classificationTagAggregator.GetTags(ranges, null)) {
+					TextRange tagTextRange = tagRange.SnapshotRange.TranslateTo(snapshot, TextRangeTrackingModes.Default).TextRange;
+					int start = Math.Max(position, tagTextRange.StartOffset);
+					int end = Math.Min(range.EndOffset, tagTextRange.EndOffset);
+					if (end <= start)
+						continue;
+					if (start > position) {
+						pieces.Add(new KeyValuePair<int, TextRange>(sourceStart + position - range.StartOffset, new TextRange(position, start)));
+						pieceProperties.Add(cache.DefaultTextRunProperties);
+					}
+					IHighlightingStyle style = ((registry != null) && (tagRange.Tag != null)) ? registry[tagRange.Tag.ClassificationType] : null;
+					pieces.Add(new KeyValuePair<int, TextRange>(sourceStart + start - range.StartOffset, new TextRange(start, end)));
+					pieceProperties.Add(cache.GetRunProperties(style));
+					position = end;
+				}
+			}
+			if (position < range.EndOffset) {
+				pieces.Add(new KeyValuePair<int, TextRange>(sourceStart + position - range.StartOffset, new TextRange(position, range.EndOffset)));
+				pieceProperties.Add(cache.DefaultTextRunProperties);
+			}
 		}
 	}
 
