@@ -66,6 +66,9 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor {
 			this.CanCutCopyDragWithHtml = true;
 			this.CanCutCopyDragWithRtf = true;
 			this.CanMoveCaretOnMouseRightClick = true;
+			this.CanMoveCaretToNextLineAtLineEnd = true;
+			this.CanMoveCaretToPreviousLineAtLineStart = true;
+			this.CanCutCopyBlankLineWhenNoSelection = true;
 			this.CanScrollPastDocumentEnd = true;
 			this.ScrollToCaretOnSelectAll = false;
 			this.SelectionCollapsesOnCopy = false;

@@ -118,8 +118,8 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 				TextRange[] ranges = this.selection.GetTextRanges();
 				for (int index = 0; index < ranges.Length; index++) {
 					if (index > 0)
-						text.Append(Environment.NewLine);
-					text.Append(this.CurrentSnapshot.GetSubstring(ranges[index].NormalizedTextRange, LineTerminator.CarriageReturnNewline));
+						text.Append('\n');
+					text.Append(this.CurrentSnapshot.GetSubstring(ranges[index].NormalizedTextRange, LineTerminator.Newline));
 				}
 				return text.ToString();
 			}

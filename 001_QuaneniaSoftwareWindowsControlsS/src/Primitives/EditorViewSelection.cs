@@ -225,7 +225,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 		/// </summary>
 		public TextRange[] GetTextRanges() {
 			if (this.mode != SelectionModes.Block)
-				return new TextRange[] { this.TextRange };
+				return new TextRange[] { this.TextRange.NormalizedTextRange };
 			List<TextRange> ranges = new List<TextRange>();
 			IEditorViewLine line = this.view.GetViewLine(this.FirstPosition);
 			foreach (Range range in this.GetCharacterIndexRanges(false, 0)) {
