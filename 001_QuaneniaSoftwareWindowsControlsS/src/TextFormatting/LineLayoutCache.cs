@@ -315,7 +315,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.TextFormatting {
 						pieces.Add(new KeyValuePair<int, TextRange>(sourceStart + position - range.StartOffset, new TextRange(position, start)));
 						pieceProperties.Add(cache.DefaultTextRunProperties);
 					}
-					IHighlightingStyle style = ((registry != null) && (tagRange.Tag != null)) ? registry[tagRange.Tag.ClassificationType] : null;
+					IHighlightingStyle style = (tagRange.Tag != null) ? TextUtility.GetHighlightingStyle(registry, tagRange.Tag, tagRange.Tag.ClassificationType) : null;
 					pieces.Add(new KeyValuePair<int, TextRange>(sourceStart + start - range.StartOffset, new TextRange(start, end)));
 					pieceProperties.Add(cache.GetRunProperties(style));
 					position = end;
