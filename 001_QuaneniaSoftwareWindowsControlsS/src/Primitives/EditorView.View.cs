@@ -47,6 +47,8 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 		private UniversalTimer hoverTimer;
 		private IEditorViewSearcher textSearcher;
 		private bool isUpdatingScrollBars;
+		private CustomAdornmentLayer collapsedRegionLayer;
+		private ITagAggregator<ICollapsedRegionTag> collapsedRegionTagAggregator;
 
 		#region Properties
 
@@ -204,6 +206,9 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 				this.CreateLayout();
 				this.selectionLayer = new SelectionLayer(this);
 				this.layerStack.AddViewLayer(this.selectionLayer);
+				this.collapsedRegionLayer = new CustomAdornmentLayer(this, new Adornments.AdornmentLayerDefinition("CollapsedRegions"));
+				this.layerStack.AddViewLayer(this.collapsedRegionLayer);
+				this.collapsedRegionTagAggregator = this.CreateTagAggregator<ICollapsedRegionTag>();
 			}
 			else {
 				this.ClearMargins();
@@ -688,12 +693,45 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 				foreach (TextViewLineLayout layout in layouts)
 					layout.Render(this, clip);
 				this.selectionLayer.InvalidateVisual();
+				this.UpdateCollapsedRegionAdornments();
 			}
 			finally {
 				this.flagManager.Set(Flags.IsLayingOut, false);
 			}
 			this.UpdateScrollBars();
 			this.RaiseTextAreaLayoutEvent(new TextViewTextAreaLayoutEventArgs(this, previousLines));
+		}
+
+		/// <summary>
+		/// Places a collapsed region adornment over the marker of each collapsed region in view.
+		/// </summary>
+		private void UpdateCollapsedRegionAdornments() {
+			this.collapsedRegionLayer.RemoveAllAdornments();
+			if ((this.viewLines.Count == 0) || (this.collapsedRegionManager == null))
+				return;
+			ITextSnapshot snapshot = this.CurrentSnapshot;
+			TextSnapshotRange visibleRange = new TextSnapshotRange(snapshot, this.viewLines[0].StartOffset, this.viewLines[this.viewLines.Count - 1].EndOffset);
+			foreach (TagSnapshotRange<ICollapsedRegionTag> tagRange in this.collapsedRegionTagAggregator.GetTags(new NormalizedTextSnapshotRangeCollection(new TextSnapshotRange[] { visibleRange }), this)) {
+				ITaggedOutlineCollapsedRegion region = tagRange.Tag as ITaggedOutlineCollapsedRegion;
+				if (region == null)
+					continue;
+				TextRange range = tagRange.SnapshotRange.TranslateTo(snapshot, TextRangeTrackingModes.Default).TextRange;
+				if (range.IsZeroLength || this.collapsedRegionManager.GetCollapsedRange(new TextSnapshotOffset(snapshot, range.StartOffset)).IsDeleted)
+					continue;
+				IEditorViewLine line = this.GetViewLine(range.StartOffset);
+				if ((line == null) || (line.Visibility == TextViewLineVisibility.NoneVisible))
+					continue;
+				IList<TextBounds> bounds = line.GetTextBounds(new TextRange(range.StartOffset, range.StartOffset + 1));
+				if ((bounds.Count == 0) || bounds[0].Rect.IsEmpty)
+					continue;
+				CollapsedRegionAdornment adornment = new CollapsedRegionAdornment(new TagSnapshotRange<ITaggedOutlineCollapsedRegion>(tagRange.SnapshotRange, region)) {
+					Content = "...",
+					Background = this.SyntaxEditor.Background,
+					MinWidth = bounds[0].Width * Math.Min(3, range.Length),
+					Height = bounds[0].Height
+				};
+				this.collapsedRegionLayer.AddAdornment(new RegionAdornmentControl(this) { Content = adornment }, new Point(bounds[0].Left, bounds[0].Top));
+			}
 		}
 
 		private void OnScrollableCanvasSizeChanged(object sender, SizeChangedEventArgs e) {
