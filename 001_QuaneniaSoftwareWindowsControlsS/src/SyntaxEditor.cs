@@ -35,6 +35,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor {
 		public static readonly RoutedEvent CutCopyDragEvent = EventManager.RegisterRoutedEvent("CutCopyDrag", RoutingStrategy.Bubble, typeof(EventHandler<CutCopyDragEventArgs>), typeof(SyntaxEditor));
 		public static readonly RoutedEvent PasteDragDropEvent = EventManager.RegisterRoutedEvent("PasteDragDrop", RoutingStrategy.Bubble, typeof(EventHandler<PasteDragDropEventArgs>), typeof(SyntaxEditor));
 		public static readonly RoutedEvent DocumentChangedEvent = EventManager.RegisterRoutedEvent("DocumentChanged", RoutingStrategy.Bubble, typeof(EventHandler<EditorDocumentChangedEventArgs>), typeof(SyntaxEditor));
+		public static readonly RoutedEvent DocumentLanguageChangedEvent = EventManager.RegisterRoutedEvent("DocumentLanguageChanged", RoutingStrategy.Bubble, typeof(EventHandler<EditorDocumentLanguageChangedEventArgs>), typeof(SyntaxEditor));
 		public static readonly RoutedEvent ActiveViewChangedEvent = EventManager.RegisterRoutedEvent("ActiveViewChanged", RoutingStrategy.Bubble, typeof(EventHandler<EditorViewChangedEventArgs>), typeof(SyntaxEditor));
 
 		private IEditorDocument document;
@@ -84,6 +85,14 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor {
 		public event EventHandler<EditorDocumentChangedEventArgs> DocumentChanged {
 			add { this.AddHandler(DocumentChangedEvent, value); }
 			remove { this.RemoveHandler(DocumentChangedEvent, value); }
+		}
+
+		/// <summary>
+		/// Occurs after the document's language changes.
+		/// </summary>
+		public event EventHandler<EditorDocumentLanguageChangedEventArgs> DocumentLanguageChanged {
+			add { this.AddHandler(DocumentLanguageChangedEvent, value); }
+			remove { this.RemoveHandler(DocumentLanguageChangedEvent, value); }
 		}
 
 		/// <summary>
@@ -153,10 +162,13 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor {
 				if (this.document == value)
 					return;
 				IEditorDocument oldDocument = this.document;
-				if (oldDocument != null)
+				if (oldDocument != null) {
 					oldDocument.TextChanged -= this.OnDocumentTextChanged;
+					oldDocument.LanguageChanged -= this.OnDocumentLanguageChanged;
+				}
 				this.document = value;
 				this.document.TextChanged += this.OnDocumentTextChanged;
+				this.document.LanguageChanged += this.OnDocumentLanguageChanged;
 
 				foreach (EditorView view in this.viewManager.Views) {
 					view.ResetSnapshot(value.CurrentSnapshot);
@@ -165,6 +177,12 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor {
 				this.viewManager.ClearSplits(this);
 				this.RaiseEvent(new EditorDocumentChangedEventArgs(DocumentChangedEvent, oldDocument, value));
 			}
+		}
+
+		private void OnDocumentLanguageChanged(object sender, SyntaxLanguageChangedEventArgs e) {
+			// The language brings other taggers, so every line is laid out again
+			this.viewManager.UpdateViews();
+			this.RaiseEvent(new EditorDocumentLanguageChangedEventArgs(DocumentLanguageChangedEvent, e.OldValue, e.NewValue));
 		}
 
 		private void OnDocumentTextChanged(object sender, TextSnapshotChangedEventArgs e) {

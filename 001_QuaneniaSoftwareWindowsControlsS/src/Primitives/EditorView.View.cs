@@ -245,13 +245,19 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 			this.MouseHoverTimerStop();
 			if (this.caret != null)
 				this.caret.Hide();
+			QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation.CollapsedRegionManager regionManager = this.collapsedRegionManager as QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation.CollapsedRegionManager;
+			if (regionManager != null)
+				regionManager.Dispose();
 			this.CloseView();
 			this.ClearMargins();
 		}
 
 		internal void OnClosed() {
-			if (this.collapsedRegionManager is IDisposable)
-				((IDisposable)this.collapsedRegionManager).Dispose();
+			this.IncrementalSearchStop();
+		}
+
+		private void IncrementalSearchStop() {
+			IncrementalSearcher.Get(this).Stop();
 		}
 
 		private void OnMarginsDestroyed() {
