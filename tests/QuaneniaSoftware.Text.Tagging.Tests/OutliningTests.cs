@@ -63,6 +63,10 @@ namespace QuaneniaSoftware.Text.Tagging.Tests {
 			// Removing the inner manual node leaves the outer one
 			manager.RemoveManualNode(new TextSnapshotOffset(document.CurrentSnapshot, 7));
 			Assert.Equal("b cc dd", NodeText(document, manager, 7));
+
+			// Deleting all the text removes the node
+			document.DeleteText(TextChangeTypes.Delete, 0, document.CurrentSnapshot.Length);
+			Assert.Null(manager.RootNode.FindNodeRecursive(0));
 		}
 
 		[Fact]
@@ -80,10 +84,17 @@ namespace QuaneniaSoftware.Text.Tagging.Tests {
 			manager.ToggleAllOutliningExpansion();
 			Assert.True(manager.RootNode.FindNodeRecursive(2).IsCollapsed);
 
-			// An edit keeps the collapsed state of the nodes it moves
+			// Edits keep the collapsed state of the nodes they move, also a change of several operations
 			document.InsertText(TextChangeTypes.Typing, 0, "zz");
 			Assert.Equal("{c}", NodeText(document, manager, 6));
 			Assert.True(manager.RootNode.FindNodeRecursive(6).IsCollapsed);
+			ITextChange change = document.CreateTextChange(TextChangeTypes.Typing, null);
+			change.DeleteText(0, 2);
+			change.InsertText(9, "!!");
+			change.Apply();
+			Assert.Equal("a{b{c}d}e!!", document.CurrentSnapshot.Text);
+			Assert.Equal("{c}", NodeText(document, manager, 4));
+			Assert.True(manager.RootNode.FindNodeRecursive(4).IsCollapsed);
 		}
 
 	}

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using QuaneniaSoftware.SyntaxEditor;
 using QuaneniaSoftware.Text;
+using QuaneniaSoftware.Text.Implementation;
 using QuaneniaSoftware.Text.Tagging;
 using QuaneniaSoftware.Text.Undo;
 
@@ -195,41 +196,42 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Outlining {
 		}
 
 		private void OnDocumentTextChanged(object sender, TextSnapshotChangedEventArgs e) {
-			// Shift the nodes as one replacement, while the document seen by the stack still shows the old snapshot
-			int start;
-			int deletedLength;
-			int insertedLength;
-			ITextChangeRangedOperation operation = ((e.TextChange != null) && (e.TextChange.Operations.Count == 1) ? e.TextChange.Operations[0] as ITextChangeRangedOperation : null);
-			if (operation != null) {
-				start = operation.StartOffset;
-				deletedLength = operation.DeletionEndOffset - operation.StartOffset;
-				insertedLength = deletedLength + operation.LengthDelta;
-			}
-			else {
-				string oldText = e.OldSnapshot.Text;
-				string newText = e.NewSnapshot.Text;
-				start = 0;
-				while ((start < oldText.Length) && (start < newText.Length) && (oldText[start] == newText[start]))
-					start++;
-				int end = 0;
-				while ((end < oldText.Length - start) && (end < newText.Length - start) && (oldText[oldText.Length - 1 - end] == newText[newText.Length - 1 - end]))
-					end++;
-				deletedLength = oldText.Length - start - end;
-				insertedLength = newText.Length - start - end;
+			if (e.TextChange == null)
+				return;
+
+			// While the stack shifts the nodes, the document it sees shows the old snapshot (for one operation), or a blank
+			// snapshot long enough for the offsets between operations; no notification is raised until the nodes are shifted
+			IList<ITextChangeOperation> operations = e.TextChange.Operations;
+			ITextSnapshot snapshot = e.OldSnapshot;
+			if (operations.Count > 1) {
+				int maximumLength = e.OldSnapshot.Length;
+				foreach (ITextChangeOperation operation in operations) {
+					ITextChangeRangedOperation rangedOperation = operation as ITextChangeRangedOperation;
+					if (rangedOperation != null)
+						maximumLength += Math.Max(0, rangedOperation.DeletionEndOffset - rangedOperation.StartOffset + rangedOperation.LengthDelta);
+				}
+				snapshot = new TextDocument(new string(' ', maximumLength)).CurrentSnapshot;
 			}
 
-			snapshotDocument.Snapshot = e.OldSnapshot;
+			snapshotDocument.Snapshot = snapshot;
 			textLength = e.OldSnapshot.Length;
 			isUpdating = true;
 			try {
 				OutliningStack stack = new OutliningStack(this, root);
-				if (deletedLength > 0) {
-					stack.OnTextDeleted(start, deletedLength);
-					textLength -= deletedLength;
-				}
-				if (insertedLength > 0) {
-					stack.OnTextInserted(start, insertedLength);
-					textLength += insertedLength;
+				foreach (ITextChangeOperation operation in operations) {
+					ITextChangeRangedOperation rangedOperation = operation as ITextChangeRangedOperation;
+					if (rangedOperation == null)
+						continue;
+					int deletedLength = rangedOperation.DeletionEndOffset - rangedOperation.StartOffset;
+					int insertedLength = deletedLength + rangedOperation.LengthDelta;
+					if (deletedLength > 0) {
+						stack.OnTextDeleted(rangedOperation.StartOffset, deletedLength);
+						textLength -= deletedLength;
+					}
+					if (insertedLength > 0) {
+						stack.OnTextInserted(rangedOperation.StartOffset, insertedLength);
+						textLength += insertedLength;
+					}
 				}
 			}
 			finally {
@@ -240,9 +242,10 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Outlining {
 
 			if (activeMode == OutliningMode.Automatic)
 				this.UpdateAutomaticNodes();
-			else if (hasPendingNotification)
+			if (hasPendingNotification) {
+				hasPendingNotification = false;
 				this.NotifyRangeChanged(e.NewSnapshot.SnapshotRange);
-			hasPendingNotification = false;
+			}
 		}
 
 		/// <summary>Removes the innermost manual node that contains the offset.</summary>
