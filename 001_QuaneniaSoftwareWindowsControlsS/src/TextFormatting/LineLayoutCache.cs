@@ -78,7 +78,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.TextFormatting {
 		/// <summary>
 		/// Gets the document range of the run.
 		/// </summary>
-		public TextRange TextRange { get; private set; }
+		public TextRange TextRange { get; internal set; }
 
 		/// <summary>
 		/// Gets the background of the run.
@@ -160,10 +160,12 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.TextFormatting {
 	internal class TextViewLineCacheRange {
 		private List<TextViewLineLayout> lines;
 		private TextRange textRange;
+		private TextTokenLineTransformCollection transforms;
 
-		private TextViewLineCacheRange(TextRange textRange, List<TextViewLineLayout> lines) {
+		private TextViewLineCacheRange(TextRange textRange, List<TextViewLineLayout> lines, TextTokenLineTransformCollection transforms) {
 			this.textRange = textRange;
 			this.lines = lines;
+			this.transforms = transforms;
 		}
 
 		/// <summary>
@@ -195,6 +197,8 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.TextFormatting {
 			this.textRange = new TextRange(this.textRange.StartOffset + offsetDelta, this.textRange.EndOffset + offsetDelta);
 			foreach (TextViewLineLayout line in this.lines)
 				line.ApplyOffsetDelta(offsetDelta);
+			foreach (TextTagTransform transform in this.transforms)
+				transform.TextRange = new TextRange(transform.TextRange.StartOffset + offsetDelta, transform.TextRange.EndOffset + offsetDelta);
 		}
 
 		/// <summary>
@@ -264,7 +268,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.TextFormatting {
 			}
 
 			// The range covers the text and its line terminator
-			return new TextViewLineCacheRange(new TextRange(textRange.StartOffset, textRange.EndOffset + 1), lines);
+			return new TextViewLineCacheRange(new TextRange(textRange.StartOffset, textRange.EndOffset + 1), lines, transforms);
 		}
 
 		private const string CollapsedMarker = "...";
