@@ -98,10 +98,11 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Margins {
 	/// </summary>
 	public class DefaultEditorViewMarginFactory : IEditorViewMarginFactory {
 		public IEnumerable<IEditorViewMargin> CreateMargins(IEditorView view) {
+			// Listed from the text outwards: left margins show in reverse order
 			return new IEditorViewMargin[] {
-				new EditorIndicatorMargin(view),
-				new EditorLineNumberMargin(view),
 				new EditorSelectionMargin(view),
+				new EditorLineNumberMargin(view),
+				new EditorIndicatorMargin(view),
 				new EditorWordWrapGlyphMargin(view),
 				new EditorRulerMargin(view)
 			};
