@@ -204,6 +204,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 			if (this.outerGrid == null) {
 				this.marginCollection = new EditorViewMarginCollection();
 				this.CreateLayout();
+				this.layerStack.Background = Brushes.Transparent;
 				this.selectionLayer = new SelectionLayer(this);
 				this.layerStack.AddViewLayer(this.selectionLayer);
 				this.collapsedRegionLayer = new CustomAdornmentLayer(this, new Adornments.AdornmentLayerDefinition("CollapsedRegions"));
