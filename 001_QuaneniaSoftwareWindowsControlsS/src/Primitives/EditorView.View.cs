@@ -47,6 +47,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 		private UniversalTimer hoverTimer;
 		private IEditorViewSearcher textSearcher;
 		private bool isUpdatingScrollBars;
+		private bool isWhitespaceVisible;
 		private CustomAdornmentLayer collapsedRegionLayer;
 		private ITagAggregator<ICollapsedRegionTag> collapsedRegionTagAggregator;
 
@@ -80,7 +81,18 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 			get { return this; }
 		}
 
-		public bool IsWhitespaceVisible { get; set; }
+		/// <summary>
+		/// Gets or sets whether spaces and tabs are drawn as glyphs.
+		/// </summary>
+		public bool IsWhitespaceVisible {
+			get { return this.isWhitespaceVisible; }
+			set {
+				if (this.isWhitespaceVisible == value)
+					return;
+				this.isWhitespaceVisible = value;
+				this.InvalidateAll();
+			}
+		}
 
 		public IEditorViewLineCollection VisibleViewLines {
 			get { return this.viewLineCollection; }
