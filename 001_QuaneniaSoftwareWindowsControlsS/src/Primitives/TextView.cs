@@ -86,6 +86,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 		internal virtual void INTERNAL_InvalidateTextSnapshot(ITextSnapshot snapshot, ITextChange change) {
 			this.currentSnapshot = snapshot;
 			this.viewLineLayoutManager.SetSnapshot(snapshot, change);
+			this.viewLineLayoutManager.MoveToPendingSnapshot();
 			this.InvalidateArrange();
 		}
 
@@ -106,7 +107,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 		internal void ResetSnapshot(ITextSnapshot snapshot) {
 			this.currentSnapshot = snapshot;
 			this.viewLineLayoutManager.SetSnapshot(snapshot, null);
-			this.viewLineLayoutManager.InvalidateAll();
+			this.viewLineLayoutManager.MoveToPendingSnapshot();
 		}
 
 		internal void RaiseTextAreaLayoutEvent(TextViewTextAreaLayoutEventArgs e) {
