@@ -51,6 +51,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor {
 		private int lockCount;
 		private bool canSplitHorizontally = true;
 		private bool canSplitVertically = true;
+		private bool isOverwriteModeActive;
 
 		static SyntaxEditor() {
 			DefaultStyleKeyProperty.OverrideMetadata(typeof(SyntaxEditor), new FrameworkPropertyMetadata(typeof(SyntaxEditor)));
@@ -278,7 +279,18 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor {
 		public bool CanMoveCaretToPreviousLineAtLineStart { get; set; }
 		public bool CanScrollPastDocumentEnd { get; set; }
 		public bool IsVirtualSpaceAtLineEndEnabled { get; set; }
-		public bool IsOverwriteModeActive { get; set; }
+		/// <summary>
+		/// Gets or sets whether typed text replaces the character after the caret.
+		/// </summary>
+		public bool IsOverwriteModeActive {
+			get { return this.isOverwriteModeActive; }
+			set {
+				this.isOverwriteModeActive = value;
+				foreach (EditorView view in this.viewManager.Views)
+					view.InvalidateCaret();
+			}
+		}
+
 		public bool ScrollToCaretOnSelectAll { get; set; }
 		public bool SelectionCollapsesOnCopy { get; set; }
 		public bool SelectionCollapsesToAnchor { get; set; }
