@@ -174,7 +174,6 @@ namespace QuaneniaSoftware.Properties {
 }
 
 // Namespaces the files import that hold nothing the part calls
-namespace QuaneniaSoftware.Windows.Media { internal static class NamespaceAnchor { } }
 namespace QuaneniaSoftware.Windows.Chrome { internal static class NamespaceAnchor { } }
 namespace QuaneniaSoftware.Properties.Shared { internal static class NamespaceAnchor { } }
 namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Dragging { internal static class NamespaceAnchor { } }
