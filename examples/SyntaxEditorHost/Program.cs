@@ -26,8 +26,11 @@ namespace SyntaxEditorHost
             toolBar.Items.Add(ActionButton("Undo", editor, () => new UndoAction()));
             toolBar.Items.Add(ActionButton("Redo", editor, () => new RedoAction()));
             toolBar.Items.Add(ActionButton("Select all", editor, () => new SelectAllAction()));
-            toolBar.Items.Add(ActionButton("Comment", editor, () => new CommentLinesAction()));
+            toolBar.Items.Add(ActionButton("Uppercase", editor, () => new MakeUppercaseAction()));
             toolBar.Items.Add(ActionButton("Word wrap", editor, null));
+            var print = new Button { Content = "Print", Focusable = false };
+            print.Click += (s, e) => editor.Print(true);
+            toolBar.Items.Add(print);
 
             var panel = new DockPanel();
             DockPanel.SetDock(toolBar, Dock.Top);
