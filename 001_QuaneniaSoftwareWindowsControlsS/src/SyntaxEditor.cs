@@ -45,6 +45,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor {
 		private MacroRecording macroRecording;
 		private PrintSettings printSettings = new PrintSettings();
 		private List<object> services = new List<object>();
+		private EditorKeyBindings keyBindings = new EditorKeyBindings();
 		private IHighlightingStyleRegistry highlightingStyleRegistry;
 		private int updateSuspendCount;
 		private int undoGroupCount;
@@ -63,7 +64,6 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor {
 
 		public SyntaxEditor() {
 			this.macroRecording = new MacroRecording(this);
-			this.services.Add(new EditorKeyBindings());
 			this.Document = new EditorDocument();
 			this.CanCutCopyDragWithHtml = true;
 			this.CanCutCopyDragWithRtf = true;
@@ -376,7 +376,8 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor {
 		}
 
 		/// <summary>
-		/// Returns the services of a type, those of the document's language first when <paramref name="includeLanguage"/> is set.
+		/// Returns the services of a type, those of the document's language first when <paramref name="includeLanguage"/> is set,
+		/// and the editor's key table last (after the sessions and other sinks that may take a key first).
 		/// </summary>
 		public IList<T> GetServices<T>(bool includeLanguage) where T : class {
 			List<T> result = new List<T>();
@@ -390,6 +391,9 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor {
 				if ((typed != null) && !result.Contains(typed))
 					result.Add(typed);
 			}
+			T keyBindings = this.keyBindings as T;
+			if (keyBindings != null)
+				result.Add(keyBindings);
 			return result;
 		}
 
