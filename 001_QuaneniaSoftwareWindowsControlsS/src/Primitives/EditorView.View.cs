@@ -866,7 +866,19 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 						break;
 					}
 				default:
-					this.selection.SelectRange(this.selection.StartPosition, position, block ? SelectionModes.Block : SelectionModes.ContinuousStream);
+					if (!this.mouseSelectionData.AnchorInTextArea) {
+						// A selection started in a margin extends by whole lines
+						IEditorViewLine line = this.GetViewLine(position);
+						IEditorViewLine anchorLine = this.GetViewLine(this.mouseSelectionData.AnchorViewLineStartPosition);
+						if ((line == null) || (anchorLine == null))
+							break;
+						if (position >= anchorLine.StartPosition)
+							this.selection.SelectRange(new TextPositionRange(anchorLine.StartPosition, (line.IsLastLine ? line.EndPosition : line.NextLine.StartPosition)), SelectionModes.ContinuousStream);
+						else
+							this.selection.SelectRange(new TextPositionRange((anchorLine.IsLastLine ? anchorLine.EndPosition : anchorLine.NextLine.StartPosition), line.StartPosition), SelectionModes.ContinuousStream);
+					}
+					else
+						this.selection.SelectRange(this.selection.StartPosition, position, block ? SelectionModes.Block : SelectionModes.ContinuousStream);
 					break;
 			}
 		}
