@@ -769,8 +769,6 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 			if (this.scrollToCaretOnSelectionChange && (this.viewLines.Count > 0))
 				this.ScrollToCaret();
 			this.InvalidateCaret();
-			if (this.selectionEventArgs == null)
-				this.selectionEventArgs = new EditorViewSelectionEventArgs(this);
 			this.RaiseEvent(new EditorViewSelectionEventArgs(this) { RoutedEvent = SelectionChangedEvent, Source = this });
 		}
 
