@@ -688,7 +688,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 					previousLines.Add((EditorViewLine)line);
 					previousTops.Add(line.Bounds.Top);
 				}
-				TextViewLines layouts = this.ViewLineLayoutManager.LayoutView(this, this.classificationTagAggregator, this.spacerTagAggregator, new Size(width, height), this.firstVisiblePosition, false);
+				TextViewLines layouts = this.ViewLineLayoutManager.LayoutView(this, this.classificationTagAggregator, this.spacerTagAggregator, new Size(width, height), this.firstVisiblePosition, true);
 				this.viewLines.Clear();
 				if (layouts == null)
 					return;
