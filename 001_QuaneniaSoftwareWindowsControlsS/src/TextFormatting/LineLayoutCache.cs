@@ -240,7 +240,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.TextFormatting {
 
 			// Format the lines
 			bool wrap = (view is IPrinterView) || view.SyntaxEditor.IsWordWrapEnabled;
-			double width = wrap ? Math.Max(defaultProperties.CharacterSize.Width * 4, view.TextAreaViewportBounds.Width) : TextViewLineLayoutManager.MaxLineWidth;
+			double width = wrap ? Math.Max(defaultProperties.CharacterSize.Width * 4, view.TransformToTextArea(view.TextAreaViewportBounds).Width) : TextViewLineLayoutManager.MaxLineWidth;
 			double tabWidth = Math.Max(1, view.SyntaxEditor.Document.TabSize) * defaultProperties.SpaceSize.Width;
 			LineParagraphProperties paragraph = new LineParagraphProperties(defaultProperties, (wrap ? TextWrapping.Wrap : TextWrapping.NoWrap), tabWidth);
 			LineTextSource textSource = new LineTextSource(text, runs, defaultProperties);
