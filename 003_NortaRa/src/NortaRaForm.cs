@@ -279,11 +279,11 @@ namespace NortaRa
 			}
 		}
 
-		void ChangeRange(Action<IZCommandRangeData> _change, string _strKey)
+		void ChangeRange(Action<IZCommandRangeData> _change, string _strKey, IRange _range = null)
 		{
 			IZCommandRangeData data = new IZCommandRangeData();
 			_change(data);
-			ExecuteCommand(new IZCommandRange(m_view, Selection, data, IZResourceManager.GetString(_strKey)));
+			ExecuteCommand(new IZCommandRange(m_view, _range ?? Selection, data, IZResourceManager.GetString(_strKey)));
 		}
 
 		void ChangeFont(Action<IZCommandFontData> _change)
@@ -482,14 +482,14 @@ namespace NortaRa
 			mnuColumn.DropDownItems.AddRange(new ToolStripItem[] {
 				Item("&Width...", null, Keys.None, delegate { ColumnWidthRowHeight(false); }),
 				Item("&AutoFit", null, Keys.None, delegate { ChangeRange(data => data.SetOptimalColumnWidth(), "JalvoNix.CommandColumnWidth"); }),
-				Item("&Hide", null, Keys.None, delegate { ChangeRange(data => data.ChangeColumnHide(), "JalvoNix.CommandColumnWidth"); }),
-				Item("&Unhide", null, Keys.None, delegate { ChangeRange(data => data.ChangeColumnUnhide(), "JalvoNix.CommandColumnWidth"); }) });
+				Item("&Hide", null, Keys.None, delegate { ChangeRange(data => data.ChangeColumnHide(), "JalvoNix.CommandColumnWidth", Selection.EntireColumn); }),
+				Item("&Unhide", null, Keys.None, delegate { ChangeRange(data => data.ChangeColumnUnhide(), "JalvoNix.CommandColumnWidth", Selection.EntireColumn); }) });
 			ToolStripMenuItem mnuRow = new ToolStripMenuItem("&Row");
 			mnuRow.DropDownItems.AddRange(new ToolStripItem[] {
 				Item("&Height...", null, Keys.None, delegate { ColumnWidthRowHeight(true); }),
 				Item("&AutoFit", null, Keys.None, delegate { ChangeRange(data => data.SetOptimalRowHeight(), "JalvoNix.CommandRowHeight"); }),
-				Item("&Hide", null, Keys.None, delegate { ChangeRange(data => data.ChangeRowHide(), "JalvoNix.CommandRowHeight"); }),
-				Item("&Unhide", null, Keys.None, delegate { ChangeRange(data => data.ChangeRowUnhide(), "JalvoNix.CommandRowHeight"); }) });
+				Item("&Hide", null, Keys.None, delegate { ChangeRange(data => data.ChangeRowHide(), "JalvoNix.CommandRowHeight", Selection.EntireRow); }),
+				Item("&Unhide", null, Keys.None, delegate { ChangeRange(data => data.ChangeRowUnhide(), "JalvoNix.CommandRowHeight", Selection.EntireRow); }) });
 			ToolStripMenuItem mnuFormat = new ToolStripMenuItem("F&ormat");
 			mnuFormat.DropDownItems.AddRange(new ToolStripItem[] {
 				Item("&Number...", Resources.BitmapNumber, Keys.Control | Keys.D1, delegate { FormatNumber(); }),

@@ -179,6 +179,18 @@ namespace NortaRa.Tests
 		}
 
 		[Fact]
+		public void ColumnHide_HidesTheSelectedCellsColumn_AndUndoShowsIt()
+		{
+			IWorksheet sheet;
+			NortaRaController ctrllr = Fed(out sheet);
+			Grid.View(ctrllr).RangeSelection = sheet.Cells[3, 2];
+			Grid.Click(ctrllr, "Format", "Column", "Hide");
+			Assert.True(sheet.Cells[0, 2].EntireColumn.Hidden);
+			Undo(ctrllr);
+			Assert.False(sheet.Cells[0, 2].EntireColumn.Hidden);
+		}
+
+		[Fact]
 		public void AutoSum_OnOneCell_SumsTheNumbersAboveIt()
 		{
 			IWorksheet sheet;
