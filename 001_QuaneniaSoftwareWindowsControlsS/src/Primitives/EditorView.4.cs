@@ -154,7 +154,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 
 				// Automatically indent the new line
 				if (changeType == TextChangeTypes.Enter) {
-					IIndentProvider indentProvider = this.SyntaxEditor.Document.Language.GetService<IIndentProvider>();
+					IIndentProvider indentProvider = (this.SyntaxEditor.Document.Language != null ? this.SyntaxEditor.Document.Language.GetService<IIndentProvider>() : null);
 					if ((indentProvider == null) || (indentProvider.Mode != IndentMode.None)) {
 						// The default indent copies the indent of the line where the selection
 						// starts. Smart mode may override it, and the result is clamped so it is
