@@ -175,6 +175,8 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor {
 					view.ResetSnapshot(value.CurrentSnapshot);
 					view.OnDocumentChanged();
 				}
+				this.HorizontalSplitPercentage = 0;
+				this.VerticalSplitPercentage = 0;
 				this.viewManager.ClearSplits(this);
 				this.RaiseEvent(new EditorDocumentChangedEventArgs(DocumentChangedEvent, oldDocument, value));
 			}
@@ -202,7 +204,6 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor {
 			if (this.viewHost != null)
 				this.viewHost.UpdateHostedViews(true);
 			this.viewHost = this.GetTemplateChild("PART_ViewHost") as EditorViewHost;
-			this.viewManager.ClearSplits(this);
 			if (this.viewHost != null)
 				this.viewHost.UpdateHostedViews(false);
 		}
