@@ -377,12 +377,13 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor {
 		}
 
 		/// <summary>
-		/// Returns the services of a type, those of the document's language first when <paramref name="includeLanguage"/> is set,
-		/// and the editor's key table last (after the sessions and other sinks that may take a key first).
+		/// Returns the services of a type, those of the document's language first (also when <paramref name="includeLanguage"/> is
+		/// not set, as the request actions pass it when they only count providers), and the editor's key table last (after the
+		/// sessions and other sinks that may take a key first).
 		/// </summary>
 		public IList<T> GetServices<T>(bool includeLanguage) where T : class {
 			List<T> result = new List<T>();
-			if (includeLanguage && (this.document != null) && (this.document.Language != null)) {
+			if ((this.document != null) && (this.document.Language != null)) {
 				T languageService = this.document.Language.GetService<T>();
 				if (languageService != null)
 					result.Add(languageService);
