@@ -126,7 +126,6 @@ namespace NortaRa.Controls
 			host.Margin = Padding.Empty;
 			host.Padding = Padding.Empty;
 			dropdown.Items.Add(host);
-			dropdown.Closed += delegate { BeginInvoke((MethodInvoker)dropdown.Dispose); };
 			dropdown.Show(this, new Point(0, Height));
 		}
 
