@@ -107,4 +107,17 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 
 		public ITextView View { get; private set; }
 	}
+
+	/// <summary>
+	/// Shows a printer view's page number, which is zero-based, counting from one.
+	/// </summary>
+	internal class PageNumberConverter : System.Windows.Data.IValueConverter {
+		public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture) {
+			return (value is int ? (int)value + 1 : value);
+		}
+
+		public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture) {
+			throw new NotSupportedException();
+		}
+	}
 }
