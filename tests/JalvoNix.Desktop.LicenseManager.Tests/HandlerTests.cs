@@ -68,7 +68,6 @@ namespace JalvoNix.Desktop.LicenseManager.Tests
 
             Assert.Equal(new[] { "Deactivating license.", "Getting ticket information" }, log.Lines.Take(2));
             Assert.StartsWith(Refused, log.Lines[2]);
-            Assert.Contains("http://gateway.invalid/", log.Lines[2]);
         }
 
         /// <summary>

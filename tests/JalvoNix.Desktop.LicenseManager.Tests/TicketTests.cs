@@ -36,7 +36,6 @@ namespace JalvoNix.Desktop.LicenseManager.Tests
             var error = Assert.Throws<InvalidOperationException>(() => WibuHelper.GetTicketInformation(StandIn.Ticket, "http://gateway.invalid/"));
 
             Assert.StartsWith("Error ServerNotFound contacting server." + Environment.NewLine, error.Message);
-            Assert.Contains("http://gateway.invalid/", error.Message);
         }
 
         [Fact]

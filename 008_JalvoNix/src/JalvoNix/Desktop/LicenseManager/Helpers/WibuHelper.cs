@@ -94,7 +94,7 @@ namespace JalvoNix.Desktop.LicenseManager.Helpers
 
         public static TicketInformation GetTicketInformation(string ticket, string serverUrl)
         {
-            var gatewayCall = new GatewayCall(serverUrl);
+            var gatewayCall = new GatewayCall(Program.Services.Options.LicenseCentralServerAddress);
 
             // The returned error is built from the result code plus the server's message text when
             // present.
