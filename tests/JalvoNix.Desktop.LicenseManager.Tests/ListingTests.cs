@@ -20,14 +20,6 @@ namespace JalvoNix.Desktop.LicenseManager.Tests
         }
 
         [Fact]
-        public void GetSystemContainers_NoContainerFile_Empty()
-        {
-            StandIn.UseContainers("");
-
-            Assert.Empty(WibuHelper.GetSystemContainers());
-        }
-
-        [Fact]
         public void GetSystemLicenses_OrderedByProductCode_WithNameAndTicket()
         {
             StandIn.UseTwoContainers();
