@@ -17,13 +17,6 @@ namespace SpreadsheetGear.Windows.Forms
 
     public class ShowErrorEventArgs : EventArgs
     {
-        internal ShowErrorEventArgs(string message)
-        {
-            Message = message;
-        }
-
-        internal string Message { get; private set; }
-
         public bool Handled { get; set; }
     }
 
@@ -336,11 +329,6 @@ namespace SpreadsheetGear.Windows.Forms
 
         #region Editing
 
-        public bool IsEditing
-        {
-            get { return m_editor.Visible; }
-        }
-
         public void CancelEdit()
         {
             EndEdit(false);
@@ -396,7 +384,7 @@ namespace SpreadsheetGear.Windows.Forms
 
         private void RaiseError(string message)
         {
-            var e = new ShowErrorEventArgs(message);
+            var e = new ShowErrorEventArgs();
             if (ShowError != null)
                 ShowError(this, e);
             if (!e.Handled)
