@@ -166,6 +166,8 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor {
 				if (oldDocument != null) {
 					oldDocument.TextChanged -= this.OnDocumentTextChanged;
 					oldDocument.LanguageChanged -= this.OnDocumentLanguageChanged;
+					this.HorizontalSplitPercentage = 0;
+					this.VerticalSplitPercentage = 0;
 				}
 				this.document = value;
 				this.document.TextChanged += this.OnDocumentTextChanged;
@@ -175,8 +177,6 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor {
 					view.ResetSnapshot(value.CurrentSnapshot);
 					view.OnDocumentChanged();
 				}
-				this.HorizontalSplitPercentage = 0;
-				this.VerticalSplitPercentage = 0;
 				this.viewManager.ClearSplits(this);
 				this.RaiseEvent(new EditorDocumentChangedEventArgs(DocumentChangedEvent, oldDocument, value));
 			}
