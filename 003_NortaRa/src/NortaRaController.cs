@@ -337,8 +337,9 @@ namespace NortaRa
 				// Set the Workbook.FullName to _strFileName
 				m_view.ActiveWorkbook.FullName = _strFileName;
 
-				// Matched in lower case, so ".XLSX" saves as .xlsx too.
-				switch (strExtension.ToLowerInvariant())
+				// String switch matching is ordinal and case-sensitive. ".XLSX" therefore falls
+				// through to Save(), which keeps the workbook's current format.
+				switch (strExtension)
 				{
 					case ".xlsx":
 						m_view.ActiveWorkbook.SaveAs(m_view.ActiveWorkbook.FullName, SpreadsheetGear.FileFormat.OpenXMLWorkbook);
@@ -1265,11 +1266,9 @@ namespace NortaRa
 			try
 			{
 				m_view.GetLock();
-				// Deleting the sheet moves m_sheet on to the first remaining (or a new) worksheet.
+				// Deleting the sheet leaves m_sheet referring to the deleted worksheet until
+				// another sheet is assigned.
 				m_sheet.Delete();
-				m_sheet = m_view.ActiveWorkbook.Worksheets[0];
-				if (m_sheet == null)
-					m_sheet = m_view.ActiveWorkbook.Worksheets.Add();
 			}
 			catch(Exception e)
 			{

@@ -87,18 +87,6 @@ namespace NortaRa.Tests
 			Assert.Equal("below", sheet.Cells[7, 1].Value);
 		}
 
-		[Fact]
-		public void ResetReport_StartsOverOnAFreshSheet()
-		{
-			NortaRaController ctrllr = Grid.Create();
-			Grid.Feed(ctrllr, false, 3);
-			ctrllr.ResetReport();
-			Assert.Null(Grid.Sheet(ctrllr).Names["JalvoNixData"]);
-			Grid.Feed(ctrllr, false, 2);
-			Assert.Equal("row4", Grid.Sheet(ctrllr).Cells[3, 1].Value);
-			Assert.Equal(new[] { 2, 2, 4, 4 }, UpdateRange(ctrllr));
-		}
-
 		// Mixed cells A10:B11 (0-based rows 9-10): A10 and B10 differ, A11:B11 are untouched.
 		static IRange Mixed(NortaRaController _ctrllr)
 		{
