@@ -37,10 +37,16 @@ namespace NortaRaHost
 			Application.Run((Form)controller.GetGridControl());
 		}
 
-		// Header in row 2, data from row 3, columns B to D (1-based sheet coordinates).
+		// Header in row 2, data from row 3, columns B to D (1-based sheet coordinates); a refresh
+		// feeds where the grid's data range now starts (one column right with the formula column).
 		static void Feed(NortaRaController _controller, bool _fUpdate)
 		{
-			int nRow1 = 2, nClm1 = 2;
+			int nRow1, nClm1, nRowLast, nClmLast;
+			if (!_fUpdate || !_controller.GetUpdateRange(out nRow1, out nClm1, out nRowLast, out nClmLast))
+			{
+				nRow1 = 2;
+				nClm1 = 2;
+			}
 			int nRow2 = nRow1 + s_aRows.GetLength(0), nClm2 = nClm1 + 2;
 			_controller.BeginSetupGrid(_fUpdate);
 			_controller.SetDataRange(_fUpdate, nRow1, nClm1, nRow2, nClm2);
