@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace JalvoNix.Charting.ChartControl
 {
-    internal static class BrowserEngine
+    public static class BrowserEngine
     {
         private static readonly object _lock = new object();
         private static readonly HashSet<string> _openPages = new HashSet<string>();
