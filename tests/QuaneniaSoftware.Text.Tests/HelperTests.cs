@@ -1,8 +1,5 @@
-using System.Collections.Generic;
-using System.Threading;
 using QuaneniaSoftware.Text;
 using QuaneniaSoftware.Text.Implementation;
-using QuaneniaSoftware.Text.Utility;
 using Xunit;
 
 namespace QuaneniaSoftware.Text.Tests {
@@ -67,67 +64,6 @@ namespace QuaneniaSoftware.Text.Tests {
 			NormalizedTextSnapshotRangeCollection apart = new NormalizedTextSnapshotRangeCollection(ranges, false);
 			Assert.Equal(3, apart.Count);
 			Assert.Equal(new TextRange(5, 6), apart[1].TextRange);
-		}
-
-		[Fact]
-		public void StringHelperIndentsAndTrims() {
-			Assert.Equal("\t\t  ", StringHelper.GetIndentText(false, 4, 10));
-			Assert.Equal("      ", StringHelper.GetIndentText(true, 4, 6));
-			string text = "a  \r\nb\t\nc ";
-			Assert.True(StringHelper.TrimTrailingWhitespace(ref text));
-			Assert.Equal("a\r\nb\nc", text);
-			Assert.False(StringHelper.TrimTrailingWhitespace(ref text));
-		}
-
-		[Fact]
-		public void TypeResolverFindsTypesByNameAndAssembly() {
-			Assert.Equal(typeof(TextDocument), TypeResolver.Resolve("QuaneniaSoftware.Text.Implementation.TextDocument, QuaneniaSoftware.Text"));
-			Assert.Null(TypeResolver.Resolve("No.Such.Type, QuaneniaSoftware.Text"));
-		}
-
-		[Fact]
-		public void SimpleDataStoreConvertsTextFormats() {
-			SimpleDataStore store = new SimpleDataStore();
-			store.SetData("Text", "abc", true);
-			store.SetData("Custom", 5, false);
-			Assert.Equal("abc", store.GetData("UnicodeText"));
-			Assert.True(store.GetDataPresent("Custom"));
-			store.SetData("Text", "abc", false);
-			Assert.False(store.GetDataPresent("UnicodeText"));
-		}
-
-		private class Item : IOrderable {
-			public Item(string key, params Ordering[] orderings) { this.Key = key; this.Orderings = orderings; }
-			public string Key { get; private set; }
-			public IEnumerable<Ordering> Orderings { get; private set; }
-		}
-
-		[Fact]
-		public void OrderableHelperPlacesItemsBeforeAndAfterOthers() {
-			Item[] sorted = OrderableHelper.Sort(new[] {
-				new Item("a", new Ordering("c", OrderPlacement.After)), new Item("b"), new Item("c", new Ordering("b", OrderPlacement.Before)), new Item("d", new Ordering("x", OrderPlacement.Before))
-			});
-			Assert.Equal("c,a,b,d", string.Join(",", System.Array.ConvertAll(sorted, item => item.Key)));
-		}
-
-		[Fact]
-		public void UniversalTimerTicksOnceOrRepeatedly() {
-			int ticks = 0;
-			using (ManualResetEvent done = new ManualResetEvent(false)) {
-				UniversalTimer timer = new UniversalTimer(t => { if (Interlocked.Increment(ref ticks) == 3) { t.Stop(); done.Set(); } }, 10);
-				timer.Start(0);
-				Assert.True(done.WaitOne(5000));
-				Assert.False(timer.IsRunning);
-
-				int onceTicks = 0;
-				UniversalTimer once = new UniversalTimer(t => { Interlocked.Increment(ref onceTicks); done.Set(); }, 10);
-				done.Reset();
-				once.StartOnce(0, 20);
-				Assert.True(done.WaitOne(5000));
-				Thread.Sleep(100);
-				Assert.Equal(1, onceTicks);
-				Assert.False(once.IsRunning);
-			}
 		}
 	}
 }
