@@ -47,11 +47,6 @@ namespace QuaneniaSoftware.Text.Implementation {
 			get { return lastTextReplacementOperationIndex; }
 		}
 
-		/// <summary>Gets whether the change was applied.</summary>
-		public bool IsApplied {
-			get { return isApplied; }
-		}
-
 		/// <inheritdoc/>
 		public void DeleteText(int offset, int length) {
 			this.ReplaceText(offset, length, string.Empty);
@@ -80,11 +75,7 @@ namespace QuaneniaSoftware.Text.Implementation {
 				offset += lengthDelta;
 			if ((offset < 0) || (length < 0) || (offset + length > snapshot.Length + lengthDelta))
 				throw new ArgumentOutOfRangeException("offset");
-			TextChangeOperation operation = new TextChangeOperation(offset, length, TextSnapshot.NormalizeLineTerminators(text));
-			if ((offset == 0) && (length > 0) && (length == snapshot.Length + lengthDelta))
-				lastTextReplacementOperationIndex = operations.Count;
-			operations.Add(operation);
-			lengthDelta += operation.LengthDelta;
+			this.AddResolvedOperation(offset, length, TextSnapshot.NormalizeLineTerminators(text));
 		}
 
 		/// <inheritdoc/>
@@ -94,7 +85,7 @@ namespace QuaneniaSoftware.Text.Implementation {
 			return this.Apply(true);
 		}
 
-		/// <summary>Adds an operation whose offsets are already resolved (undo and redo).</summary>
+		/// <summary>Adds an operation whose offsets are already resolved (by ReplaceText, or by undo and redo).</summary>
 		internal void AddResolvedOperation(int offset, int length, string text) {
 			TextChangeOperation operation = new TextChangeOperation(offset, length, text);
 			if ((offset == 0) && (length > 0) && (length == snapshot.Length + lengthDelta))
