@@ -38,11 +38,6 @@ namespace QuaneniaSoftware.Text {
 			}
 		}
 
-		/// <summary>Gets whether the timer is running.</summary>
-		public bool IsRunning {
-			get { return timer != null; }
-		}
-
 		/// <summary>Starts ticking every <see cref="Interval"/>; the first tick comes after <paramref name="dueTime"/> milliseconds, or after one interval when it is 0.</summary>
 		public void Start(int dueTime) {
 			this.Restart(dueTime, false);

@@ -29,11 +29,6 @@ namespace QuaneniaSoftware.Text.Implementation {
 			services[typeof(T)] = service;
 		}
 
-		/// <summary>Removes the language's service of type <typeparamref name="T"/>.</summary>
-		public void UnregisterService<T>() where T : class {
-			services.Remove(typeof(T));
-		}
-
 		/// <inheritdoc/>
 		public override string ToString() {
 			return this.Key;

@@ -68,16 +68,6 @@ namespace QuaneniaSoftware.Text.Parsing.LLParser.Implementation {
 			return new EbnfQuantifier(this, 0, null);
 		}
 
-		/// <summary>Returns a quantifier that matches the node one or more times.</summary>
-		public EbnfQuantifier OneOrMore() {
-			return new EbnfQuantifier(this, 1, null);
-		}
-
-		/// <summary>Returns a quantifier that matches the node zero times or once.</summary>
-		public EbnfQuantifier Optional() {
-			return new EbnfQuantifier(this, 0, 1);
-		}
-
 		/// <summary>Returns the concatenation of two nodes.</summary>
 		public static EbnfConcatenation operator +(DependencyNode left, DependencyNode right) {
 			EbnfConcatenation result = new EbnfConcatenation();
