@@ -461,10 +461,6 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor {
 				this.viewManager.InvalidateViews();
 		}
 
-		internal bool IsUpdateSuspended {
-			get { return this.updateSuspendCount > 0; }
-		}
-
 		/// <summary>
 		/// Makes the document read-only for the user while a long operation runs.
 		/// </summary>

@@ -22,11 +22,6 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor {
 			return new HtmlTextExporter() { HighlightingStyleRegistry = highlightingStyleRegistry };
 		}
 
-		/// <summary>Creates an exporter to plain text.</summary>
-		public ITextExporter CreatePlainText() {
-			return new PlainTextExporter() { HighlightingStyleRegistry = highlightingStyleRegistry };
-		}
-
 		/// <summary>Creates an exporter to RTF.</summary>
 		public IRtfTextExporter CreateRtf() {
 			return new RtfTextExporter() { HighlightingStyleRegistry = highlightingStyleRegistry };

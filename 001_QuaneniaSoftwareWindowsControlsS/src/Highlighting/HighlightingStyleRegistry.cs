@@ -30,13 +30,6 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Highlighting {
 			styles[classificationType.Key] = style;
 		}
 
-		/// <summary>Removes the style registered for a classification type.</summary>
-		public bool Unregister(IClassificationType classificationType) {
-			if (classificationType == null)
-				throw new ArgumentNullException("classificationType");
-			return styles.Remove(classificationType.Key);
-		}
-
 	}
 
 }

@@ -10,12 +10,6 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Highlighting {
 		/// <summary>Gets the style registered for the classification type, or <c>null</c>.</summary>
 		IHighlightingStyle this[IClassificationType classificationType] { get; }
 
-		/// <summary>Registers a style for a classification type, replacing any previous one.</summary>
-		void Register(IClassificationType classificationType, IHighlightingStyle style);
-
-		/// <summary>Removes the style registered for a classification type.</summary>
-		bool Unregister(IClassificationType classificationType);
-
 	}
 
 }

@@ -25,7 +25,6 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Adornments {
 	/// </summary>
 	public interface IAdornmentLayer : ITextViewLayer {
 		void AddAdornment(UIElement element, Point location);
-		void RemoveAdornment(UIElement element);
 		void RemoveAllAdornments();
 	}
 
@@ -160,10 +159,6 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation {
 			Canvas.SetLeft(element, location.X);
 			Canvas.SetTop(element, location.Y);
 			this.Children.Add(element);
-		}
-
-		public void RemoveAdornment(UIElement element) {
-			this.Children.Remove(element);
 		}
 
 		public void RemoveAllAdornments() {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;
-using System.Windows.Media;
 using System.Windows.Threading;
 using QuaneniaSoftware.Text;
 using QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives;
@@ -160,8 +159,6 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation {
 	/// Cached transforms between a view and its text area.
 	/// </summary>
 	internal class TransformCachedData {
-		public GeneralTransform FromTextArea { get; set; }
-		public GeneralTransform ToTextArea { get; set; }
 	}
 
 	/// <summary>

@@ -45,7 +45,6 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 		private SelectionState mouseSelectionState = SelectionState.None;
 		private SelectionLayer selectionLayer;
 		private UniversalTimer hoverTimer;
-		private IEditorViewSearcher textSearcher;
 		private bool isUpdatingScrollBars;
 		private bool isWhitespaceVisible;
 		private CustomAdornmentLayer collapsedRegionLayer;
