@@ -113,8 +113,7 @@ namespace QuaneniaSoftware.Text.Implementation {
 		public TextPosition OffsetToPosition(int offset) {
 			if ((offset < 0) || (offset > text.Length))
 				throw new ArgumentOutOfRangeException("offset");
-			int line = this.Lines.IndexOf(offset);
-			return new TextPosition(line, offset - this.LineStarts[line]);
+			return TextSnapshotLineCollection.OffsetToPosition(this.LineStarts, offset);
 		}
 
 		/// <inheritdoc/>

@@ -65,12 +65,27 @@ namespace QuaneniaSoftware.Text.Implementation {
 
 		internal TextSnapshotLineCollection(TextSnapshot snapshot) {
 			this.snapshot = snapshot;
+			lineStarts = GetLineStarts(snapshot.Text);
+		}
+
+		/// <summary>Returns the start offset of each line of <paramref name="text"/> (lines end with a line feed).</summary>
+		internal static int[] GetLineStarts(string text) {
 			List<int> starts = new List<int>();
 			starts.Add(0);
-			string text = snapshot.Text;
 			for (int offset = text.IndexOf('\n'); offset != -1; offset = text.IndexOf('\n', offset + 1))
 				starts.Add(offset + 1);
-			lineStarts = starts.ToArray();
+			return starts.ToArray();
+		}
+
+		/// <summary>Returns the line and character of <paramref name="offset"/>, given the start offset of each line.</summary>
+		internal static TextPosition OffsetToPosition(int[] lineStarts, int offset) {
+			int line = GetLineIndex(lineStarts, offset);
+			return new TextPosition(line, offset - lineStarts[line]);
+		}
+
+		private static int GetLineIndex(int[] lineStarts, int offset) {
+			int index = Array.BinarySearch(lineStarts, offset);
+			return (index >= 0 ? index : ~index - 1);
 		}
 
 		internal int[] LineStarts {
@@ -95,8 +110,7 @@ namespace QuaneniaSoftware.Text.Implementation {
 		public int IndexOf(int offset) {
 			if ((offset < 0) || (offset > snapshot.Length))
 				throw new ArgumentOutOfRangeException("offset");
-			int index = Array.BinarySearch(lineStarts, offset);
-			return (index >= 0 ? index : ~index - 1);
+			return GetLineIndex(lineStarts, offset);
 		}
 
 		public IEnumerator<ITextSnapshotLine> GetEnumerator() {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
+using QuaneniaSoftware.Text.Implementation;
 using QuaneniaSoftware.Text.Lexing;
 
 namespace QuaneniaSoftware.Text.Parsing.LLParser.Implementation {
@@ -10,7 +11,7 @@ namespace QuaneniaSoftware.Text.Parsing.LLParser.Implementation {
 
 		private readonly string text;
 		private readonly IList<IToken> tokens;
-		private readonly List<int> lineStarts;
+		private readonly int[] lineStarts;
 		private readonly Stack<int> positions = new Stack<int>();
 		private int index;
 
@@ -22,7 +23,7 @@ namespace QuaneniaSoftware.Text.Parsing.LLParser.Implementation {
 			if ((tokens == null) || (tokens.Count == 0)) throw new ArgumentNullException("tokens");
 			this.text = text;
 			this.tokens = tokens;
-			this.lineStarts = GetLineStarts(text);
+			this.lineStarts = TextSnapshotLineCollection.GetLineStarts(text);
 		}
 
 		/// <summary>Advances to the next token.</summary>
@@ -86,7 +87,7 @@ namespace QuaneniaSoftware.Text.Parsing.LLParser.Implementation {
 
 		/// <summary>Converts an offset to a position.</summary>
 		public TextPosition OffsetToPosition(int offset) {
-			return OffsetToPosition(lineStarts, offset);
+			return TextSnapshotLineCollection.OffsetToPosition(lineStarts, offset);
 		}
 
 		/// <summary>Moves back to the last pushed position; returns whether the position changed.</summary>
@@ -104,22 +105,6 @@ namespace QuaneniaSoftware.Text.Parsing.LLParser.Implementation {
 		/// <summary>Gets the last read token, or <c>null</c> before the first.</summary>
 		public IToken Token {
 			get { return (index > 0) ? tokens[index - 1] : null; }
-		}
-
-		internal static List<int> GetLineStarts(string text) {
-			List<int> result = new List<int>() { 0 };
-			for (int i = 0; i < text.Length; i++) {
-				if (text[i] == '\n')
-					result.Add(i + 1);
-			}
-			return result;
-		}
-
-		internal static TextPosition OffsetToPosition(List<int> lineStarts, int offset) {
-			int line = lineStarts.BinarySearch(offset);
-			if (line < 0)
-				line = ~line - 1;
-			return new TextPosition(line, offset - lineStarts[line]);
 		}
 
 	}
@@ -140,7 +125,7 @@ namespace QuaneniaSoftware.Text.Parsing.LLParser.Implementation {
 
 		/// <summary>Returns the tokens of the text, ending with the end token.</summary>
 		public IList<IToken> GetTokens(string text) {
-			List<int> lineStarts = TokenReader.GetLineStarts(text);
+			int[] lineStarts = TextSnapshotLineCollection.GetLineStarts(text);
 			List<IToken> tokens = new List<IToken>();
 			int offset = 0;
 			while (offset < text.Length) {
@@ -160,10 +145,10 @@ namespace QuaneniaSoftware.Text.Parsing.LLParser.Implementation {
 				if (best == null)
 					length = 1;
 				tokens.Add(new Token((best != null) ? best.Id.Value : -2, (best != null) ? best.Key : null, offset, length,
-					TokenReader.OffsetToPosition(lineStarts, offset), TokenReader.OffsetToPosition(lineStarts, offset + length)));
+					TextSnapshotLineCollection.OffsetToPosition(lineStarts, offset), TextSnapshotLineCollection.OffsetToPosition(lineStarts, offset + length)));
 				offset += length;
 			}
-			TextPosition end = TokenReader.OffsetToPosition(lineStarts, text.Length);
+			TextPosition end = TextSnapshotLineCollection.OffsetToPosition(lineStarts, text.Length);
 			tokens.Add(new Token(-1, null, text.Length, 0, end, end));
 			return tokens;
 		}
