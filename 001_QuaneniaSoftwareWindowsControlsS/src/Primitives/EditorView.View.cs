@@ -946,13 +946,19 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 				Brush selectionBrush = new SolidColorBrush(Color.FromArgb(0x60, SystemColors.HighlightColor.R, SystemColors.HighlightColor.G, SystemColors.HighlightColor.B));
 				if (!selection.IsZeroLength) {
 					TextPositionRange positionRange = selection.PositionRange.NormalizedTextPositionRange;
+					double blockLeft = 0, blockRight = 0;
+					if (selection.Mode == SelectionModes.Block) {
+						double startX = this.view.GetCharacterBounds(positionRange.StartPosition).Left, endX = this.view.GetCharacterBounds(positionRange.EndPosition).Left;
+						blockLeft = Math.Min(startX, endX);
+						blockRight = Math.Max(startX, endX);
+					}
 					foreach (IEditorViewLine line in this.view.viewLines) {
 						if ((line.EndPosition < positionRange.StartPosition) || (line.StartPosition > positionRange.EndPosition))
 							continue;
 						IList<TextBounds> bounds;
 						if (selection.Mode == SelectionModes.Block) {
-							TextPosition start = line.LocationToPosition(Math.Min(this.view.GetCharacterBounds(positionRange.StartPosition).Left, this.view.GetCharacterBounds(positionRange.EndPosition).Left), LocationToPositionAlgorithm.Block, true);
-							TextPosition end = line.LocationToPosition(Math.Max(this.view.GetCharacterBounds(positionRange.StartPosition).Left, this.view.GetCharacterBounds(positionRange.EndPosition).Left), LocationToPositionAlgorithm.Block, true);
+							TextPosition start = line.LocationToPosition(blockLeft, LocationToPositionAlgorithm.Block, true);
+							TextPosition end = line.LocationToPosition(blockRight, LocationToPositionAlgorithm.Block, true);
 							bounds = line.GetTextBounds(new TextPositionRange(start, end));
 						}
 						else {
