@@ -213,6 +213,12 @@ namespace SpreadsheetGear
             return dt.TimeOfDay == TimeSpan.Zero ? "m/d/yyyy" : "m/d/yyyy h:mm";
         }
 
+        // Display text of a value in a number format.
+        internal static string DisplayText(object value, string format)
+        {
+            return value is double ? FormatNumber((double)value, format) : EntryText(value);
+        }
+
         internal static string EntryText(object value)
         {
             if (value == null)

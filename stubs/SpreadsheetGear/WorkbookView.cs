@@ -672,11 +672,11 @@ namespace SpreadsheetGear.Windows.Forms
 
         private void DrawText(Graphics g, Worksheet ws, int r, int c, Rectangle rc)
         {
-            string text = ws.GetText(r, c);
-            if (text.Length == 0 || rc.Width <= 0 || rc.Height <= 0)
-                return;
             Fmt f = ws.Effective(r, c);
             object value = ws.GetValue(r, c);
+            string text = Formulas.DisplayText(value, f.NumberFormat);
+            if (text.Length == 0 || rc.Width <= 0 || rc.Height <= 0)
+                return;
             using (var sf = new StringFormat())
             using (var brush = new SolidBrush(f.FontColor))
             {

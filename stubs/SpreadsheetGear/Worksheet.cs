@@ -452,14 +452,7 @@ namespace SpreadsheetGear
         // Display text of a cell: its value in its number format.
         internal string GetText(int r, int c)
         {
-            object v = GetValue(r, c);
-            if (v == null)
-                return string.Empty;
-            if (v is bool)
-                return (bool)v ? "TRUE" : "FALSE";
-            if (v is double)
-                return Formulas.FormatNumber((double)v, Effective(r, c).NumberFormat);
-            return v.ToString();
+            return Formulas.DisplayText(GetValue(r, c), Effective(r, c).NumberFormat);
         }
 
         #endregion
