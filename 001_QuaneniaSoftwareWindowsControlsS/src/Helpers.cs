@@ -95,16 +95,6 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor {
 			}
 			return null;
 		}
-
-		public static T GetAncestor<T>(DependencyObject element) where T : DependencyObject {
-			while (element != null) {
-				element = (element is Visual) ? VisualTreeHelper.GetParent(element) : LogicalTreeHelper.GetParent(element);
-				T result = element as T;
-				if (result != null)
-					return result;
-			}
-			return null;
-		}
 	}
 
 	internal static class DispatcherHelper {

@@ -82,7 +82,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 			base.OnMouseLeftButtonDown(e);
 			if (e.Handled)
 				return;
-			SyntaxEditor syntaxEditor = VisualTreeHelperExtended.GetAncestor<SyntaxEditor>(this);
+			SyntaxEditor syntaxEditor = VisualTreeHelperExtended.GetAncestor(this, typeof(SyntaxEditor)) as SyntaxEditor;
 			if (syntaxEditor == null)
 				return;
 			// The horizontal splitter sits over the vertical scroll bar and splits the view top/bottom
@@ -90,7 +90,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 				syntaxEditor.HasHorizontalSplit = true;
 			else
 				syntaxEditor.HasVerticalSplit = true;
-			EditorViewHost host = VisualTreeHelperExtended.GetAncestor<EditorViewHost>(this);
+			EditorViewHost host = VisualTreeHelperExtended.GetAncestor(this, typeof(EditorViewHost)) as EditorViewHost;
 			if (host != null)
 				host.StartSplitterDrag(e, this.Orientation);
 			e.Handled = true;
