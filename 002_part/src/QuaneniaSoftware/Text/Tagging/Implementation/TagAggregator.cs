@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace QuaneniaSoftware.Text.Tagging.Implementation {
 
@@ -46,17 +47,8 @@ namespace QuaneniaSoftware.Text.Tagging.Implementation {
 					result.AddRange(tags);
 			}
 
-			// Stable sort by start offset
-			List<KeyValuePair<int, TagSnapshotRange<T>>> ordered = new List<KeyValuePair<int, TagSnapshotRange<T>>>(result.Count);
-			for (int index = 0; index < result.Count; index++)
-				ordered.Add(new KeyValuePair<int, TagSnapshotRange<T>>(index, result[index]));
-			ordered.Sort(delegate(KeyValuePair<int, TagSnapshotRange<T>> x, KeyValuePair<int, TagSnapshotRange<T>> y) {
-				int compare = x.Value.SnapshotRange.TextRange.FirstOffset.CompareTo(y.Value.SnapshotRange.TextRange.FirstOffset);
-				return (compare != 0 ? compare : x.Key.CompareTo(y.Key));
-			});
-			for (int index = 0; index < ordered.Count; index++)
-				result[index] = ordered[index].Value;
-			return result;
+			// OrderBy is a stable sort: tags that start at one offset keep their taggers' order
+			return result.OrderBy(tag => tag.SnapshotRange.TextRange.FirstOffset).ToList();
 		}
 
 		private void OnTaggerTagsChanged(object sender, TagsChangedEventArgs e) {
