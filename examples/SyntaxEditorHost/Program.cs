@@ -27,7 +27,9 @@ namespace SyntaxEditorHost
             toolBar.Items.Add(ActionButton("Redo", editor, () => new RedoAction()));
             toolBar.Items.Add(ActionButton("Select all", editor, () => new SelectAllAction()));
             toolBar.Items.Add(ActionButton("Uppercase", editor, () => new MakeUppercaseAction()));
-            toolBar.Items.Add(ActionButton("Word wrap", editor, null));
+            var wordWrap = new Button { Content = "Word wrap", Focusable = false };
+            wordWrap.Click += (s, e) => editor.IsWordWrapEnabled = !editor.IsWordWrapEnabled;
+            toolBar.Items.Add(wordWrap);
             var print = new Button { Content = "Print", Focusable = false };
             print.Click += (s, e) => editor.Print(true);
             toolBar.Items.Add(print);
@@ -45,13 +47,7 @@ namespace SyntaxEditorHost
         private static Button ActionButton(string text, SyntaxEditor editor, Func<IEditAction> createAction)
         {
             var button = new Button { Content = text, Focusable = false };
-            button.Click += (s, e) =>
-            {
-                if (createAction == null)
-                    editor.IsWordWrapEnabled = !editor.IsWordWrapEnabled;
-                else
-                    editor.ActiveView.ExecuteEditAction(createAction());
-            };
+            button.Click += (s, e) => editor.ActiveView.ExecuteEditAction(createAction());
             return button;
         }
     }
