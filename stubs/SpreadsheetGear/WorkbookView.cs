@@ -597,20 +597,23 @@ namespace SpreadsheetGear.Windows.Forms
         {
             Worksheet ws = Sheet;
             int x0 = area.X + (headings ? HeaderWidth : 0), y0 = area.Y + (headings ? HeaderHeight : 0);
+            // The columns' left and the rows' top edges, each list closed by the last one's far edge.
             var xs = new List<int>();
             var ys = new List<int>();
-            int lastCol = left, lastRow = top;
-            for (int c = left, x = x0; x < area.Right && c < Worksheet.MaxCols; x += ColPx(c), c++)
+            int lastCol = left, lastRow = top, x = x0, y = y0;
+            for (int c = left; x < area.Right && c < Worksheet.MaxCols; x += ColPx(c), c++)
             {
                 xs.Add(x);
                 lastCol = c;
             }
-            for (int r = top, y = y0; y < area.Bottom && r < Worksheet.MaxRows; y += RowPx(r), r++)
+            xs.Add(x);
+            for (int r = top; y < area.Bottom && r < Worksheet.MaxRows; y += RowPx(r), r++)
             {
                 ys.Add(y);
                 lastRow = r;
             }
-            var cellRect = new Func<int, int, Rectangle>((r, c) => new Rectangle(xs[c - left], ys[r - top], ColPx(c), RowPx(r)));
+            ys.Add(y);
+            var cellRect = new Func<int, int, Rectangle>((r, c) => Rectangle.FromLTRB(xs[c - left], ys[r - top], xs[c - left + 1], ys[r - top + 1]));
             using (var grid = new Pen(SdColor.FromArgb(218, 220, 221)))
             {
                 for (int r = top; r <= lastRow; r++)
@@ -735,14 +738,14 @@ namespace SpreadsheetGear.Windows.Forms
                 g.FillRectangle(back, area.X, area.Y, HeaderWidth, area.Height);
                 for (int c = left; c <= lastCol; c++)
                 {
-                    var rc = new Rectangle(xs[c - left], area.Y, ColPx(c), HeaderHeight);
+                    var rc = Rectangle.FromLTRB(xs[c - left], area.Y, xs[c - left + 1], area.Y + HeaderHeight);
                     g.DrawRectangle(pen, rc);
                     if (rc.Width > 0)
                         g.DrawString(Formulas.ColumnName(c), Font, Brushes.Black, rc, sf);
                 }
                 for (int r = top; r <= lastRow; r++)
                 {
-                    var rc = new Rectangle(area.X, ys[r - top], HeaderWidth, RowPx(r));
+                    var rc = Rectangle.FromLTRB(area.X, ys[r - top], area.X + HeaderWidth, ys[r - top + 1]);
                     g.DrawRectangle(pen, rc);
                     if (rc.Height > 0)
                         g.DrawString((r + 1).ToString(), Font, Brushes.Black, rc, sf);
