@@ -149,6 +149,18 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Outlining {
 			return TextSnapshotRange.Deleted;
 		}
 
+		/// <summary>Returns a stack moved to the offset (translated to the current snapshot), or <c>null</c> when the offset is lost.</summary>
+		private OutliningStack GetStackAt(TextSnapshotOffset snapshotOffset) {
+			if (snapshotOffset.Snapshot == null)
+				return null;
+			TextSnapshotRange range = new TextSnapshotRange(snapshotOffset.Snapshot, new TextRange(snapshotOffset.Offset)).TranslateTo(codeDocument.CurrentSnapshot, TextRangeTrackingModes.Default);
+			if (range.IsDeleted)
+				return null;
+			OutliningStack stack = new OutliningStack(this, root);
+			stack.MoveTo(range.StartOffset);
+			return stack;
+		}
+
 		/// <summary>Returns the collapsed nodes that overlap the ranges.</summary>
 		public IEnumerable<TagSnapshotRange<ICollapsedRegionTag>> GetTags(NormalizedTextSnapshotRangeCollection snapshotRanges, object parameter) {
 			List<TagSnapshotRange<ICollapsedRegionTag>> tags = new List<TagSnapshotRange<ICollapsedRegionTag>>();
@@ -250,13 +262,9 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Outlining {
 
 		/// <summary>Removes the innermost manual node that contains the offset.</summary>
 		public void RemoveManualNode(TextSnapshotOffset snapshotOffset) {
-			if (snapshotOffset.Snapshot == null)
+			OutliningStack stack = this.GetStackAt(snapshotOffset);
+			if (stack == null)
 				return;
-			TextSnapshotRange range = new TextSnapshotRange(snapshotOffset.Snapshot, new TextRange(snapshotOffset.Offset)).TranslateTo(codeDocument.CurrentSnapshot, TextRangeTrackingModes.Default);
-			if (range.IsDeleted)
-				return;
-			OutliningStack stack = new OutliningStack(this, root);
-			stack.MoveTo(range.StartOffset);
 			while (!stack.Node.IsRoot) {
 				if (manualNodes.Remove(stack.Node)) {
 					stack.RemoveNode(true);
@@ -287,13 +295,9 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Outlining {
 
 		/// <summary>Expands the outermost collapsed node that contains the offset, else collapses the innermost collapsible one.</summary>
 		public void ToggleOutliningExpansion(TextSnapshotOffset snapshotOffset) {
-			if (snapshotOffset.Snapshot == null)
+			OutliningStack stack = this.GetStackAt(snapshotOffset);
+			if (stack == null)
 				return;
-			TextSnapshotRange range = new TextSnapshotRange(snapshotOffset.Snapshot, new TextRange(snapshotOffset.Offset)).TranslateTo(codeDocument.CurrentSnapshot, TextRangeTrackingModes.Default);
-			if (range.IsDeleted)
-				return;
-			OutliningStack stack = new OutliningStack(this, root);
-			stack.MoveTo(range.StartOffset);
 			OutliningStack collapsible = null;
 			OutliningStack collapsed = null;
 			while (!stack.Node.IsRoot) {
