@@ -76,11 +76,7 @@ namespace QuaneniaSoftware.Text.Implementation {
 		public bool GoToCurrentWordEnd() {
 			if (this.IsAtSnapshotLineEnd)
 				return false;
-			int characterClass = TextSnapshot.GetCharacterClass(this.Text[this.Offset]);
-			int offset = this.Offset;
-			while ((offset < this.Text.Length) && (TextSnapshot.GetCharacterClass(this.Text[offset]) == characterClass))
-				offset++;
-			return this.MoveTo(offset);
+			return this.MoveTo(snapshot.GetWordTextRange(this.Offset).EndOffset);
 		}
 
 		public bool GoToNextWordStart() {
