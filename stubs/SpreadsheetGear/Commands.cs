@@ -10,10 +10,7 @@ namespace SpreadsheetGear.Windows.Forms
     {
         protected Command(IWorkbook workbook)
         {
-            Workbook = workbook;
         }
-
-        internal IWorkbook Workbook { get; private set; }
 
         public virtual CommandUndoSupport UndoSupport
         {

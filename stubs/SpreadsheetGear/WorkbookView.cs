@@ -173,7 +173,7 @@ namespace SpreadsheetGear.Windows.Forms
             }
         }
 
-        public IRange ActiveCell
+        private Range ActiveCell
         {
             get { return Sheet == null ? null : new Range(Sheet, m_activeRow, m_activeCol); }
         }
@@ -359,7 +359,7 @@ namespace SpreadsheetGear.Windows.Forms
                 return;
             m_editor.Visible = false;
             if (commit)
-                RunEntry((Range)ActiveCell, m_editor.Text, "Entry '" + m_editor.Text + "'");
+                RunEntry(ActiveCell, m_editor.Text, "Entry '" + m_editor.Text + "'");
             Focus();
             if (CellEndEdit != null)
                 CellEndEdit(this, EventArgs.Empty);
