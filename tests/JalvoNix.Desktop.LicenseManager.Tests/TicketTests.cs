@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Windows.Forms;
 using JalvoNix.Desktop.LicenseManager.Helpers;
 using JalvoNix.Desktop.LicenseManager.UI.ActivatingLicense;
 using JalvoNix.Desktop.LicenseManager.UI.LicenseCheckedList;
@@ -69,6 +70,25 @@ namespace JalvoNix.Desktop.LicenseManager.Tests
             Assert.False(viewModel.CreateContainer);
             Assert.True(viewModel.Containers[1].CreateContainer);
             Assert.Equal("Create container (6000402/2099) Other", viewModel.Containers[1].Caption);
+        }
+
+        /// <summary>
+        /// The status label is bound to CreateContainer; under Mono it follows through MvvmUtils.Bind.
+        /// </summary>
+        [Fact]
+        public void ContainerStatus_ShownWhenTheChosenContainerIsToBeCreated()
+        {
+            StandIn.UseContainers("");
+            using (var form = new Form())
+            {
+                var view = new SelectContainerForActivationView();
+                form.Controls.Add(view);
+                form.Show();
+
+                view.ViewModel.Update(CreateTicket().TicketLicenses.ToList());
+
+                Assert.True(view.Controls.Find("statusDisplay", false)[0].Visible);
+            }
         }
 
         [Fact]

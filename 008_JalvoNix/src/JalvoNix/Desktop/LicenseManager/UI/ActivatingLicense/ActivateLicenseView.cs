@@ -27,7 +27,10 @@ namespace JalvoNix.Desktop.LicenseManager.UI.ActivatingLicense
     protected override void InitializeBindings()
     {
       ticketBox.DataBindings.Add(nameof(ticketBox.Text), ViewModel, nameof(ViewModel.Ticket), false, DataSourceUpdateMode.OnPropertyChanged);
-      UpdateControls();
+      MvvmUtils.Bind(ticketBox, nameof(ticketBox.Enabled), ViewModel, nameof(ViewModel.CanEditTicket));
+      MvvmUtils.Bind(getInformationButton, nameof(getInformationButton.Enabled), ViewModel, nameof(ViewModel.CanGetTicketInformation));
+      MvvmUtils.Bind(okButton, nameof(okButton.Enabled), ViewModel, nameof(ViewModel.CanActivate));
+      UpdateValidation();
     }
 
     protected override void SubscribeEvents()
@@ -43,17 +46,11 @@ namespace JalvoNix.Desktop.LicenseManager.UI.ActivatingLicense
 
     private void ViewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
     {
-      UpdateControls();
+      UpdateValidation();
     }
 
-    /// <summary>
-    /// Set on each change rather than bound: under Mono a bound Enabled was not re-read on PropertyChanged.
-    /// </summary>
-    private void UpdateControls()
+    private void UpdateValidation()
     {
-      ticketBox.Enabled = ViewModel.CanEditTicket;
-      getInformationButton.Enabled = ViewModel.CanGetTicketInformation;
-      okButton.Enabled = ViewModel.CanActivate;
       validationLabel.Text = ViewModel[nameof(ViewModel.Ticket)].Trim();
     }
   }

@@ -46,6 +46,22 @@ namespace JalvoNix.Desktop.LicenseManager.UI.Mvvm
     }
 
     /// <summary>
+    /// Adds a binding that is also read again on the source's PropertyChanged for its member:
+    /// Mono's bindings follow only "MemberChanged" events. Unhooked when the control is disposed.
+    /// </summary>
+    public static void Bind(Control control, string propertyName, INotifyPropertyChanged dataSource, string dataMember)
+    {
+      var binding = control.DataBindings.Add(propertyName, dataSource, dataMember);
+      PropertyChangedEventHandler handler = (s, e) =>
+      {
+        if (e.PropertyName == dataMember)
+          binding.ReadValue();
+      };
+      dataSource.PropertyChanged += handler;
+      control.Disposed += (s, e) => dataSource.PropertyChanged -= handler;
+    }
+
+    /// <summary>
     /// Async void handler: exceptions from action surface on the UI synchronization context, not to
     /// the caller.
     /// </summary>

@@ -37,7 +37,7 @@ namespace JalvoNix.Desktop.LicenseManager.UI.SelectContainerForActivation
       containerList.DataBindings.Add(nameof(containerList.SelectedItem), ViewModel, nameof(ViewModel.CurrentItem), true, DataSourceUpdateMode.OnPropertyChanged);
       // The "will be automatically created" label shows only while the chosen entry has no
       // matching system container.
-      statusDisplay.DataBindings.Add(nameof(statusDisplay.Visible), ViewModel, nameof(ViewModel.CreateContainer));
+      MvvmUtils.Bind(statusDisplay, nameof(statusDisplay.Visible), ViewModel, nameof(ViewModel.CreateContainer));
     }
   }
 }
