@@ -7,6 +7,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using QuaneniaSoftware.Text;
 using QuaneniaSoftware.Text.Searching;
+using QuaneniaSoftware.Text.Searching.Implementation;
 using QuaneniaSoftware.Text.Tagging;
 using QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation;
 using QuaneniaSoftware.Windows.Controls.SyntaxEditor.Margins;
@@ -648,16 +649,47 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 
 		#region Searcher
 
+		private bool IsDocumentReadOnly {
+			get { return (this.SyntaxEditor.Document == null) || this.SyntaxEditor.Document.IsReadOnly; }
+		}
+
+		/// <summary>
+		/// Selects the next match.
+		/// </summary>
 		public ISearchResultSet FindNext(IEditorSearchOptions options) {
-			return new EditorViewSearcher(this).FindNext(options);
+			ISearchResultSet resultSet = SnapshotSearcher.FindNext(this.CurrentSnapshot, this.selection.TextRange, options);
+			this.SelectFoundRange(resultSet);
+			return resultSet;
 		}
 
+		/// <summary>
+		/// Replaces the selection if it is a match, then selects the next match.
+		/// </summary>
 		public ISearchResultSet ReplaceNext(IEditorSearchOptions options) {
-			return new EditorViewSearcher(this).ReplaceNext(options);
+			if (this.IsDocumentReadOnly)
+				return this.FindNext(options);
+			ISearchResultSet resultSet = SnapshotSearcher.ReplaceNext(this.CurrentSnapshot, this.selection.TextRange, options);
+			this.SelectFoundRange(resultSet);
+			return resultSet;
 		}
 
+		/// <summary>
+		/// Replaces every match in the document.
+		/// </summary>
 		public ISearchResultSet ReplaceAll(IEditorSearchOptions options) {
-			return new EditorViewSearcher(this).ReplaceAll(options);
+			if (this.IsDocumentReadOnly)
+				return new SearchResultSet();
+			return SnapshotSearcher.ReplaceAll(this.SyntaxEditor.Document.CurrentSnapshot, options);
+		}
+
+		private void SelectFoundRange(ISearchResultSet resultSet) {
+			for (int index = resultSet.Results.Count - 1; index >= 0; index--) {
+				ISearchResult result = resultSet.Results[index];
+				if (result.ReplaceRange.IsDeleted) {
+					this.selection.SelectRange(result.FindRange);
+					return;
+				}
+			}
 		}
 
 		#endregion
