@@ -270,12 +270,10 @@ namespace NortaRa
 				dlg.Value = _fRowHeight ? range.RowHeight : range.ColumnWidth;
 				if (dlg.ShowDialog(this) != DialogResult.OK)
 					return;
-				IZCommandRangeData data = new IZCommandRangeData();
 				if (_fRowHeight)
-					data.ChangeRowHeight(dlg.Value);
+					ChangeRange(data => data.ChangeRowHeight(dlg.Value), "JalvoNix.CommandRowHeight", range);
 				else
-					data.ChangeColumnWidth(dlg.Value);
-				ExecuteCommand(new IZCommandRange(m_view, range, data, IZResourceManager.GetString(_fRowHeight ? "JalvoNix.CommandRowHeight" : "JalvoNix.CommandColumnWidth")));
+					ChangeRange(data => data.ChangeColumnWidth(dlg.Value), "JalvoNix.CommandColumnWidth", range);
 			}
 		}
 
