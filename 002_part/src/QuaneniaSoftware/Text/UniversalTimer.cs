@@ -7,7 +7,7 @@ namespace QuaneniaSoftware.Text {
 	/// A timer whose ticks run on the synchronization context (such as a UI thread) that was current when it was started,
 	/// or on a thread-pool thread when there was none.
 	/// </summary>
-	public class UniversalTimer : IDisposable {
+	public class UniversalTimer {
 
 		/// <summary>Handles a tick.</summary>
 		public delegate void TickHandler(UniversalTimer timer);
@@ -58,11 +58,6 @@ namespace QuaneniaSoftware.Text {
 					timer = null;
 				}
 			}
-		}
-
-		/// <summary>Stops the timer.</summary>
-		public void Dispose() {
-			this.Stop();
 		}
 
 		private void Restart(int dueTime, bool once) {
