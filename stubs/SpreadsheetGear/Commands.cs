@@ -26,6 +26,13 @@ namespace SpreadsheetGear.Windows.Forms
 
     public static class CommandRange
     {
+        // "Insert" ("Delete") on entire rows or columns, else "Insert Cells" ("Delete Cells").
+        private static string Caption(IRange range, string verb)
+        {
+            Range r = (Range)range;
+            return r.IsEntireRows || r.IsEntireColumns ? verb : verb + " Cells";
+        }
+
         public class Insert : Command
         {
             private readonly IRange m_range;
@@ -40,11 +47,7 @@ namespace SpreadsheetGear.Windows.Forms
 
             public override string DisplayText
             {
-                get
-                {
-                    Range range = (Range)m_range;
-                    return range.IsEntireRows || range.IsEntireColumns ? "Insert" : "Insert Cells";
-                }
+                get { return Caption(m_range, "Insert"); }
             }
 
             protected internal override bool Execute()
@@ -75,11 +78,7 @@ namespace SpreadsheetGear.Windows.Forms
 
             public override string DisplayText
             {
-                get
-                {
-                    Range range = (Range)m_range;
-                    return range.IsEntireRows || range.IsEntireColumns ? "Delete" : "Delete Cells";
-                }
+                get { return Caption(m_range, "Delete"); }
             }
 
             protected internal override bool Execute()
