@@ -98,10 +98,6 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation {
 			}
 		}
 
-		public void OnLayoutChanged() {
-			this.visuals.Clear();
-		}
-
 		/// <summary>
 		/// Shows the visuals of the laid out lines.
 		/// </summary>

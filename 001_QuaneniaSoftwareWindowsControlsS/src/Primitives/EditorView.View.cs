@@ -277,12 +277,11 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 			this.RaiseMarginsDestroyed();
 		}
 
+		/// <summary>
+		/// Drops the view lines; closing the view then releases the layers' visuals.
+		/// </summary>
 		internal void ClearLines() {
 			this.viewLines.Clear();
-			if (this.backgroundLayer != null)
-				this.backgroundLayer.OnLayoutChanged();
-			if (this.foregroundLayer != null)
-				this.foregroundLayer.OnLayoutChanged();
 		}
 
 		internal void Invalidate() {
