@@ -37,9 +37,12 @@ namespace JalvoNix.Desktop.LicenseManager.UI
       get => _currentContainer;
       set
       {
+        var other = _currentContainer != value;
         _currentContainer = value;
         OnPropertyChanged();
-        UpdateLicenses();
+        // The list's own selection may have set this container during UpdateContainers already.
+        if (other)
+          UpdateLicenses();
       }
     }
 
