@@ -61,13 +61,6 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Margins {
 	}
 
 	/// <summary>
-	/// Creates the margins of an editor view.
-	/// </summary>
-	public interface IEditorViewMarginFactory {
-		IEnumerable<IEditorViewMargin> CreateMargins(IEditorView view);
-	}
-
-	/// <summary>
 	/// Creates the margins of a printer view.
 	/// </summary>
 	public interface IPrinterViewMarginFactory {
@@ -90,22 +83,6 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Margins {
 		/// </summary>
 		public IEditorViewMargin[] Get(EditorViewMarginPlacement placement) {
 			return OrderableHelper.Sort(this.Where(m => m.Placement == placement).ToArray());
-		}
-	}
-
-	/// <summary>
-	/// Creates the built-in editor margins.
-	/// </summary>
-	public class DefaultEditorViewMarginFactory : IEditorViewMarginFactory {
-		public IEnumerable<IEditorViewMargin> CreateMargins(IEditorView view) {
-			// Listed from the text outwards: left margins show in reverse order
-			return new IEditorViewMargin[] {
-				new EditorSelectionMargin(view),
-				new EditorLineNumberMargin(view),
-				new EditorIndicatorMargin(view),
-				new EditorWordWrapGlyphMargin(view),
-				new EditorRulerMargin(view)
-			};
 		}
 	}
 

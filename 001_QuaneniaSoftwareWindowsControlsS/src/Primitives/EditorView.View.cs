@@ -229,8 +229,14 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 			}
 			this.firstVisiblePosition = new TextPosition(0, 0);
 
-			// Create the margins
-			this.marginCollection.AddRange(new DefaultEditorViewMarginFactory().CreateMargins(this));
+			// Create the margins, listed from the text outwards: left margins show in reverse order
+			this.marginCollection.AddRange(new IEditorViewMargin[] {
+				new EditorSelectionMargin(this),
+				new EditorLineNumberMargin(this),
+				new EditorIndicatorMargin(this),
+				new EditorWordWrapGlyphMargin(this),
+				new EditorRulerMargin(this)
+			});
 			foreach (EditorViewMarginPlacement marginPlacement in Enum.GetValues(typeof(EditorViewMarginPlacement))) {
 				IEditorViewMargin[] margins = this.marginCollection.Get(marginPlacement);
 				if (margins.Length == 0)
