@@ -311,13 +311,13 @@ namespace SpreadsheetGear
 
         public double ColumnWidth
         {
-            get { return LineRead(false, l => l == null || double.IsNaN(l.Size) ? Worksheet.DefaultWidth : l.Size, Worksheet.DefaultWidth); }
+            get { return LineRead(false, l => Worksheet.SizeOf(l, false), Worksheet.DefaultWidth); }
             set { LineWrite(false, l => l.Size = value); }
         }
 
         public double RowHeight
         {
-            get { return LineRead(true, l => l == null || double.IsNaN(l.Size) ? Worksheet.DefaultHeight : l.Size, Worksheet.DefaultHeight); }
+            get { return LineRead(true, l => Worksheet.SizeOf(l, true), Worksheet.DefaultHeight); }
             set { LineWrite(true, l => l.Size = value); }
         }
 

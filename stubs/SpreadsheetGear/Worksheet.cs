@@ -425,7 +425,12 @@ namespace SpreadsheetGear
 
         internal double LineSize(bool rows, int i)
         {
-            Line line = GetLine(rows, i, false);
+            return SizeOf(GetLine(rows, i, false), rows);
+        }
+
+        // A row's height or a column's width; a line without an entry or a size has the default.
+        internal static double SizeOf(Line line, bool rows)
+        {
             return line == null || double.IsNaN(line.Size) ? (rows ? DefaultHeight : DefaultWidth) : line.Size;
         }
 
