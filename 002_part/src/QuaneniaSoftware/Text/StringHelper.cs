@@ -6,6 +6,8 @@ namespace QuaneniaSoftware.Text {
 	/// <summary>String helpers for editing.</summary>
 	public static class StringHelper {
 
+		private static readonly char[] lineTerminators = new char[] { '\r', '\n' };
+
 		/// <summary>Returns whitespace <paramref name="indentAmount"/> columns wide: spaces only, or tabs followed by the spaces left.</summary>
 		public static string GetIndentText(bool useSpaces, int tabSize, int indentAmount) {
 			if (indentAmount <= 0)
@@ -22,7 +24,7 @@ namespace QuaneniaSoftware.Text {
 			StringBuilder result = new StringBuilder(text.Length);
 			int lineStart = 0;
 			while (lineStart <= text.Length) {
-				int lineEnd = text.IndexOfAny(new char[] { '\r', '\n' }, lineStart);
+				int lineEnd = text.IndexOfAny(lineTerminators, lineStart);
 				if (lineEnd == -1)
 					lineEnd = text.Length;
 				int trimmedEnd = lineEnd;
