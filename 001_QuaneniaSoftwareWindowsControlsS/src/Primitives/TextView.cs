@@ -71,13 +71,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 		}
 
 		public int PositionToOffset(TextPosition position) {
-			ITextSnapshot snapshot = this.currentSnapshot;
-			if (position.Line < 0)
-				return 0;
-			if (position.Line >= snapshot.Lines.Count)
-				return snapshot.Length;
-			ITextSnapshotLine line = snapshot.Lines[position.Line];
-			return line.StartOffset + Math.Max(0, Math.Min(line.Length, position.Character));
+			return this.currentSnapshot.PositionToOffset(position);
 		}
 
 		/// <summary>
