@@ -2,23 +2,19 @@
 // cannot be had here. It only keeps the engine state and hands out page addresses; the chart and
 // the options dialog are drawn by plain WPF controls instead of a web page.
 using System;
-using System.Collections.Generic;
 
 namespace JalvoNix.Charting.ChartControl
 {
     public static class BrowserEngine
     {
         private static readonly object _lock = new object();
-        private static readonly HashSet<string> _openPages = new HashSet<string>();
 
         /// <summary>
         /// Process-wide, since the adapter shuts the engine down through a fresh presenter.
         /// </summary>
-        public static bool IsInitialized { get; private set; }
+        private static bool IsInitialized { get; set; }
 
         public static string ExecutionPath { get; private set; }
-
-        public static bool WebResourcesLoaded { get; private set; }
 
         public static bool Initialize(string executionPath)
         {
@@ -37,15 +33,15 @@ namespace JalvoNix.Charting.ChartControl
         {
             lock (_lock)
             {
-                _openPages.Clear();
-                WebResourcesLoaded = false;
                 IsInitialized = false;
             }
         }
 
+        /// <summary>
+        /// No web resources here: the chart is drawn by WPF controls.
+        /// </summary>
         public static void PreloadWebResources()
         {
-            WebResourcesLoaded = true;
         }
 
         /// <summary>
@@ -59,21 +55,15 @@ namespace JalvoNix.Charting.ChartControl
                 {
                     throw new InvalidOperationException("The browser engine is not initialized.");
                 }
-                var address = string.Format("chart://{0}/{1}", pageName, Guid.NewGuid());
-                _openPages.Add(address);
-                return address;
+                return string.Format("chart://{0}/{1}", pageName, Guid.NewGuid());
             }
         }
 
+        /// <summary>
+        /// No page is rendered, so there is nothing to free.
+        /// </summary>
         public static void ClosePage(string address)
         {
-            lock (_lock)
-            {
-                if (address != null)
-                {
-                    _openPages.Remove(address);
-                }
-            }
         }
     }
 }
