@@ -162,7 +162,7 @@ namespace JalvoNix.Charting.ChartControl
         {
             var row = new StackPanel { Orientation = Orientation.Horizontal, Margin = new Thickness(0, 1, 0, 1) };
             row.Children.Add(new TextBlock { Text = label, Width = 60, VerticalAlignment = VerticalAlignment.Center });
-            var swatch = new Border { Width = 40, Height = 16, BorderBrush = Brushes.Gray, BorderThickness = new Thickness(1), Background = ToBrush(GetColor(index)) };
+            var swatch = new Border { Width = 40, Height = 16, BorderBrush = Brushes.Gray, BorderThickness = new Thickness(1), Background = ChartControlView.ToBrush(GetColor(index)) };
             row.Children.Add(swatch);
             AddButton(row, Text("Choose"), () =>
             {
@@ -170,7 +170,7 @@ namespace JalvoNix.Charting.ChartControl
                 if (color != null)
                 {
                     SetColor(index, color);
-                    swatch.Background = ToBrush(color);
+                    swatch.Background = ChartControlView.ToBrush(color);
                 }
             });
             _panel.Children.Add(row);
@@ -218,18 +218,6 @@ namespace JalvoNix.Charting.ChartControl
             }
             SetColor(-1, ViewModel.StandardOthersColor);
             Build();
-        }
-
-        private static Brush ToBrush(string color)
-        {
-            try
-            {
-                return new SolidColorBrush((Color)ColorConverter.ConvertFromString(color));
-            }
-            catch (Exception)
-            {
-                return Brushes.Gray;
-            }
         }
     }
 }
