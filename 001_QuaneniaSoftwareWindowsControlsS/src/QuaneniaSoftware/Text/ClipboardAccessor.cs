@@ -6,8 +6,6 @@ namespace QuaneniaSoftware.Text {
 	/// <summary>Reads and writes the system clipboard as <see cref="IDataStore"/>s.</summary>
 	public static class ClipboardAccessor {
 
-		private static readonly string[] textFormats = new string[] { DataFormats.UnicodeText, DataFormats.Text };
-
 		/// <summary>Returns a new, empty data store that can go to the clipboard.</summary>
 		public static IDataStore CreateDataStore() {
 			return new DataObjectDataStore(new DataObject());
@@ -29,22 +27,11 @@ namespace QuaneniaSoftware.Text {
 			return GetClipboardContents();
 		}
 
-		/// <summary>Puts the data store on the clipboard (a store not made here gives its text).</summary>
+		/// <summary>Puts a data store made by <see cref="CreateDataStore"/> on the clipboard.</summary>
 		public static void SetClipboardContents(IDataStore dataStore) {
-			if (dataStore == null)
-				return;
 			DataObjectDataStore dataObjectStore = dataStore as DataObjectDataStore;
-			IDataObject dataObject;
 			if (dataObjectStore != null)
-				dataObject = dataObjectStore.DataObject;
-			else {
-				dataObject = new DataObject();
-				foreach (string format in textFormats) {
-					if (dataStore.GetDataPresent(format))
-						dataObject.SetData(format, dataStore.GetData(format), true);
-				}
-			}
-			Clipboard.SetDataObject(dataObject, true);
+				Clipboard.SetDataObject(dataObjectStore.DataObject, true);
 		}
 
 		/// <summary>An <see cref="IDataStore"/> over a WPF <see cref="IDataObject"/>.</summary>
