@@ -273,7 +273,7 @@ namespace SpreadsheetGear
             return Default;
         }
 
-        // The cells of an area that exist in the map.
+        // The cells of an area that exist in the map. A caller that removes cells lists them first.
         internal IEnumerable<KeyValuePair<long, Cell>> CellsIn(Area a)
         {
             if (a.Size <= SmallArea)
@@ -288,7 +288,7 @@ namespace SpreadsheetGear
             }
             else
             {
-                foreach (var kv in CellMap.ToList())
+                foreach (var kv in CellMap)
                     if (a.Contains(Row(kv.Key), Col(kv.Key)))
                         yield return kv;
             }
