@@ -37,11 +37,6 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.IntelliPrompt.Implement
 			set { canHighlightMatchedText = value; }
 		}
 
-		/// <summary>Closes the session without inserting anything.</summary>
-		public void Cancel() {
-			this.Close(true);
-		}
-
 		/// <summary>Inserts the selected item in place of the typed text and closes the session.</summary>
 		public void Commit() {
 			IEditorView view = this.View;

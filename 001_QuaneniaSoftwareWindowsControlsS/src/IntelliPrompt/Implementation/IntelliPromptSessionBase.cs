@@ -80,10 +80,9 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.IntelliPrompt.Implement
 		/// <summary>Called after the session has closed.</summary>
 		protected virtual void OnClosed(IEditorView view) {}
 
-		/// <summary>Gets or sets the view offset the popup is placed below.</summary>
+		/// <summary>Gets the view offset the popup is placed below.</summary>
 		protected int Offset {
 			get { return offset; }
-			set { offset = value; }
 		}
 
 		/// <summary>Opens the session in the view with the popup content.</summary>

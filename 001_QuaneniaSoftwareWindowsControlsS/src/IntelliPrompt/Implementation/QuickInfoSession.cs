@@ -50,7 +50,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.IntelliPrompt.Implement
 	/// Represents a parameter info session: a popup below the caret showing the signature content of a provider,
 	/// closed when the caret leaves the call (Escape, or typing its closing parenthesis).
 	/// </summary>
-	public class ParameterInfoSession : IntelliPromptSessionBase, IParameterInfoSession, IEditorViewTextInputEventSink {
+	public class ParameterInfoSession : IntelliPromptSessionBase, IEditorViewTextInputEventSink {
 
 		private static readonly IIntelliPromptSessionType parameterInfoSessionType = new IntelliPromptSessionType("ParameterInfo");
 
