@@ -629,7 +629,8 @@ namespace SpreadsheetGear.Windows.Forms
                     }
             }
             var covered = new HashSet<long>();
-            foreach (Area m in ws.Merges.Where(m => m.Overlaps(new Area(top, left, lastRow, lastCol))))
+            var shown = new Area(top, left, lastRow, lastCol);
+            foreach (Area m in ws.Merges.Where(m => m.Overlaps(shown)))
             {
                 for (int r = Math.Max(m.R1, top); r <= Math.Min(m.R2, lastRow); r++)
                     for (int c = Math.Max(m.C1, left); c <= Math.Min(m.C2, lastCol); c++)
@@ -649,7 +650,7 @@ namespace SpreadsheetGear.Windows.Forms
                         DrawText(g, ws, r, c, cellRect(r, c));
             for (int r = top; r <= lastRow; r++)
                 for (int c = left; c <= lastCol; c++)
-                    DrawBorders(g, ws, r, c, cellRect(r, c));
+                    DrawBorders(g, ws, r, c, cellRect(r, c), shown);
             if (headings)
                 DrawHeadings(g, area, top, left, lastRow, lastCol, xs, ys);
             if (!selection)
@@ -696,8 +697,9 @@ namespace SpreadsheetGear.Windows.Forms
             }
         }
 
-        // A cell's edge is its own, or else the neighbour's facing edge.
-        private static void DrawBorders(Graphics g, Worksheet ws, int r, int c, Rectangle rc)
+        // A cell's edge is its own, or else the facing edge of a neighbour outside the drawn
+        // cells (one inside draws its edge itself).
+        private static void DrawBorders(Graphics g, Worksheet ws, int r, int c, Rectangle rc, Area shown)
         {
             Fmt f = ws.Effective(r, c);
             for (int side = 0; side < 4; side++)
@@ -706,7 +708,7 @@ namespace SpreadsheetGear.Windows.Forms
                 if (e.Style == LineStyle.None)
                 {
                     int nr = side == 1 ? r - 1 : side == 3 ? r + 1 : r, nc = side == 0 ? c - 1 : side == 2 ? c + 1 : c;
-                    if (nr < 0 || nc < 0 || nr >= Worksheet.MaxRows || nc >= Worksheet.MaxCols)
+                    if (nr < 0 || nc < 0 || nr >= Worksheet.MaxRows || nc >= Worksheet.MaxCols || shown.Contains(nr, nc))
                         continue;
                     e = ws.Effective(nr, nc).Side((side + 2) % 4);
                     if (e.Style == LineStyle.None)
