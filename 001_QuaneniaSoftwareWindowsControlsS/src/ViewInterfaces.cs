@@ -40,7 +40,6 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor {
 		ITextPositionFinder PositionFinder { get; }
 		IEditorViewScroller Scroller { get; }
 		IEditorViewSearcher Searcher { get; }
-		IEditorViewTextChangeActions TextChangeActions { get; }
 		new IEditorViewLineCollection VisibleViewLines { get; }
 		IEditorViewLine CurrentViewLine { get; }
 		TextPosition FirstVisiblePosition { get; set; }

@@ -11,9 +11,6 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.IntelliPrompt {
 		/// <summary>Commits the selected item and closes the session.</summary>
 		void Commit();
 
-		/// <summary>Gets the filters that hide items.</summary>
-		ICompletionFilterCollection Filters { get; }
-
 		/// <summary>Gets the item matchers, tried in order.</summary>
 		ICompletionItemMatcherCollection ItemMatchers { get; }
 

@@ -69,10 +69,6 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 			get { return this; }
 		}
 
-		public IEditorViewTextChangeActions TextChangeActions {
-			get { return this; }
-		}
-
 		public ICollapsedRegionManager CollapsedRegionManager {
 			get { return this.collapsedRegionManager; }
 		}

@@ -52,11 +52,6 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.IntelliPrompt.Implement
 			view.SyntaxEditor.Document.ReplaceText(TextChangeTypes.Typing, start, caretOffset - start, text);
 		}
 
-		/// <summary>Gets the filters that hide items.</summary>
-		public ICompletionFilterCollection Filters {
-			get { return filters; }
-		}
-
 		private List<ICompletionItem> GetVisibleItems() {
 			List<ICompletionItem> visibleItems = new List<ICompletionItem>();
 			foreach (ICompletionItem item in items) {
