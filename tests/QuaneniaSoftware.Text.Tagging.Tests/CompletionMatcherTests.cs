@@ -35,7 +35,6 @@ namespace QuaneniaSoftware.Text.Tagging.Tests {
 			public CompletionMatchOptions MatchOptions { get; set; }
 			public ICompletionItemMatcherCollection ItemMatchers { get { return matchers; } }
 			public bool CanHighlightMatchedText { get; set; }
-			public ICompletionFilterCollection Filters { get { return null; } }
 			public ICompletionItemCollection Items { get { return null; } }
 			public CompletionSelection Selection { get { return null; } }
 			public bool IsOpen { get { return true; } }
