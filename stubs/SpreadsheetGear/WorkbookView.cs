@@ -223,6 +223,14 @@ namespace SpreadsheetGear.Windows.Forms
             OnRangeSelectionChanged();
         }
 
+        // The selection's corner opposite the anchor, from where Shift+arrow or a drag extends it.
+        private void FarCorner(out int row, out int col)
+        {
+            Range sel = (Range)RangeSelection;
+            row = m_anchorRow == sel.Row ? sel.A.R2 : sel.Row;
+            col = m_anchorCol == sel.Column ? sel.A.C2 : sel.Column;
+        }
+
         private void ScrollTo(int row, int col)
         {
             if (row < m_topRow || row > m_topRow + 40)
@@ -440,10 +448,10 @@ namespace SpreadsheetGear.Windows.Forms
                 case Keys.Y: if (e.Control && m_set.CommandManager != null) m_set.CommandManager.Redo(); return;
                 default: return;
             }
-            Range sel = (Range)RangeSelection;
             if (e.Shift && e.KeyCode != Keys.Enter && e.KeyCode != Keys.Tab)
             {
-                int row = m_anchorRow == sel.Row ? sel.A.R2 : sel.Row, col = m_anchorCol == sel.Column ? sel.A.C2 : sel.Column;
+                int row, col;
+                FarCorner(out row, out col);
                 Select(m_anchorRow, m_anchorCol, row + dr, col + dc);
             }
             else
@@ -521,9 +529,11 @@ namespace SpreadsheetGear.Windows.Forms
             base.OnMouseMove(e);
             if (!m_fMouseSelecting || e.Button != MouseButtons.Left)
                 return;
-            int row, col;
+            int row, col, farRow, farCol;
             HitTest(e.Location, out row, out col);
-            if (row >= 0 && col >= 0)
+            FarCorner(out farRow, out farCol);
+            // A move within the cell the selection already reaches changes nothing, nor repaints.
+            if (row >= 0 && col >= 0 && (row != farRow || col != farCol))
                 Select(m_anchorRow, m_anchorCol, row, col);
         }
 
