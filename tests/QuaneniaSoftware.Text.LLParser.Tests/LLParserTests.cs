@@ -67,6 +67,20 @@ namespace LLParserTests {
 		}
 
 		[Fact]
+		public void LabelledSubProductionGivesItsOwnNode() {
+			// Assign ::= lhs:Id '=' rhs:(n:Number ('+' n2:Number)* --> Sum[[n] [n2]]) --> Assign[[lhs] [rhs]]
+			NonTerminal assign = new NonTerminal("Assign");
+			EbnfProduction sum = new EbnfProduction(Number["n"] + (Plus + Number["n2"]).ZeroOrMore(),
+				TC.Named("Sum", TC.Labelled("n"), TC.Labelled("n2")));
+			assign.Production = new EbnfProduction(Id["lhs"] + Equal + sum["rhs"],
+				TC.Named("Assign", TC.Labelled("lhs"), TC.Labelled("rhs")));
+
+			ParseResult result = new LLParser(CreateGrammar(assign)).Parse("x = 1 + 2");
+
+			Assert.Equal("Assign[0-9]\n  x[0-1]\n  Sum[4-9]\n    1[4-5]\n    2[8-9]\n", result.Ast.ToTreeString(0).Replace("\r", ""));
+		}
+
+		[Fact]
 		public void BuildsTypedAstNodesThroughPropertyNodes() {
 			// Declaration ::= mods:('Public' | 'Static')* name:Id size:Number tags:Id*
 			Terminal isPublic = new Terminal(10, "Public"), isStatic = new Terminal(11, "Static");

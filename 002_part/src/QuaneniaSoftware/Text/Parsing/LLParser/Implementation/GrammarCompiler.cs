@@ -243,7 +243,7 @@ namespace QuaneniaSoftware.Text.Parsing.LLParser.Implementation {
 		}
 
 		private void EmitTerm(EbnfTerm term) {
-			bool group = (term.Label != null) && !(term is EbnfProduction);
+			bool group = term.Label != null;
 			if (group)
 				code.Add(-75);
 			code.Add(-90);
