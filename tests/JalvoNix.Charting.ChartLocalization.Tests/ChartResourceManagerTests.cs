@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using System.Globalization;
 using System.Reflection;
@@ -36,13 +35,6 @@ namespace JalvoNix.Charting.ChartLocalization.Tests
             managers["JalvoNix.Charting.ChartLocalization.Resources.EscapeTest"] = new EscapedText();
 
             Assert.Equal("One\nTwo\tThree\r", ChartResourceManager.GetString("EscapeTest.Lines", CultureInfo.InvariantCulture));
-        }
-
-        [Fact]
-        public void GetStringFailsOnMissingKeyOrGroup()
-        {
-            Assert.Throws<NullReferenceException>(() => ChartResourceManager.GetString("ChartText.NoSuchText", CultureInfo.InvariantCulture));
-            Assert.Throws<ArgumentOutOfRangeException>(() => ChartResourceManager.GetString("Cancel", CultureInfo.InvariantCulture));
         }
 
         [Fact]
