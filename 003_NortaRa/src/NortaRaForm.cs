@@ -386,7 +386,7 @@ namespace NortaRa
 		{
 			if (_e.KeyCode == Keys.Enter)
 			{
-				if (_sender == cbxFontName.ComboBox)
+				if (_sender == cbxFontName)
 					cbxFontName_Commit(_sender, EventArgs.Empty);
 				else
 					cbxFontSize_Commit(_sender, EventArgs.Empty);

@@ -1,5 +1,6 @@
 // Stand-in for the outside spreadsheet library: cell references, addresses, the formulas NortaRa
-// writes (=SUM(...) and plain references), typed-entry parsing and number format display.
+// writes (=SUM(...) and plain references) and arithmetic over them (+ - * / and brackets),
+// typed-entry parsing and number format display.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -13,7 +14,8 @@ namespace SpreadsheetGear
         private static readonly Regex s_a1 = new Regex(
             @"(?<![A-Za-z0-9_!.])(\$?)([A-Za-z]{1,3})(\$?)(\d+)(?::(\$?)([A-Za-z]{1,3})(\$?)(\d+))?(?![A-Za-z0-9_(])");
         private static readonly Regex s_r1c1 = new Regex(@"^R(\d+)C(\d+)(?::R(\d+)C(\d+))?$", RegexOptions.IgnoreCase);
-        private static readonly Regex s_sum = new Regex(@"^SUM\((.*)\)$", RegexOptions.IgnoreCase);
+        private static readonly Regex s_sum = new Regex(@"^SUM\(([^()]*)\)$", RegexOptions.IgnoreCase);
+        private static readonly Regex s_token = new Regex(@"\G\s*(SUM\([^()]*\)|[$A-Za-z0-9.:]+|[-+*/()])", RegexOptions.IgnoreCase);
         private static readonly Dictionary<string, ExcelNumberFormat.NumberFormat> s_formats = new Dictionary<string, ExcelNumberFormat.NumberFormat>();
 
         #region References and addresses
@@ -180,7 +182,56 @@ namespace SpreadsheetGear
             double number;
             if (double.TryParse(expr, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
                 return number;
-            return "#NAME?";
+            // Else arithmetic, its tokens covering the whole expression.
+            var tokens = new List<string>();
+            int end = 0;
+            for (m = s_token.Match(expr); m.Success; m = m.NextMatch())
+            {
+                tokens.Add(m.Groups[1].Value);
+                end = m.Index + m.Length;
+            }
+            if (tokens.Count < 2 || expr.Substring(end).Trim().Length > 0)
+                return "#NAME?";
+            int i = 0;
+            object value = Operation(sheet, tokens, ref i, depth, 0);
+            return i == tokens.Count || value is string ? value : "#NAME?";
+        }
+
+        // Operands joined by + and - (level 0) or by * and / (level 1), left to right.
+        private static object Operation(Worksheet sheet, List<string> tokens, ref int i, int depth, int level)
+        {
+            object left = level == 0 ? Operation(sheet, tokens, ref i, depth, 1) : Operand(sheet, tokens, ref i, depth);
+            while (left is double && i < tokens.Count && (level == 0 ? "+-" : "*/").Contains(tokens[i]))
+            {
+                string op = tokens[i++];
+                object right = level == 0 ? Operation(sheet, tokens, ref i, depth, 1) : Operand(sheet, tokens, ref i, depth);
+                if (!(right is double))
+                    return right;
+                double a = (double)left, b = (double)right;
+                left = op == "+" ? a + b : op == "-" ? a - b : op == "*" ? a * b : b == 0 ? (object)"#DIV/0!" : a / b;
+            }
+            return left;
+        }
+
+        // A number, a cell, SUM(...), a negated operand or a bracketed operation; text is #VALUE!.
+        private static object Operand(Worksheet sheet, List<string> tokens, ref int i, int depth)
+        {
+            string token = i < tokens.Count ? tokens[i++] : ")";
+            if (token == "-")
+            {
+                object negated = Operand(sheet, tokens, ref i, depth);
+                return negated is double ? -(double)negated : negated;
+            }
+            if (token == "(")
+            {
+                object inner = Operation(sheet, tokens, ref i, depth, 0);
+                return i < tokens.Count && tokens[i++] == ")" || inner is string ? inner : "#NAME?";
+            }
+            Area a;
+            if (!char.IsDigit(token[0]) && !s_sum.IsMatch(token) && !(TryParseReference(token, out a) && a.Size == 1))
+                return "#NAME?";
+            object value = Evaluate(sheet, token, depth);
+            return value is double || (value is string && ((string)value).StartsWith("#")) ? value : "#VALUE!";
         }
 
         #endregion

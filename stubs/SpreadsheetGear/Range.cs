@@ -387,6 +387,8 @@ namespace SpreadsheetGear
         public void Insert(InsertShiftDirection shift)
         {
             Sheet.Shift(A, shift == InsertShiftDirection.Down, true);
+            if (shift == InsertShiftDirection.Right && A.C1 > 0)
+                Sheet.FormatLikeLeft(A);
         }
 
         public void Delete(DeleteShiftDirection shift)

@@ -20,7 +20,7 @@ namespace SpreadsheetGear.Windows.Forms
         public bool Handled { get; set; }
     }
 
-    public class WorkbookView : UserControl
+    public class WorkbookView : Control
     {
         private const int HeaderWidth = 40, HeaderHeight = 20;
 
@@ -275,37 +275,78 @@ namespace SpreadsheetGear.Windows.Forms
             s_cutFrom = (Range)RangeSelection;
         }
 
-        // Pastes the copied block at the selection; a selection that holds the block several
-        // times over gets it repeated.
+        // Pastes the copied block at the selection, through the command manager; a selection that
+        // holds the block several times over gets it repeated.
         public void Paste()
         {
-            Clip clip = s_clip;
-            if (clip == null)
+            if (s_clip == null)
                 return;
-            Range sel = (Range)RangeSelection;
-            Worksheet ws = sel.Sheet;
+            Run(new PasteCommand(s_clip, (Range)RangeSelection, s_cutFrom));
             if (s_cutFrom != null)
             {
-                foreach (var kv in s_cutFrom.Sheet.CellsIn(s_cutFrom.A).ToList())
-                    s_cutFrom.Sheet.CellMap.Remove(kv.Key);
-                s_cutFrom.Sheet.Touch();
                 s_cutFrom = null;
                 s_clip = null;
             }
-            int rows = sel.RowCount % clip.Rows == 0 ? sel.RowCount : clip.Rows;
-            int cols = sel.ColumnCount % clip.Cols == 0 ? sel.ColumnCount : clip.Cols;
-            for (int r = 0; r < rows && sel.Row + r < Worksheet.MaxRows; r++)
-                for (int c = 0; c < cols && sel.Column + c < Worksheet.MaxCols; c++)
+        }
+
+        // A paste, or after Cut a move ("Cut"): a moved cell keeps its references, a copied one
+        // has them shifted. Undo puts back the sheets as they were.
+        private sealed class PasteCommand : Command
+        {
+            private readonly Clip m_clip;
+            private readonly Range m_target, m_cutFrom;
+            private object m_before, m_beforeSource;
+
+            public PasteCommand(Clip clip, Range target, Range cutFrom)
+                : base(target.Sheet.Book)
+            {
+                m_clip = clip;
+                m_target = target;
+                m_cutFrom = cutFrom;
+            }
+
+            public override string DisplayText
+            {
+                get { return m_cutFrom != null ? "Cut" : "Paste"; }
+            }
+
+            protected internal override bool Execute()
+            {
+                Clip clip = m_clip;
+                Range sel = m_target;
+                Worksheet ws = sel.Sheet;
+                m_before = ws.Snapshot();
+                if (m_cutFrom != null)
                 {
-                    Cell from = clip.Cells[r % clip.Rows, c % clip.Cols];
-                    Cell to = ws.GetCell(sel.Row + r, sel.Column + c, true);
-                    to.Value = from.Value;
-                    to.Formula = from.Formula == null ? null
-                        : Formulas.OffsetReferences(from.Formula, sel.Row + r - (clip.Row + r % clip.Rows), sel.Column + c - (clip.Col + c % clip.Cols));
-                    to.Comment = from.Comment;
-                    to.Fmt = from.Fmt.Clone();
+                    m_beforeSource = m_cutFrom.Sheet == ws ? null : m_cutFrom.Sheet.Snapshot();
+                    foreach (var kv in m_cutFrom.Sheet.CellsIn(m_cutFrom.A).ToList())
+                        m_cutFrom.Sheet.CellMap.Remove(kv.Key);
+                    m_cutFrom.Sheet.Touch();
                 }
-            ws.Touch();
+                int rows = sel.RowCount % clip.Rows == 0 ? sel.RowCount : clip.Rows;
+                int cols = sel.ColumnCount % clip.Cols == 0 ? sel.ColumnCount : clip.Cols;
+                for (int r = 0; r < rows && sel.Row + r < Worksheet.MaxRows; r++)
+                    for (int c = 0; c < cols && sel.Column + c < Worksheet.MaxCols; c++)
+                    {
+                        Cell from = clip.Cells[r % clip.Rows, c % clip.Cols];
+                        Cell to = ws.GetCell(sel.Row + r, sel.Column + c, true);
+                        to.Value = from.Value;
+                        to.Formula = from.Formula == null || m_cutFrom != null ? from.Formula
+                            : Formulas.OffsetReferences(from.Formula, sel.Row + r - (clip.Row + r % clip.Rows), sel.Column + c - (clip.Col + c % clip.Cols));
+                        to.Comment = from.Comment;
+                        to.Fmt = from.Fmt.Clone();
+                    }
+                ws.Touch();
+                return true;
+            }
+
+            protected internal override bool Undo()
+            {
+                m_target.Sheet.Restore(m_before);
+                if (m_beforeSource != null)
+                    m_cutFrom.Sheet.Restore(m_beforeSource);
+                return true;
+            }
         }
 
         #endregion
@@ -367,18 +408,17 @@ namespace SpreadsheetGear.Windows.Forms
                 return;
             m_editor.Visible = false;
             if (commit)
-                RunEntry(ActiveCell, m_editor.Text, "Entry '" + m_editor.Text + "'");
+                Run(new EntryCommand(ActiveCell, m_editor.Text, "Entry '" + m_editor.Text + "'"));
             Focus();
             if (CellEndEdit != null)
                 CellEndEdit(this, EventArgs.Empty);
         }
 
-        // A typed entry or a clear, through the command manager when the set has one.
-        private void RunEntry(Range range, string formula, string text)
+        // A typed entry, a clear or a paste, through the command manager when the set has one.
+        private void Run(Command cmd)
         {
             try
             {
-                var cmd = new EntryCommand(range, formula, text);
                 if (m_set.CommandManager != null)
                     m_set.CommandManager.Execute(cmd);
                 else
@@ -440,7 +480,7 @@ namespace SpreadsheetGear.Windows.Forms
                 case Keys.F2: BeginEdit(null); return;
                 case Keys.Delete:
                     if (AllowEditCommands && !Sheet.ProtectContents)
-                        RunEntry((Range)RangeSelection, string.Empty, "Clear");
+                        Run(new EntryCommand((Range)RangeSelection, string.Empty, "Clear"));
                     return;
                 case Keys.C: if (e.Control) Copy(); return;
                 case Keys.V: if (e.Control && AllowEditCommands) Paste(); return;
@@ -607,10 +647,11 @@ namespace SpreadsheetGear.Windows.Forms
         {
             Worksheet ws = Sheet;
             int x0 = area.X + (headings ? HeaderWidth : 0), y0 = area.Y + (headings ? HeaderHeight : 0);
-            // The columns' left and the rows' top edges, each list closed by the last one's far edge.
+            // The columns' left and the rows' top edges, each list closed by the last one's far edge;
+            // where no column (row) fits, the last one is the one before the first.
             var xs = new List<int>();
             var ys = new List<int>();
-            int lastCol = left, lastRow = top, x = x0, y = y0;
+            int lastCol = left - 1, lastRow = top - 1, x = x0, y = y0;
             for (int c = left; x < area.Right && c < Worksheet.MaxCols; x += ColPx(c), c++)
             {
                 xs.Add(x);
@@ -666,7 +707,7 @@ namespace SpreadsheetGear.Windows.Forms
             if (!selection)
                 return;
             Range sel = (Range)RangeSelection;
-            if (sel.A.R2 < top || sel.A.C2 < left || sel.Row > lastRow || sel.Column > lastCol)
+            if (lastRow < top || lastCol < left || sel.A.R2 < top || sel.A.C2 < left || sel.Row > lastRow || sel.Column > lastCol)
                 return;
             Rectangle a = cellRect(Math.Max(sel.Row, top), Math.Max(sel.Column, left));
             Rectangle b2 = cellRect(Math.Min(sel.A.R2, lastRow), Math.Min(sel.A.C2, lastCol));

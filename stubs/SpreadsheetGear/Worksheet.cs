@@ -548,6 +548,26 @@ namespace SpreadsheetGear
             Touch();
         }
 
+        // Cells inserted with a shift to the right take the format of the cells on their left: whole
+        // columns the left column's own format and its formatted cells, else each row's left cell.
+        internal void FormatLikeLeft(Area a)
+        {
+            int left = a.C1 - 1;
+            Line line = GetLine(false, left, false);
+            bool whole = a.R1 == 0 && a.R2 == MaxRows - 1;
+            List<int> rows = whole
+                ? CellsIn(new Area(0, left, MaxRows - 1, left)).Where(kv => kv.Value.Fmt != null).Select(kv => Row(kv.Key)).ToList()
+                : Enumerable.Range(a.R1, a.R2 - a.R1 + 1).ToList();
+            for (int c = a.C1; c <= a.C2; c++)
+            {
+                if (whole && line != null && line.Fmt != null)
+                    GetLine(false, c, true).Fmt = line.Fmt.Clone();
+                foreach (int r in rows)
+                    GetCell(r, c, true).Fmt = Effective(r, left).Clone();
+            }
+            Touch();
+        }
+
         // New position of a row or column; -1 when it is deleted.
         private static int MapPos(int pos, int at, int n, bool insert)
         {

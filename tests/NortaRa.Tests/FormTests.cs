@@ -3,6 +3,7 @@ using IZLocalization;
 using NortaRa;
 using NortaRa.Controls;
 using SpreadsheetGear;
+using SpreadsheetGear.Windows.Forms;
 using Xunit;
 using SdColor = System.Drawing.Color;
 
@@ -188,6 +189,35 @@ namespace NortaRa.Tests
 			Assert.True(sheet.Cells[0, 2].EntireColumn.Hidden);
 			Undo(ctrllr);
 			Assert.False(sheet.Cells[0, 2].EntireColumn.Hidden);
+		}
+
+		[Fact]
+		public void PasteAndCut_AreUndoable_AndACutFormulaKeepsItsReferences()
+		{
+			IWorksheet sheet;
+			NortaRaController ctrllr = Fed(out sheet);
+			WorkbookView view = Grid.View(ctrllr);
+			view.RangeSelection = sheet.Cells[2, 2];
+			Grid.Click(ctrllr, "Edit", "Copy");
+			view.RangeSelection = sheet.Cells[2, 5];
+			Grid.Click(ctrllr, "Edit", "Paste");
+			Assert.Equal(4.5, sheet.Cells[2, 5].Value);
+			Assert.Equal("Paste", ctrllr.CommandManager.UndoDisplayText);
+			Undo(ctrllr);
+			Assert.Null(sheet.Cells[2, 5].Value);
+			Assert.Equal(4.5, sheet.Cells[2, 2].Value);
+
+			// C7 =SUM(C3:C5) cut and pasted into I7 moves as it is; undo moves it back.
+			sheet.Cells[6, 2].Formula = "=SUM(C3:C5)";
+			view.RangeSelection = sheet.Cells[6, 2];
+			Grid.Click(ctrllr, "Edit", "Cut");
+			view.RangeSelection = sheet.Cells[6, 8];
+			Grid.Click(ctrllr, "Edit", "Paste");
+			Assert.Equal("=SUM(C3:C5)", sheet.Cells[6, 8].Formula);
+			Assert.Null(sheet.Cells[6, 2].Value);
+			Undo(ctrllr);
+			Assert.Equal("=SUM(C3:C5)", sheet.Cells[6, 2].Formula);
+			Assert.Null(sheet.Cells[6, 8].Value);
 		}
 
 		[Fact]
