@@ -227,9 +227,7 @@ namespace SpreadsheetGear
                 object inner = Operation(sheet, tokens, ref i, depth, 0);
                 return i < tokens.Count && tokens[i++] == ")" || inner is string ? inner : "#NAME?";
             }
-            Area a;
-            if (!char.IsDigit(token[0]) && !s_sum.IsMatch(token) && !(TryParseReference(token, out a) && a.Size == 1))
-                return "#NAME?";
+            // One token: Evaluate takes a number, a cell or SUM(...), and answers #NAME? to the rest.
             object value = Evaluate(sheet, token, depth);
             return value is double || (value is string && ((string)value).StartsWith("#")) ? value : "#VALUE!";
         }
