@@ -187,6 +187,8 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 				}
 
 				int insertLength = 0;
+				if (text == null)
+					text = string.Empty;
 				if (autoIndentSeparately) {
 					insertLength = (overText.Length + text.Length);
 					textChange.ReplaceText(startOffset, length, overText + text);
