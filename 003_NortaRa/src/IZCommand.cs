@@ -58,7 +58,7 @@ namespace NortaRa
         {
           if (cmddata.Criteria == _criteria && cmddata.Row == _nRow && cmddata.Column == _nClm)
           {
-            return cmddata;
+            return cmddata.Object;
           }
         }
       }
