@@ -1148,12 +1148,13 @@ namespace NortaRa
 				}
 				else
 				{ // returned null
-					// An exception leaves fResult true. Only a null return reports false.
+					// A null return or an exception reports false.
 					fResult = false;
 				}
 			}
 			catch(Exception e)
 			{
+				fResult = false;
 				String strMessage = e.Message;
 				IZDumpManager.DumpException(e);
 				DoHandleShowErrorMessage(strMessage);

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using NortaRa;
 using SpreadsheetGear;
 using SpreadsheetGear.Windows.Forms;
@@ -85,6 +87,26 @@ namespace NortaRa.Tests
 			Grid.Feed(ctrllr, true, 2);
 			Assert.Equal(new[] { 2, 2, 4, 4 }, UpdateRange(ctrllr));
 			Assert.Equal("below", sheet.Cells[7, 1].Value);
+		}
+
+		[Fact]
+		public void SavedReport_OpensAsATemplate_AndAMissingTemplateReportsFalse()
+		{
+			string strFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
+			NortaRaController ctrllr = Grid.Create();
+			Grid.Feed(ctrllr, false, 3);
+			ctrllr.SaveAsReport(strFile);
+			try
+			{
+				NortaRaController ctrllrOpen = Grid.Create();
+				Assert.True(ctrllrOpen.OpenTemplate(strFile, false));
+				Assert.Equal("row3", Grid.Sheet(ctrllrOpen).Cells[2, 1].Value);
+				Assert.False(ctrllrOpen.OpenTemplate(strFile + ".missing", false));
+			}
+			finally
+			{
+				File.Delete(strFile);
+			}
 		}
 
 		// Mixed cells A10:B11 (0-based rows 9-10): A10 and B10 differ, A11:B11 are untouched.
