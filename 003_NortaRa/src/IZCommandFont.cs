@@ -84,13 +84,13 @@ namespace NortaRa
                 // Limits the per-cell scan to the columns of the used range. Selecting A1:Z5 with
                 // a used range of B2:D10 scans B1:D5, which is 15 cells. Cells outside the scan
                 // are restored only through the range-wide old value.
-                IRange rangeI = m_range.Intersect(rangeUsed.EntireColumn);
+                IRange rangeToProcess = m_range.Intersect(rangeUsed.EntireColumn);
 
                 // When the selection has no overlap with the used columns, the whole selection is
                 // scanned.
-                if (rangeI == null)
+                if (rangeToProcess == null)
                 {
-                    rangeI = m_range;
+                    rangeToProcess = m_range;
                 }
 
                 if (m_data.m_fFontNameChanged)
@@ -99,16 +99,16 @@ namespace NortaRa
                     // below, which overwrites every cell in the range.
                     m_data.m_strFontNameOld = m_range.Font.Name;
 
-                    for (int i = 0; i < rangeI.RowCount; i++)
+                    for (int i = 0; i < rangeToProcess.RowCount; i++)
                     {
-                        for (int j = 0; j < rangeI.ColumnCount; j++)
+                        for (int j = 0; j < rangeToProcess.ColumnCount; j++)
                         {
-                            IFont fontInner = rangeI[(int)i, (int)j].Font;
+                            IFont fontInner = rangeToProcess[i, j].Font;
                             // Only cells that differ from the range-wide value are recorded; Undo
                             // covers the rest through the old value.
                             if (fontInner.Name != m_range.Font.Name)
                             {
-                                AddObject(IZCommandCriteria.FontName, rangeI[(int)i, (int)j].Row, rangeI[(int)i, (int)j].Column, fontInner.Name);
+                                AddObject(IZCommandCriteria.FontName, rangeToProcess[i, j].Row, rangeToProcess[i, j].Column, fontInner.Name);
                             }
                         }
                     }
@@ -121,14 +121,14 @@ namespace NortaRa
                 {
                     m_data.m_strFontSizeOld = m_range.Font.Size;
 
-                    for (int i = 0; i < rangeI.RowCount; i++)
+                    for (int i = 0; i < rangeToProcess.RowCount; i++)
                     {
-                        for (int j = 0; j < rangeI.ColumnCount; j++)
+                        for (int j = 0; j < rangeToProcess.ColumnCount; j++)
                         {
-                            IFont fontInner = rangeI[(int)i, (int)j].Font;
+                            IFont fontInner = rangeToProcess[i, j].Font;
                             if (fontInner.Size != m_range.Font.Size)
                             {
-                                AddObject(IZCommandCriteria.FontSize, rangeI[(int)i, (int)j].Row, rangeI[(int)i, (int)j].Column, fontInner.Size);
+                                AddObject(IZCommandCriteria.FontSize, rangeToProcess[i, j].Row, rangeToProcess[i, j].Column, fontInner.Size);
                             }
                         }
                     }
@@ -141,14 +141,14 @@ namespace NortaRa
                 {
                     m_data.m_fBoldOld = m_range.Font.Bold;
 
-                    for (int i = 0; i < rangeI.RowCount; i++)
+                    for (int i = 0; i < rangeToProcess.RowCount; i++)
                     {
-                        for (int j = 0; j < rangeI.ColumnCount; j++)
+                        for (int j = 0; j < rangeToProcess.ColumnCount; j++)
                         {
-                            IFont fontInner = rangeI[(int)i, (int)j].Font;
+                            IFont fontInner = rangeToProcess[i, j].Font;
                             if (fontInner.Bold != m_range.Font.Bold)
                             {
-                                AddObject(IZCommandCriteria.FontBold, rangeI[(int)i, (int)j].Row, rangeI[(int)i, (int)j].Column, fontInner.Bold);
+                                AddObject(IZCommandCriteria.FontBold, rangeToProcess[i, j].Row, rangeToProcess[i, j].Column, fontInner.Bold);
                             }
                         }
                     }
@@ -161,14 +161,14 @@ namespace NortaRa
                 {
                     m_data.m_fItalicOld = m_range.Font.Italic;
 
-                    for (int i = 0; i < rangeI.RowCount; i++)
+                    for (int i = 0; i < rangeToProcess.RowCount; i++)
                     {
-                        for (int j = 0; j < rangeI.ColumnCount; j++)
+                        for (int j = 0; j < rangeToProcess.ColumnCount; j++)
                         {
-                            IFont fontInner = rangeI[(int)i, (int)j].Font;
+                            IFont fontInner = rangeToProcess[i, j].Font;
                             if (fontInner.Italic != m_range.Font.Italic)
                             {
-                                AddObject(IZCommandCriteria.FontItalic, rangeI[(int)i, (int)j].Row, rangeI[(int)i, (int)j].Column, fontInner.Italic);
+                                AddObject(IZCommandCriteria.FontItalic, rangeToProcess[i, j].Row, rangeToProcess[i, j].Column, fontInner.Italic);
                             }
                         }
                     }
@@ -182,16 +182,16 @@ namespace NortaRa
                     // Any non-zero underline style counts as underlined, so the range-wide old
                     // value is kept only as on/off. Cells recorded below keep their exact
                     // UnderlineStyle.
-                    m_data.m_fUnderlineOld = (uint)m_range.Font.Underline != 0 ? true : false;
+                    m_data.m_fUnderlineOld = m_range.Font.Underline != UnderlineStyle.None;
 
-                    for (int i = 0; i < rangeI.RowCount; i++)
+                    for (int i = 0; i < rangeToProcess.RowCount; i++)
                     {
-                        for (int j = 0; j < rangeI.ColumnCount; j++)
+                        for (int j = 0; j < rangeToProcess.ColumnCount; j++)
                         {
-                            IFont fontInner = rangeI[(int)i, (int)j].Font;
+                            IFont fontInner = rangeToProcess[i, j].Font;
                             if (fontInner.Underline != m_range.Font.Underline)
                             {
-                                AddObject(IZCommandCriteria.FontUnderline, rangeI[(int)i, (int)j].Row, rangeI[(int)i, (int)j].Column, fontInner.Underline);
+                                AddObject(IZCommandCriteria.FontUnderline, rangeToProcess[i, j].Row, rangeToProcess[i, j].Column, fontInner.Underline);
                             }
                         }
                     }
@@ -205,14 +205,14 @@ namespace NortaRa
                 {
                     m_data.m_fStrikeThroughOld = m_range.Font.Strikethrough;
 
-                    for (int i = 0; i < rangeI.RowCount; i++)
+                    for (int i = 0; i < rangeToProcess.RowCount; i++)
                     {
-                        for (int j = 0; j < rangeI.ColumnCount; j++)
+                        for (int j = 0; j < rangeToProcess.ColumnCount; j++)
                         {
-                            IFont fontInner = rangeI[(int)i, (int)j].Font;
+                            IFont fontInner = rangeToProcess[i, j].Font;
                             if (fontInner.Strikethrough != m_range.Font.Strikethrough)
                             {
-                                AddObject(IZCommandCriteria.FontStrikethrough, rangeI[(int)i, (int)j].Row, rangeI[(int)i, (int)j].Column, fontInner.Strikethrough);
+                                AddObject(IZCommandCriteria.FontStrikethrough, rangeToProcess[i, j].Row, rangeToProcess[i, j].Column, fontInner.Strikethrough);
                             }
                         }
                     }
@@ -228,14 +228,14 @@ namespace NortaRa
                     // keep the SpreadsheetGear colour, which Undo casts back.
                     m_data.m_clrFontOld = (System.Drawing.Color)m_range.Font.Color;
 
-                    for (int i = 0; i < rangeI.RowCount; i++)
+                    for (int i = 0; i < rangeToProcess.RowCount; i++)
                     {
-                        for (int j = 0; j < rangeI.ColumnCount; j++)
+                        for (int j = 0; j < rangeToProcess.ColumnCount; j++)
                         {
-                            IFont fontInner = rangeI[(int)i, (int)j].Font;
+                            IFont fontInner = rangeToProcess[i, j].Font;
                             if (fontInner.Color != m_range.Font.Color)
                             {
-                                AddObject(IZCommandCriteria.FontColor, rangeI[(int)i, (int)j].Row, rangeI[(int)i, (int)j].Column, fontInner.Color);
+                                AddObject(IZCommandCriteria.FontColor, rangeToProcess[i, j].Row, rangeToProcess[i, j].Column, fontInner.Color);
                             }
                         }
                     }
