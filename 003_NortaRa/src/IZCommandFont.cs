@@ -119,7 +119,7 @@ namespace NortaRa
 
                 if (m_data.m_fFontSizeChanged)
                 {
-                    m_data.m_strFontSizeOld = m_range.Font.Size;
+                    m_data.m_rFontSizeOld = m_range.Font.Size;
 
                     for (int i = 0; i < rangeToProcess.RowCount; i++)
                     {
@@ -133,7 +133,7 @@ namespace NortaRa
                         }
                     }
 
-                    m_range.Font.Size = m_data.m_strFontSize;
+                    m_range.Font.Size = m_data.m_rFontSize;
                     SetDisplayText(IZResourceManager.GetString("JalvoNix.CommandFontSize"));
                 }
 
@@ -282,7 +282,7 @@ namespace NortaRa
 
                 if (m_data.m_fFontSizeChanged)
                 {
-                    m_range.Font.Size = m_data.m_strFontSizeOld;
+                    m_range.Font.Size = m_data.m_rFontSizeOld;
                     if (CommandData != null)
                     {
                         foreach (IZCommandData data in CommandData)

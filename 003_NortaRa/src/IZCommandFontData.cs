@@ -19,11 +19,8 @@ namespace NortaRa
 		internal string m_strFontName;
 		internal string m_strFontNameOld;
 		internal bool m_fFontSizeChanged;
-		/// <summary>
-		/// Holds the point size as a double despite the str prefix.
-		/// </summary>
-		internal double m_strFontSize;
-		internal double m_strFontSizeOld;
+		internal double m_rFontSize;
+		internal double m_rFontSizeOld;
 		internal bool m_fBoldChanged;
 		internal bool m_fBold;
 		internal bool m_fBoldOld;
@@ -63,7 +60,7 @@ namespace NortaRa
 			Font fOld = new Font(_font.Name, (float)_font.Size, fs);
 
 			this.m_strFontName = _font.Name;
-			this.m_strFontSize = _font.Size;
+			this.m_rFontSize = _font.Size;
 			this.m_fBold = _font.Bold;
 			this.m_fItalic = _font.Italic;
 			this.m_fUnderline = _font.Underline != UnderlineStyle.None;
@@ -105,9 +102,9 @@ namespace NortaRa
 			this.m_fFontNameChanged = true;
 		}
 
-		public void ChangeFontSize(double _strFontSize)
+		public void ChangeFontSize(double _rFontSize)
 		{
-			this.m_strFontSize = (double)_strFontSize;
+			this.m_rFontSize = _rFontSize;
 			this.m_fFontSizeChanged = true;
 		}
 
