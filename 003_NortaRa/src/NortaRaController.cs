@@ -104,7 +104,7 @@ namespace NortaRa
 				}
 
 				// Change the CultureInfo settings of the calling thread...
-				Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo((int)nLcidUI);
+				Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(nLcidUI);
 				// nLcidCells 0 means the cells use the UI culture, and 1 means the captured
 				// Windows culture. Any other value is taken as an LCID directly.
 				if (nLcidCells == 0)
@@ -238,17 +238,17 @@ namespace NortaRa
 		{
 			// Posted, not sent, so the host handles it asynchronously. wParam is this grid's
 			// handle so the host can tell the grids apart.
-			Win32APICalls.PostMessage(m_hwndTable, 1286, (System.Int32)m_nHandle, 0);   // request update
+			Win32APICalls.PostMessage(m_hwndTable, 1286, m_nHandle, 0);   // request update
 		}
 
 		internal void SelectReportedAttributes()
 		{
-			Win32APICalls.PostMessage(m_hwndTable, 1289, (System.Int32)m_nHandle, 0);   // request select attributes
+			Win32APICalls.PostMessage(m_hwndTable, 1289, m_nHandle, 0);   // request select attributes
 		}
 
 		internal void RequestSetReportedAttributes()
 		{
-			Win32APICalls.PostMessage(m_hwndTable, 1290, (System.Int32)m_nHandle, 0);   // request set attributes
+			Win32APICalls.PostMessage(m_hwndTable, 1290, m_nHandle, 0);   // request set attributes
 		}
 
 		internal void RequestLogFileSaveToActionLogFile(String strActionParameter)
@@ -259,14 +259,14 @@ namespace NortaRa
 			m_dictionaryActionLoggingActionParameter.Add(s_nActionLoggingNextToken, strActionParameter);
 			// The token, not the string, travels in lParam. The host reads the text back through
 			// GetActionLoggingActionParameter.
-			Win32APICalls.PostMessage(m_hwndTable, 1294, (System.Int32)m_nHandle, (System.UInt32)s_nActionLoggingNextToken);   // save report log file action
+			Win32APICalls.PostMessage(m_hwndTable, 1294, m_nHandle, s_nActionLoggingNextToken);   // save report log file action
 		}
 
 		internal void RequestLogFilePrintToActionLogFile(bool isPreview)
 		{
 			// The host receives 1 for preview and 0 for print.
 			System.Int32 nIsPreview = (isPreview == true)? 1 : 0;
-			Win32APICalls.PostMessage(m_hwndTable, 1295, (System.Int32)m_nHandle, (System.UInt32)nIsPreview);   // print report log file action
+			Win32APICalls.PostMessage(m_hwndTable, 1295, m_nHandle, (System.UInt32)nIsPreview);   // print report log file action
 		}
 
 		public String GetActionLoggingActionParameter(uint nToken)
@@ -287,22 +287,22 @@ namespace NortaRa
 		public void SetFormClosed()
 		{
 			// Posting only notifies the host. The form itself is not closed here.
-			Win32APICalls.PostMessage(m_hwndTable, 1287, (System.Int32)m_nHandle, 0);   // grid closed
+			Win32APICalls.PostMessage(m_hwndTable, 1287, m_nHandle, 0);   // grid closed
 		}
 
 		internal void RequestJalvoNixReset()
 		{
-			Win32APICalls.PostMessage(m_hwndTable, 1291, (System.Int32)m_nHandle, 0);     // request reset
+			Win32APICalls.PostMessage(m_hwndTable, 1291, m_nHandle, 0);     // request reset
 		}
 
 		internal void RequestJalvoNixResetAll()
 		{
-			Win32APICalls.PostMessage(m_hwndTable, 1292, (System.Int32)m_nHandle, 0);   // request reset all
+			Win32APICalls.PostMessage(m_hwndTable, 1292, m_nHandle, 0);   // request reset all
 		}
 
 		internal void RequestJalvoNixResetAll2()
 		{
-			Win32APICalls.PostMessage(m_hwndTable, 1293, (System.Int32)m_nHandle, 0); // request reset all (variant 2)
+			Win32APICalls.PostMessage(m_hwndTable, 1293, m_nHandle, 0); // request reset all (variant 2)
 		}
 
 		public void ShowGrid()
@@ -1198,7 +1198,7 @@ namespace NortaRa
 			{
 				// SendMessage blocks until the host has processed the notification, unlike the
 				// posted requests.
-				Win32APICalls.SendMessage(m_hwndTable, 1296, (Int32)m_nHandle, 0);   // report title changed
+				Win32APICalls.SendMessage(m_hwndTable, 1296, m_nHandle, 0);   // report title changed
 			}
 			catch (Exception e)
 			{
