@@ -28,11 +28,11 @@ internal class StartsWithCompletionItemMatcher : RegexCompletionItemMatcherBase
 		{
 			throw new ArgumentNullException("text");
 		}
-		bool flag = (session.MatchOptions & CompletionMatchOptions.IsCaseInsensitive) == 0;
-		bool flag2 = (session.MatchOptions & CompletionMatchOptions.TargetsDisplayText) == CompletionMatchOptions.TargetsDisplayText;
+		bool isCaseSensitive = (session.MatchOptions & CompletionMatchOptions.IsCaseInsensitive) == 0;
+		bool useDisplayText = (session.MatchOptions & CompletionMatchOptions.TargetsDisplayText) == CompletionMatchOptions.TargetsDisplayText;
 		ICompletionItem completionItem = null;
-		bool flag3 = false;
-		Regex regex2 = GetRegex(text, ignoreCase: false);
+		bool needsUniqueMatch = false;
+		Regex caseSensitiveRegex = GetRegex(text, ignoreCase: false);
 		if (text != _matchedText)
 		{
 			_matchedText = text;
@@ -45,28 +45,28 @@ internal class StartsWithCompletionItemMatcher : RegexCompletionItemMatcherBase
 		}
 		foreach (ICompletionItem item in items)
 		{
-			string text2 = (flag2 ? item.Text : (item.AutoCompletePreText ?? item.Text)) ?? string.Empty;
-			if (!regex.IsMatch(text2))
+			string targetText = (useDisplayText ? item.Text : (item.AutoCompletePreText ?? item.Text)) ?? string.Empty;
+			if (!regex.IsMatch(targetText))
 			{
 				continue;
 			}
-			if (flag3)
+			if (needsUniqueMatch)
 			{
 				return new CompletionSelection(completionItem, CompletionSelectionState.Partial);
 			}
 			if (completionItem == null)
 			{
 				completionItem = item;
-				flag3 = uniqueFullMatchOnly;
+				needsUniqueMatch = uniqueFullMatchOnly;
 			}
-			if (!flag && !flag3)
+			if (!isCaseSensitive && !needsUniqueMatch)
 			{
 				break;
 			}
-			if (regex2.IsMatch(text2))
+			if (caseSensitiveRegex.IsMatch(targetText))
 			{
 				completionItem = item;
-				if (!flag3)
+				if (!needsUniqueMatch)
 				{
 					break;
 				}
