@@ -43,33 +43,33 @@ namespace NortaRa.Controls
 
         protected override void OnPaint(PaintEventArgs _e)
         {
-            Graphics _g = _e.Graphics;
+            Graphics g = _e.Graphics;
             // Integer centre of the control. For example, a width of 101 gives 50. The middle
             // borders and middle tick marks are placed here.
-            int m_nXCenter = Size.Width / 2;
-            int m_nYCenter = Size.Height / 2;
+            int nXCenter = Size.Width / 2;
+            int nYCenter = Size.Height / 2;
 
             // Grey guide ticks are drawn first and always, even in design mode. They are L shapes
             // 9 to 14 px in from each corner plus T shapes at the middle of each edge. Border
             // lines drawn afterwards therefore sit on top of them.
             Pen borderRemovePen = new Pen(Color.FromArgb(192, 192, 192));
-            _g.DrawLine(borderRemovePen, 9, 17, 14, 17);
-            _g.DrawLine(borderRemovePen, 14, 17, 14, 9);
-            _g.DrawLine(borderRemovePen, 9, this.Size.Height - 17, 14, this.Size.Height - 17);
-            _g.DrawLine(borderRemovePen, 14, this.Size.Height - 17, 14, this.Size.Height - 9);
-            _g.DrawLine(borderRemovePen, this.Size.Width - 9, 17, this.Size.Width - 14, 17);
-            _g.DrawLine(borderRemovePen, this.Size.Width - 14, 17, this.Size.Width - 14, 9);
-            _g.DrawLine(borderRemovePen, this.Size.Width - 9, this.Size.Height - 17, this.Size.Width - 14, this.Size.Height - 17);
-            _g.DrawLine(borderRemovePen, this.Size.Width - 14, this.Size.Height - 17, this.Size.Width - 14, this.Size.Height - 9);
+            g.DrawLine(borderRemovePen, 9, 17, 14, 17);
+            g.DrawLine(borderRemovePen, 14, 17, 14, 9);
+            g.DrawLine(borderRemovePen, 9, this.Size.Height - 17, 14, this.Size.Height - 17);
+            g.DrawLine(borderRemovePen, 14, this.Size.Height - 17, 14, this.Size.Height - 9);
+            g.DrawLine(borderRemovePen, this.Size.Width - 9, 17, this.Size.Width - 14, 17);
+            g.DrawLine(borderRemovePen, this.Size.Width - 14, 17, this.Size.Width - 14, 9);
+            g.DrawLine(borderRemovePen, this.Size.Width - 9, this.Size.Height - 17, this.Size.Width - 14, this.Size.Height - 17);
+            g.DrawLine(borderRemovePen, this.Size.Width - 14, this.Size.Height - 17, this.Size.Width - 14, this.Size.Height - 9);
 
-            _g.DrawLine(borderRemovePen, m_nXCenter - 5, 17, m_nXCenter + 5, 17);
-            _g.DrawLine(borderRemovePen, m_nXCenter, 9, m_nXCenter, 17);
-            _g.DrawLine(borderRemovePen, m_nXCenter - 5, this.Size.Height - 17, m_nXCenter + 5, this.Size.Height - 17);
-            _g.DrawLine(borderRemovePen, m_nXCenter, this.Size.Height - 9, m_nXCenter, this.Size.Height - 17);
-            _g.DrawLine(borderRemovePen, 14, m_nYCenter - 5, 14, m_nYCenter + 5);
-            _g.DrawLine(borderRemovePen, 9, m_nYCenter, 14, m_nYCenter);
-            _g.DrawLine(borderRemovePen, this.Size.Width - 14, m_nYCenter - 5, this.Size.Width - 14, m_nYCenter + 5);
-            _g.DrawLine(borderRemovePen, this.Size.Width - 9, m_nYCenter, this.Size.Width - 14, m_nYCenter);
+            g.DrawLine(borderRemovePen, nXCenter - 5, 17, nXCenter + 5, 17);
+            g.DrawLine(borderRemovePen, nXCenter, 9, nXCenter, 17);
+            g.DrawLine(borderRemovePen, nXCenter - 5, this.Size.Height - 17, nXCenter + 5, this.Size.Height - 17);
+            g.DrawLine(borderRemovePen, nXCenter, this.Size.Height - 9, nXCenter, this.Size.Height - 17);
+            g.DrawLine(borderRemovePen, 14, nYCenter - 5, 14, nYCenter + 5);
+            g.DrawLine(borderRemovePen, 9, nYCenter, 14, nYCenter);
+            g.DrawLine(borderRemovePen, this.Size.Width - 14, nYCenter - 5, this.Size.Width - 14, nYCenter + 5);
+            g.DrawLine(borderRemovePen, this.Size.Width - 9, nYCenter, this.Size.Width - 14, nYCenter);
 
             // m_data is only dereferenced outside design mode, because Init is not called in the
             // designer.
@@ -93,11 +93,11 @@ namespace NortaRa.Controls
                                 // The outer frame runs from x 17 to Width-17 and from y 21 to
                                 // Height-21. Top and bottom span the full width between the side
                                 // insets.
-                                _g.DrawLine(pen, 17, 20, this.Size.Width - 17, 20);
-                                _g.DrawLine(pen, 17, 22, this.Size.Width - 17, 22);
+                                g.DrawLine(pen, 17, 20, this.Size.Width - 17, 20);
+                                g.DrawLine(pen, 17, 22, this.Size.Width - 17, 22);
                             }
                             else
-                                _g.DrawLine(pen, 17, 21, Size.Width - 17, 21);
+                                g.DrawLine(pen, 17, 21, Size.Width - 17, 21);
                         }
                     }
                 }
@@ -108,7 +108,7 @@ namespace NortaRa.Controls
                     using (HatchBrush hb1 = new HatchBrush(HatchStyle.DottedGrid, Color.White, Color.LightGray))
                     using (Pen pen = new Pen(hb1, 4))
                     {
-                        _g.DrawLine(pen, 17, 21, Size.Width - 17, 21);
+                        g.DrawLine(pen, 17, 21, Size.Width - 17, 21);
                     }
                 }
                 if (m_data.m_fBorderBottom)
@@ -120,11 +120,11 @@ namespace NortaRa.Controls
                         using (var pen = NortaRaBorderStylesHelper.CreatePenFromGridBorderStyle(m_data.m_clrBorderBottom, m_data.m_nBorderStyleBottom))
                             if (m_data.m_nBorderStyleBottom == NortaRaBorderStyle.NortaRaBorderStyleDouble)
                             {
-                                _g.DrawLine(pen, 17, this.Size.Height - 20, this.Size.Width - 17, Size.Height - 20);
-                                _g.DrawLine(pen, 17, this.Size.Height - 22, this.Size.Width - 17, Size.Height - 22);
+                                g.DrawLine(pen, 17, this.Size.Height - 20, this.Size.Width - 17, Size.Height - 20);
+                                g.DrawLine(pen, 17, this.Size.Height - 22, this.Size.Width - 17, Size.Height - 22);
                             }
                             else
-                                _g.DrawLine(pen, 17, this.Size.Height - 21, this.Size.Width - 17, Size.Height - 21);
+                                g.DrawLine(pen, 17, this.Size.Height - 21, this.Size.Width - 17, Size.Height - 21);
                     }
                 }
                 else if (m_data.m_clrBorderBottom == NortaRaColors.ColorIntermediate)
@@ -132,7 +132,7 @@ namespace NortaRa.Controls
                     using (HatchBrush hb1 = new HatchBrush(HatchStyle.DottedGrid, Color.White, Color.LightGray))
                     using (Pen pen = new Pen(hb1, 4))
                     {
-                        _g.DrawLine(pen, 17, this.Size.Height -21, this.Size.Width - 17, Size.Height - 21);
+                        g.DrawLine(pen, 17, this.Size.Height -21, this.Size.Width - 17, Size.Height - 21);
                     }
                 }
                 if (m_data.m_fBorderLeft)
@@ -144,11 +144,11 @@ namespace NortaRa.Controls
                             {
                                 // Side edges sit at x 17 and Width-17 and run between the top and
                                 // bottom lines at 21 and Height-21.
-                                _g.DrawLine(pen, 16, 21, 16, this.Size.Height - 21);
-                                _g.DrawLine(pen, 18, 21, 18, this.Size.Height - 21);
+                                g.DrawLine(pen, 16, 21, 16, this.Size.Height - 21);
+                                g.DrawLine(pen, 18, 21, 18, this.Size.Height - 21);
                             }
                             else
-                                _g.DrawLine(pen, 17, 21, 17, Size.Height - 21);
+                                g.DrawLine(pen, 17, 21, 17, Size.Height - 21);
                     }
                 }
                 else if (m_data.m_clrBorderLeft == NortaRaColors.ColorIntermediate)
@@ -156,7 +156,7 @@ namespace NortaRa.Controls
                     using (HatchBrush hb1 = new HatchBrush(HatchStyle.DottedGrid, Color.White, Color.LightGray))
                     using (Pen pen = new Pen(hb1, 4))
                     {
-                        _g.DrawLine(pen, 17, 21, 17, Size.Height - 21);
+                        g.DrawLine(pen, 17, 21, 17, Size.Height - 21);
                     }
                 }
                 if (m_data.m_fBorderRight)
@@ -166,11 +166,11 @@ namespace NortaRa.Controls
                         using (var pen = NortaRaBorderStylesHelper.CreatePenFromGridBorderStyle(m_data.m_clrBorderRight, m_data.m_nBorderStyleRight))
                             if (m_data.m_nBorderStyleRight == NortaRaBorderStyle.NortaRaBorderStyleDouble)
                             {
-                                _g.DrawLine(pen, this.Size.Width - 16, 21, this.Size.Width - 16, this.Size.Height - 21);
-                                _g.DrawLine(pen, this.Size.Width - 18, 21, this.Size.Width - 18, this.Size.Height - 21);
+                                g.DrawLine(pen, this.Size.Width - 16, 21, this.Size.Width - 16, this.Size.Height - 21);
+                                g.DrawLine(pen, this.Size.Width - 18, 21, this.Size.Width - 18, this.Size.Height - 21);
                             }
                             else
-                                _g.DrawLine(pen, this.Size.Width - 17, 21, this.Size.Width - 17, Size.Height - 21);
+                                g.DrawLine(pen, this.Size.Width - 17, 21, this.Size.Width - 17, Size.Height - 21);
                     }
                 }
                 else if (m_data.m_clrBorderRight == NortaRaColors.ColorIntermediate)
@@ -178,10 +178,10 @@ namespace NortaRa.Controls
                     using (HatchBrush hb1 = new HatchBrush(HatchStyle.DottedGrid, Color.White, Color.LightGray))
                     using (Pen pen = new Pen(hb1, 4))
                     {
-                        _g.DrawLine(pen, this.Size.Width - 17, 21, this.Size.Width - 17, Size.Height - 21);
+                        g.DrawLine(pen, this.Size.Width - 17, 21, this.Size.Width - 17, Size.Height - 21);
                     }
                 }
-                // The HMiddle border is drawn vertically at m_nXCenter. It is drawn only when
+                // The HMiddle border is drawn vertically at nXCenter. It is drawn only when
                 // m_fShowHMiddle is set, whatever its own flag.
                 if (m_data.m_fShowHMiddle)
                 {
@@ -192,11 +192,11 @@ namespace NortaRa.Controls
                             using (var pen = NortaRaBorderStylesHelper.CreatePenFromGridBorderStyle(m_data.m_clrBorderHMiddle, m_data.m_nBorderStyleHMiddle))
                                 if (m_data.m_nBorderStyleHMiddle == NortaRaBorderStyle.NortaRaBorderStyleDouble)
                                 {
-                                    _g.DrawLine(pen, m_nXCenter - 1, 21, m_nXCenter - 1, Size.Height - 21);
-                                    _g.DrawLine(pen, m_nXCenter + 1, 21, m_nXCenter + 1, Size.Height - 21);
+                                    g.DrawLine(pen, nXCenter - 1, 21, nXCenter - 1, Size.Height - 21);
+                                    g.DrawLine(pen, nXCenter + 1, 21, nXCenter + 1, Size.Height - 21);
                                 }
                                 else
-                                    _g.DrawLine(pen, m_nXCenter, 21, m_nXCenter, Size.Height - 21);
+                                    g.DrawLine(pen, nXCenter, 21, nXCenter, Size.Height - 21);
                         }
                     }
                     else if (m_data.m_clrBorderHMiddle == NortaRaColors.ColorIntermediate)
@@ -204,11 +204,11 @@ namespace NortaRa.Controls
                         using (HatchBrush hb1 = new HatchBrush(HatchStyle.DottedGrid, Color.White, Color.LightGray))
                         using (Pen pen = new Pen(hb1, 4))
                         {
-                            _g.DrawLine(pen, m_nXCenter, 21, m_nXCenter, Size.Height - 21);
+                            g.DrawLine(pen, nXCenter, 21, nXCenter, Size.Height - 21);
                         }
                     }
                 }
-                // The VMiddle border is drawn horizontally at m_nYCenter. It is drawn only when
+                // The VMiddle border is drawn horizontally at nYCenter. It is drawn only when
                 // m_fShowVMiddle is set.
                 if (m_data.m_fShowVMiddle)
                 {
@@ -219,11 +219,11 @@ namespace NortaRa.Controls
                             using (var pen = NortaRaBorderStylesHelper.CreatePenFromGridBorderStyle(m_data.m_clrBorderVMiddle, m_data.m_nBorderStyleVMiddle))
                                 if (m_data.m_nBorderStyleVMiddle == NortaRaBorderStyle.NortaRaBorderStyleDouble)
                                 {
-                                    _g.DrawLine(pen, 17, m_nYCenter - 1, this.Size.Width - 17, m_nYCenter - 1);
-                                    _g.DrawLine(pen, 17, m_nYCenter + 1, this.Size.Width - 17, m_nYCenter + 1);
+                                    g.DrawLine(pen, 17, nYCenter - 1, this.Size.Width - 17, nYCenter - 1);
+                                    g.DrawLine(pen, 17, nYCenter + 1, this.Size.Width - 17, nYCenter + 1);
                                 }
                                 else
-                                    _g.DrawLine(pen, 17, m_nYCenter, this.Size.Width - 17, m_nYCenter);
+                                    g.DrawLine(pen, 17, nYCenter, this.Size.Width - 17, nYCenter);
                         }
                     }
                     else if (m_data.m_clrBorderVMiddle == NortaRaColors.ColorIntermediate)
@@ -231,7 +231,7 @@ namespace NortaRa.Controls
                         using (HatchBrush hb1 = new HatchBrush(HatchStyle.DottedGrid, Color.White, Color.LightGray))
                         using (Pen pen = new Pen(hb1, 4))
                         {
-                            _g.DrawLine(pen, 17, m_nYCenter, this.Size.Width - 17, m_nYCenter);
+                            g.DrawLine(pen, 17, nYCenter, this.Size.Width - 17, nYCenter);
                         }
                     }
                 }
