@@ -1,8 +1,7 @@
 namespace NortaRa
 {
 	/// <summary>
-	/// Line styles offered by the border dialog. None must stay 0: BorderPreviewControl tests a
-	/// side's style against 0.
+	/// Line styles offered by the border dialog.
 	/// </summary>
 	public enum NortaRaBorderStyle
 	{

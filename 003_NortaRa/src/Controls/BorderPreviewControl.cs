@@ -113,9 +113,7 @@ namespace NortaRa.Controls
                 }
                 if (m_data.m_fBorderBottom)
                 {
-                    // A style value of 0 draws nothing, the same as the None check on the top
-                    // edge.
-                    if (m_data.m_nBorderStyleBottom != 0)
+                    if (m_data.m_nBorderStyleBottom != NortaRaBorderStyle.NortaRaBorderStyleNone)
                     {
                         using (var pen = NortaRaBorderStylesHelper.CreatePenFromGridBorderStyle(m_data.m_clrBorderBottom, m_data.m_nBorderStyleBottom))
                             if (m_data.m_nBorderStyleBottom == NortaRaBorderStyle.NortaRaBorderStyleDouble)
@@ -137,7 +135,7 @@ namespace NortaRa.Controls
                 }
                 if (m_data.m_fBorderLeft)
                 {
-                    if (m_data.m_nBorderStyleLeft != 0)
+                    if (m_data.m_nBorderStyleLeft != NortaRaBorderStyle.NortaRaBorderStyleNone)
                     {
                         using (var pen = NortaRaBorderStylesHelper.CreatePenFromGridBorderStyle(m_data.m_clrBorderLeft, m_data.m_nBorderStyleLeft))
                             if (m_data.m_nBorderStyleLeft == NortaRaBorderStyle.NortaRaBorderStyleDouble)
@@ -161,7 +159,7 @@ namespace NortaRa.Controls
                 }
                 if (m_data.m_fBorderRight)
                 {
-                    if (m_data.m_nBorderStyleRight != 0)
+                    if (m_data.m_nBorderStyleRight != NortaRaBorderStyle.NortaRaBorderStyleNone)
                     {
                         using (var pen = NortaRaBorderStylesHelper.CreatePenFromGridBorderStyle(m_data.m_clrBorderRight, m_data.m_nBorderStyleRight))
                             if (m_data.m_nBorderStyleRight == NortaRaBorderStyle.NortaRaBorderStyleDouble)
@@ -187,7 +185,7 @@ namespace NortaRa.Controls
                 {
                     if (m_data.m_fBorderHMiddle)
                     {
-                        if (m_data.m_nBorderStyleHMiddle != 0)
+                        if (m_data.m_nBorderStyleHMiddle != NortaRaBorderStyle.NortaRaBorderStyleNone)
                         {
                             using (var pen = NortaRaBorderStylesHelper.CreatePenFromGridBorderStyle(m_data.m_clrBorderHMiddle, m_data.m_nBorderStyleHMiddle))
                                 if (m_data.m_nBorderStyleHMiddle == NortaRaBorderStyle.NortaRaBorderStyleDouble)
@@ -214,7 +212,7 @@ namespace NortaRa.Controls
                 {
                     if (m_data.m_fBorderVMiddle)
                     {
-                        if (m_data.m_nBorderStyleVMiddle != 0)
+                        if (m_data.m_nBorderStyleVMiddle != NortaRaBorderStyle.NortaRaBorderStyleNone)
                         {
                             using (var pen = NortaRaBorderStylesHelper.CreatePenFromGridBorderStyle(m_data.m_clrBorderVMiddle, m_data.m_nBorderStyleVMiddle))
                                 if (m_data.m_nBorderStyleVMiddle == NortaRaBorderStyle.NortaRaBorderStyleDouble)
