@@ -23,11 +23,10 @@ internal class IntelliPromptSessionCollection : SimpleObservableCollection<IInte
 
 	internal void CloseAll()
 	{
-		IIntelliPromptSession[] array = new IIntelliPromptSession[base.Count];
-		CopyTo(array, 0);
-		Array.Reverse(array);
-		IIntelliPromptSession[] array2 = array;
-		foreach (IIntelliPromptSession intelliPromptSession in array2)
+		IIntelliPromptSession[] sessions = new IIntelliPromptSession[base.Count];
+		CopyTo(sessions, 0);
+		Array.Reverse(sessions);
+		foreach (IIntelliPromptSession intelliPromptSession in sessions)
 		{
 			intelliPromptSession.Close(sendNotification: true);
 		}
@@ -35,11 +34,10 @@ internal class IntelliPromptSessionCollection : SimpleObservableCollection<IInte
 
 	internal void CloseSession(IIntelliPromptSessionType sessionType, IIntelliPromptSession notifyingSession)
 	{
-		IIntelliPromptSession[] array = new IIntelliPromptSession[base.Count];
-		CopyTo(array, 0);
-		Array.Reverse(array);
-		IIntelliPromptSession[] array2 = array;
-		foreach (IIntelliPromptSession intelliPromptSession in array2)
+		IIntelliPromptSession[] sessions = new IIntelliPromptSession[base.Count];
+		CopyTo(sessions, 0);
+		Array.Reverse(sessions);
+		foreach (IIntelliPromptSession intelliPromptSession in sessions)
 		{
 			if (intelliPromptSession == notifyingSession || intelliPromptSession.SessionType != sessionType)
 			{
@@ -60,10 +58,9 @@ internal class IntelliPromptSessionCollection : SimpleObservableCollection<IInte
 
 	internal void Reposition()
 	{
-		IIntelliPromptSession[] array = new IIntelliPromptSession[base.Count];
-		CopyTo(array, 0);
-		IIntelliPromptSession[] array2 = array;
-		foreach (IIntelliPromptSession intelliPromptSession in array2)
+		IIntelliPromptSession[] sessions = new IIntelliPromptSession[base.Count];
+		CopyTo(sessions, 0);
+		foreach (IIntelliPromptSession intelliPromptSession in sessions)
 		{
 			intelliPromptSession.Reposition();
 		}
@@ -73,10 +70,10 @@ internal class IntelliPromptSessionCollection : SimpleObservableCollection<IInte
 	{
 		get
 		{
-			int num = IndexOf(sessionType);
-			if (num != -1)
+			int index = IndexOf(sessionType);
+			if (index != -1)
 			{
-				return base[num];
+				return base[index];
 			}
 			return null;
 		}
