@@ -120,25 +120,25 @@ namespace NortaRa.Controls
 
         protected override void OnPaint(PaintEventArgs _e)
         {
-            Graphics _g = _e.Graphics;
+            Graphics g = _e.Graphics;
 
             // Five equal rows, each inset 5 px at the top with 10 px less height. For example, a
             // Height of 108 gives rows 20 apart at y 10, 30, 50, 70 and 90, each 10 high. At a
             // Height of 58 or less the rows have no height and cannot be hit.
             int nHeight = (Height - 8) / 5;
-            int nCount = 5;
+            int nTop = 5;
 
             for (int i = 0; i < 5; i++)
             {
-                m_arcButton[i] = new Rectangle(4, nCount + 5, Width - 8, nHeight - 10);
-                nCount += nHeight;
+                m_arcButton[i] = new Rectangle(4, nTop + 5, Width - 8, nHeight - 10);
+                nTop += nHeight;
             }
 
-            DrawItemRectangle(_g, m_arcButton[0], 0, NortaRaBorderStyle.NortaRaBorderStyleNone);
-            DrawItemRectangle(_g, m_arcButton[1], 1, NortaRaBorderStyle.NortaRaBorderStyleThin);
-            DrawItemRectangle(_g, m_arcButton[2], 2, NortaRaBorderStyle.NortaRaBorderStyleMedium);
-            DrawItemRectangle(_g, m_arcButton[3], 3, NortaRaBorderStyle.NortaRaBorderStyleDouble);
-            DrawItemRectangle(_g, m_arcButton[4], 4, NortaRaBorderStyle.NortaRaBorderStyleThick);
+            DrawItemRectangle(g, m_arcButton[0], 0, NortaRaBorderStyle.NortaRaBorderStyleNone);
+            DrawItemRectangle(g, m_arcButton[1], 1, NortaRaBorderStyle.NortaRaBorderStyleThin);
+            DrawItemRectangle(g, m_arcButton[2], 2, NortaRaBorderStyle.NortaRaBorderStyleMedium);
+            DrawItemRectangle(g, m_arcButton[3], 3, NortaRaBorderStyle.NortaRaBorderStyleDouble);
+            DrawItemRectangle(g, m_arcButton[4], 4, NortaRaBorderStyle.NortaRaBorderStyleThick);
         }
         #endregion
 
@@ -151,30 +151,30 @@ namespace NortaRa.Controls
             bool fIsHover = _iItem == m_nCurrentHotTrack;
             bool fSelectedAndHover = (fIsSelected && fIsHover);
 
-            using (Brush br1 = new SolidBrush(NortaRaColors.ButtonHoverLight))
-            using (Brush br2 = new SolidBrush(NortaRaColors.ButtonHoverDark))
-            using (Brush br3 = new SolidBrush(NortaRaColors.SelectedAndHover))
-            using (Pen pn1 = new Pen(NortaRaColors.SelectedBorder))
-            using (Pen pn2 = new Pen(NortaRaColors.ButtonBorder))
+            using (Brush brHover = new SolidBrush(NortaRaColors.ButtonHoverLight))
+            using (Brush brSelected = new SolidBrush(NortaRaColors.ButtonHoverDark))
+            using (Brush brSelectedAndHover = new SolidBrush(NortaRaColors.SelectedAndHover))
+            using (Pen penHighlighted = new Pen(NortaRaColors.SelectedBorder))
+            using (Pen penBorder = new Pen(NortaRaColors.ButtonBorder))
             {
                 if (fSelectedAndHover)
                 {
-                    _g.FillRectangle(br3, _rc);
-                    _g.DrawRectangle(pn1, _rc);
+                    _g.FillRectangle(brSelectedAndHover, _rc);
+                    _g.DrawRectangle(penHighlighted, _rc);
                 }
                 else if (fIsHover)
                 {
-                    _g.FillRectangle(br1, _rc);
-                    _g.DrawRectangle(pn1, _rc);
+                    _g.FillRectangle(brHover, _rc);
+                    _g.DrawRectangle(penHighlighted, _rc);
                 }
                 else if (fIsSelected)
                 {
-                    _g.FillRectangle(br2, _rc);
-                    _g.DrawRectangle(pn1, _rc);
+                    _g.FillRectangle(brSelected, _rc);
+                    _g.DrawRectangle(penHighlighted, _rc);
                 }
                 else
                 {
-                    _g.DrawRectangle(pn2, _rc);
+                    _g.DrawRectangle(penBorder, _rc);
                 }
             }
 
