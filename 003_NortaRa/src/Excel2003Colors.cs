@@ -43,8 +43,8 @@ namespace NortaRa
             string strRes = string.Empty;
             try
             {
-                string strTemp = s_astrSelectableColorsNames[_iClr];
-                strRes = IZLocalization.IZResourceManager.GetString("Colors." + strTemp);
+                string strKey = s_astrSelectableColorsNames[_iClr];
+                strRes = IZLocalization.IZResourceManager.GetString("Colors." + strKey);
             }
             catch (Exception e)
             {
