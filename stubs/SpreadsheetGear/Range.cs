@@ -369,7 +369,7 @@ namespace SpreadsheetGear
                 sizes[key] = sizes.TryGetValue(key, out old) ? Math.Max(old, size) : size;
             }
             int lo = rows ? A.R1 : A.C1, hi = rows ? A.R2 : A.C2;
-            if ((long)(hi - lo) > 65536)
+            if (hi - lo > 65536)
             {
                 lo = sizes.Count == 0 ? 0 : sizes.Keys.Min();
                 hi = sizes.Count == 0 ? -1 : sizes.Keys.Max();
