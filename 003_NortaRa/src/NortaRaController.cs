@@ -205,12 +205,12 @@ namespace NortaRa
 			// Ending Row of the report
 			int nRow2 = 0;
 
-			SpreadsheetGear.IRange dr = m_sheet.UsedRange;
-			if(dr != null)
+			SpreadsheetGear.IRange rangeUsed = m_sheet.UsedRange;
+			if(rangeUsed != null)
 			{
 				// Row is 0-based, so Row + RowCount is the 1-based last used row. Example: Row 0
 				// with RowCount 10 gives 10.
-				nRow2 = dr.Row + dr.RowCount;
+				nRow2 = rangeUsed.Row + rangeUsed.RowCount;
 			}
 			return nRow2;
 		}
@@ -222,12 +222,12 @@ namespace NortaRa
 			// Ending Column of the report
 			int nClm2 = 0;
 
-			SpreadsheetGear.IRange dr = m_sheet.UsedRange;
-			if (dr != null)
+			SpreadsheetGear.IRange rangeUsed = m_sheet.UsedRange;
+			if (rangeUsed != null)
 			{
 				// This is the 1-based last used column. Example: Column 2 with ColumnCount 4 gives
 				// 6.
-				nClm2 = dr.Column + dr.ColumnCount;
+				nClm2 = rangeUsed.Column + rangeUsed.ColumnCount;
 			}
 			return nClm2;
 		}
