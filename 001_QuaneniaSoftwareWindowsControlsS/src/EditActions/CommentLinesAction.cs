@@ -18,7 +18,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.EditActions {
 		public override bool CanExecute(IEditorView view) {
 			if (view == null) throw new ArgumentNullException("view");
 			ICodeDocument document = view.SyntaxEditor.Document;
-			return ((document != null) && (document.Language != null) && (((IServiceLocator)document.Language).GetService<ILineCommenter>() != null));
+			return ((document != null) && (document.Language != null) && (document.Language.GetService<ILineCommenter>() != null));
 		}
 
 		/// <summary>
@@ -32,7 +32,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.EditActions {
 			if (document == null) return;
 
 			if (document.Language != null) {
-				ILineCommenter LineCommenter = ((IServiceLocator)document.Language).GetService<ILineCommenter>();
+				ILineCommenter LineCommenter = document.Language.GetService<ILineCommenter>();
 				if (LineCommenter != null) {
 					// Surround the code in a bulk document change to optimize performance
 					try {
