@@ -313,8 +313,7 @@ namespace JalvoNix.Charting.ChartAdapter
         /// </summary>
         private string GetExecutionPath()
         {
-            string executionPath = AppDomain.CurrentDomain.SetupInformation.ApplicationBase;
-            return executionPath;
+            return AppDomain.CurrentDomain.SetupInformation.ApplicationBase;
         }
 
         private void RegisterEvents()
@@ -369,8 +368,7 @@ namespace JalvoNix.Charting.ChartAdapter
         private void ChartOptionsChangedNotifier_ChartTypeChanged(string chartTypeAsText)
         {
             ChartType chartType;
-            var result = Enum.TryParse(chartTypeAsText, true, out chartType);
-            if (result)
+            if (Enum.TryParse(chartTypeAsText, true, out chartType))
             {
                 ChartTypeChanged(_chartControlPresenter.ViewModel.UniqueChartID, chartType);
             }
