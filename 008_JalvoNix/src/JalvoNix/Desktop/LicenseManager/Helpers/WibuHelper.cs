@@ -119,17 +119,17 @@ namespace JalvoNix.Desktop.LicenseManager.Helpers
             if (returnType == JsonReturnType.Ok)
                 return string.Empty;
 
-            string s = Enum.GetName(typeof(JsonReturnType), returnType);
+            string returnTypeName = Enum.GetName(typeof(JsonReturnType), returnType);
 
             StringBuilder sb = new StringBuilder();
-            sb.Append(string.Format(Sentences.ErrorX0ContactingServer, s));
+            sb.Append(string.Format(Sentences.ErrorX0ContactingServer, returnTypeName));
 
-            string m = jsonReturnMessage?.ErrorText;
+            string errorText = jsonReturnMessage?.ErrorText;
 
-            if (!string.IsNullOrEmpty(m))
+            if (!string.IsNullOrEmpty(errorText))
             {
                 sb.AppendLine();
-                sb.Append(m);
+                sb.Append(errorText);
             }
 
             return sb.ToString();
