@@ -53,14 +53,12 @@ namespace JalvoNix.Desktop.LicenseManager.Helpers
 
                 if (cmactlic2 != null)
                 {
-                    var sc = new SystemContainer(cminfo[i], cmactlic2);
-                    yield return sc;
+                    yield return new SystemContainer(cminfo[i], cmactlic2);
                 }
 
                 // A plain container entry is yielded for every box, in addition to the CmAct entry
                 // when one exists.
-                var sc1 = new SystemContainer(cminfo[i]);
-                yield return sc1;
+                yield return new SystemContainer(cminfo[i]);
             }
         }
 
@@ -76,8 +74,7 @@ namespace JalvoNix.Desktop.LicenseManager.Helpers
 
             foreach (var cmLic in cmLicenseInfoList)
             {
-                var sl = new SystemLicense(cmLic, container);
-                yield return sl;
+                yield return new SystemLicense(cmLic, container);
             }
         }
 
