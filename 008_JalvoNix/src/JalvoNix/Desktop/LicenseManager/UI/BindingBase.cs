@@ -95,14 +95,12 @@ namespace JalvoNix.Desktop.LicenseManager.UI
 
         internal string Validate(string memberName)
         {
-            var e = ValidateCore(memberName);
-            return FormatValidationResults(e);
+            return FormatValidationResults(ValidateCore(memberName));
         }
 
         internal string Validate()
         {
-            var e = ValidateCore();
-            return FormatValidationResults(e);
+            return FormatValidationResults(ValidateCore());
         }
 
         private List<ValidationResult> ValidateCore()
