@@ -296,18 +296,18 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 				this.collapsedRegionManager = null;
 			}
 
-			SyntaxEditor ao = this.SyntaxEditor;
-			TextViewEventArgs ak = new TextViewEventArgs(this);
-			ak.RoutedEvent = SyntaxEditor.ViewClosedEvent;
-			ak.Source = (object)this.SyntaxEditor;
-			ao.RaiseEvent((System.Windows.RoutedEventArgs)ak);
+			SyntaxEditor editor = this.SyntaxEditor;
+			TextViewEventArgs e = new TextViewEventArgs(this);
+			e.RoutedEvent = SyntaxEditor.ViewClosedEvent;
+			e.Source = this.SyntaxEditor;
+			editor.RaiseEvent(e);
 			this.OnClosed();
 			this.ClearLines();
 			this.backgroundLayer.NativeContentLayer = null;
 			this.foregroundLayer.NativeContentLayer = null;
 		}
 
-		private void OnClassificationTagAggregatorTagsChanged(object A_0, TagsChangedEventArgs A_1) => this.OnViewLineLineChanged(((TextSnapshotRangeEventArgs)A_1).SnapshotRange);
-		private void OnIntraTextSpacerTagAggregatorTagsChanged(object A_0, TagsChangedEventArgs A_1) => this.OnViewLineLineChanged(((TextSnapshotRangeEventArgs)A_1).SnapshotRange);
+		private void OnClassificationTagAggregatorTagsChanged(object sender, TagsChangedEventArgs e) => this.OnViewLineLineChanged(e.SnapshotRange);
+		private void OnIntraTextSpacerTagAggregatorTagsChanged(object sender, TagsChangedEventArgs e) => this.OnViewLineLineChanged(e.SnapshotRange);
 	}
 }
