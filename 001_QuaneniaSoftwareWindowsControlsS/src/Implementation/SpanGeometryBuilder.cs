@@ -22,30 +22,30 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation
 			{
 				return null;
 			}
-			IEditorViewLine item = viewLines[0].PreviousLine;
-			if (item != null)
+			IEditorViewLine adjacentLine = viewLines[0].PreviousLine;
+			if (adjacentLine != null)
 			{
-				viewLines.Insert(0, item);
+				viewLines.Insert(0, adjacentLine);
 			}
-			item = viewLines[viewLines.Count - 1].NextLine;
-			if (item != null)
+			adjacentLine = viewLines[viewLines.Count - 1].NextLine;
+			if (adjacentLine != null)
 			{
-				viewLines.Add(item);
+				viewLines.Add(adjacentLine);
 			}
 			PathGeometry pathGeometry = new PathGeometry();
 			pathGeometry.FillRule = FillRule.Nonzero;
-			IList<IList<TextBounds>> list2 = new List<IList<TextBounds>>();
+			IList<IList<TextBounds>> rows = new List<IList<TextBounds>>();
 			TextPosition firstPosition = positionRange.FirstPosition;
 			TextPosition lastPosition = positionRange.LastPosition;
-			IEditorViewLine viewLine = view.GetViewLine(firstPosition);
-			IEditorViewLine viewLine2 = view.GetViewLine(lastPosition);
-			TextBounds characterBounds = viewLine.GetCharacterBounds(firstPosition);
-			TextBounds characterBounds2 = viewLine2.GetCharacterBounds(lastPosition);
-			double left = characterBounds.IsLeftToRight ? characterBounds.Left : characterBounds.Right;
-			int num = (int)Math.Round(left);
-			double right = characterBounds2.IsLeftToRight ? characterBounds2.Left : characterBounds2.Right;
-			int num2 = (int)Math.Round(right);
-			Range range = new Range(num, num2);
+			IEditorViewLine firstViewLine = view.GetViewLine(firstPosition);
+			IEditorViewLine lastViewLine = view.GetViewLine(lastPosition);
+			TextBounds firstCharacterBounds = firstViewLine.GetCharacterBounds(firstPosition);
+			TextBounds lastCharacterBounds = lastViewLine.GetCharacterBounds(lastPosition);
+			double left = firstCharacterBounds.IsLeftToRight ? firstCharacterBounds.Left : firstCharacterBounds.Right;
+			int roundedLeft = (int)Math.Round(left);
+			double right = lastCharacterBounds.IsLeftToRight ? lastCharacterBounds.Left : lastCharacterBounds.Right;
+			int roundedRight = (int)Math.Round(right);
+			Range range = new Range(roundedLeft, roundedRight);
 			range.Normalize();
 			bool flag = range.Length == 0;
 			if (flag)
@@ -72,12 +72,12 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation
 				{
 					continue;
 				}
-				list2.Add(textBounds);
-				foreach (TextBounds current2 in textBounds)
+				rows.Add(textBounds);
+				foreach (TextBounds bounds in textBounds)
 				{
-					if (current2.IsYValid)
+					if (bounds.IsYValid)
 					{
-						Rect rect = new Rect(Math.Round(current2.Left) + 0.5, Math.Round(current2.Top) + 0.5, Math.Max(0.0, Math.Round(current2.Right) - Math.Round(current2.Left) - 1.0), Math.Max(0.0, Math.Round(current2.Height - 1.0)));
+						Rect rect = new Rect(Math.Round(bounds.Left) + 0.5, Math.Round(bounds.Top) + 0.5, Math.Max(0.0, Math.Round(bounds.Right) - Math.Round(bounds.Left) - 1.0), Math.Max(0.0, Math.Round(bounds.Height - 1.0)));
 						RectangleGeometry rectangleGeometry = new RectangleGeometry();
 						rectangleGeometry.Rect = rect;
 						RectangleGeometry rectangleGeometry2 = rectangleGeometry;
@@ -86,7 +86,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation
 					}
 				}
 			}
-			AddRowConnectors(pathGeometry, list2);
+			AddRowConnectors(pathGeometry, rows);
 			pathGeometry.Freeze();
 			return pathGeometry.GetOutlinedPathGeometry();
 		}
@@ -107,19 +107,19 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation
 			{
 				return null;
 			}
-			IEditorViewLine item = viewLines[0].PreviousLine;
-			if (item != null)
+			IEditorViewLine adjacentLine = viewLines[0].PreviousLine;
+			if (adjacentLine != null)
 			{
-				viewLines.Insert(0, item);
+				viewLines.Insert(0, adjacentLine);
 			}
-			item = viewLines[viewLines.Count - 1].NextLine;
-			if (item != null)
+			adjacentLine = viewLines[viewLines.Count - 1].NextLine;
+			if (adjacentLine != null)
 			{
-				viewLines.Add(item);
+				viewLines.Add(adjacentLine);
 			}
 			var pathGeometry = new PathGeometry();
 			pathGeometry.FillRule = FillRule.Nonzero;
-			IList<IList<TextBounds>> list = new List<IList<TextBounds>>();
+			IList<IList<TextBounds>> rows = new List<IList<TextBounds>>();
 			foreach (IEditorViewLine current in viewLines)
 			{
 				if (!textRange.IntersectsWith(current.TextRange))
@@ -152,12 +152,12 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation
 						}
 					}
 				}
-				list.Add(textBounds);
-				foreach (TextBounds current2 in textBounds)
+				rows.Add(textBounds);
+				foreach (TextBounds bounds in textBounds)
 				{
-					if (current2.IsYValid)
+					if (bounds.IsYValid)
 					{
-						Rect rect = new Rect(Math.Round(current2.Left) + 0.5, Math.Round(current2.Top) + 0.5, Math.Max(0.0, Math.Round(current2.Right) - Math.Round(current2.Left) - 1.0), Math.Max(0.0, Math.Round(current2.Height - 1.0)));
+						Rect rect = new Rect(Math.Round(bounds.Left) + 0.5, Math.Round(bounds.Top) + 0.5, Math.Max(0.0, Math.Round(bounds.Right) - Math.Round(bounds.Left) - 1.0), Math.Max(0.0, Math.Round(bounds.Height - 1.0)));
 						RectangleGeometry rectangleGeometry = new RectangleGeometry();
 						rectangleGeometry.Rect = rect;
 						RectangleGeometry rectangleGeometry2 = rectangleGeometry;
@@ -166,7 +166,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation
 					}
 				}
 			}
-			AddRowConnectors(pathGeometry, list);
+			AddRowConnectors(pathGeometry, rows);
 			pathGeometry.Freeze();
 			return pathGeometry.GetOutlinedPathGeometry();
 		}
@@ -182,28 +182,28 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation
 			{
 				return null;
 			}
-			List<IEditorViewLine> list = new List<IEditorViewLine>(view.VisibleViewLines);
-			if (list.Count == 0)
+			List<IEditorViewLine> viewLines = new List<IEditorViewLine>(view.VisibleViewLines);
+			if (viewLines.Count == 0)
 			{
 				return null;
 			}
-			double num = double.PositiveInfinity;
-			double num2 = double.NegativeInfinity;
-			foreach (IEditorViewLine current in list)
+			double top = double.PositiveInfinity;
+			double bottom = double.NegativeInfinity;
+			foreach (IEditorViewLine current in viewLines)
 			{
 				if (current.EndOffset >= normalizedTextRange.StartOffset && current.StartOffset - (normalizedTextRange.IsZeroLength ? 1 : 0) < normalizedTextRange.EndOffset)
 				{
 					Rect bounds = current.Bounds;
-					num = Math.Min(num, bounds.Top);
-					num2 = Math.Max(num2, bounds.Bottom);
+					top = Math.Min(top, bounds.Top);
+					bottom = Math.Max(bottom, bounds.Bottom);
 				}
 			}
-			if (double.IsInfinity(num) || double.IsInfinity(num2))
+			if (double.IsInfinity(top) || double.IsInfinity(bottom))
 			{
 				return null;
 			}
 			RectangleGeometry rectangleGeometry = new RectangleGeometry();
-			rectangleGeometry.Rect = new Rect(-1.0, num + 0.5, 1000000.0, num2 - num - 1.0);
+			rectangleGeometry.Rect = new Rect(-1.0, top + 0.5, 1000000.0, bottom - top - 1.0);
 			RectangleGeometry rectangleGeometry2 = rectangleGeometry;
 			rectangleGeometry2.Freeze();
 			return rectangleGeometry2.GetOutlinedPathGeometry();
@@ -217,22 +217,22 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation
 			{
 				return;
 			}
-			for (int num = 1; num < rows.Count; num++)
+			for (int rowIndex = 1; rowIndex < rows.Count; rowIndex++)
 			{
-				IList<TextBounds> list = rows[num];
-				IList<TextBounds> list2 = rows[num - 1];
-				if (list2 == null || list2[0].Bottom != list[0].Top)
+				IList<TextBounds> row = rows[rowIndex];
+				IList<TextBounds> previousRow = rows[rowIndex - 1];
+				if (previousRow == null || previousRow[0].Bottom != row[0].Top)
 				{
 					continue;
 				}
-				int num2 = 0;
-				int num3 = 0;
-				while (num2 < list2.Count && num3 < list.Count)
+				int previousIndex = 0;
+				int index = 0;
+				while (previousIndex < previousRow.Count && index < row.Count)
 				{
-					Rect rect = list2[num2].Rect;
-					if (rect.IntersectsWith(list[num3].Rect))
+					Rect rect = previousRow[previousIndex].Rect;
+					if (rect.IntersectsWith(row[index].Rect))
 					{
-						Rect connector = Rect.Intersect(list2[num2].Rect, list[num3].Rect);
+						Rect connector = Rect.Intersect(previousRow[previousIndex].Rect, row[index].Rect);
 						connector.Width = Math.Max(0.0, Math.Round(connector.Right) - Math.Round(connector.Left) - 1.0);
 						connector.Height += 2.0;
 						connector.X = Math.Round(connector.X) + 0.5;
@@ -243,18 +243,18 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation
 						rectangleGeometry2.Freeze();
 						pathGeometry.AddGeometry(rectangleGeometry2);
 					}
-					if (list[num3].Right == list2[num2].Right)
+					if (row[index].Right == previousRow[previousIndex].Right)
 					{
-						num2++;
-						num3++;
+						previousIndex++;
+						index++;
 					}
-					else if (list[num3].Right > list2[num2].Right)
+					else if (row[index].Right > previousRow[previousIndex].Right)
 					{
-						num2++;
+						previousIndex++;
 					}
 					else
 					{
-						num3++;
+						index++;
 					}
 				}
 			}
@@ -271,24 +271,24 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation
 			{
 				return;
 			}
-			IList<TextBounds> item = rows[rows.Count - 1];
+			IList<TextBounds> lastRow = rows[rows.Count - 1];
 			rows.RemoveAt(rows.Count - 1);
-			double num = double.NaN;
+			double y = double.NaN;
 			if (rows.Count > 0 && rows[rows.Count - 1].Count > 0 && rows[rows.Count - 1][0].IsYValid)
 			{
-				num = rows[rows.Count - 1][0].Bottom;
+				y = rows[rows.Count - 1][0].Bottom;
 			}
-			if (double.IsNaN(num))
+			if (double.IsNaN(y))
 			{
 				return;
 			}
-			for (int num2 = item.Count - 1; num2 >= 0; num2--)
+			for (int i = lastRow.Count - 1; i >= 0; i--)
 			{
-				Rect rect = item[num2].Rect;
-				rect.Y = num;
-				item[num2] = new TextBounds(rect, item[num2].FlowDirection);
+				Rect rect = lastRow[i].Rect;
+				rect.Y = y;
+				lastRow[i] = new TextBounds(rect, lastRow[i].FlowDirection);
 			}
-			rows.Add(item);
+			rows.Add(lastRow);
 		}
 
 		private static void PositionFirstRow(IList<IList<TextBounds>> rows)
@@ -302,24 +302,24 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation
 			{
 				return;
 			}
-			IList<TextBounds> item = rows[0];
+			IList<TextBounds> firstRow = rows[0];
 			rows.RemoveAt(0);
-			double num = double.NaN;
+			double y = double.NaN;
 			if (rows.Count > 0 && rows[0].Count > 0 && rows[0][0].IsYValid)
 			{
-				num = rows[0][0].Y - item[0].Height;
+				y = rows[0][0].Y - firstRow[0].Height;
 			}
-			if (double.IsNaN(num))
+			if (double.IsNaN(y))
 			{
 				return;
 			}
-			for (int num2 = item.Count - 1; num2 >= 0; num2--)
+			for (int i = firstRow.Count - 1; i >= 0; i--)
 			{
-				Rect rect = item[num2].Rect;
-				rect.Y = num;
-				item[num2] = new TextBounds(rect, item[num2].FlowDirection);
+				Rect rect = firstRow[i].Rect;
+				rect.Y = y;
+				firstRow[i] = new TextBounds(rect, firstRow[i].FlowDirection);
 			}
-			rows.Insert(0, item);
+			rows.Insert(0, firstRow);
 		}
 	}
 }
