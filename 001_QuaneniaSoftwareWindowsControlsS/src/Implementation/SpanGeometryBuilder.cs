@@ -47,8 +47,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation
 			int roundedRight = (int)Math.Round(right);
 			Range range = new Range(roundedLeft, roundedRight);
 			range.Normalize();
-			bool flag = range.Length == 0;
-			if (flag)
+			if (range.Length == 0)
 			{
 				range = new Range(0, 3578000);
 			}
@@ -80,9 +79,8 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation
 						Rect rect = new Rect(Math.Round(bounds.Left) + 0.5, Math.Round(bounds.Top) + 0.5, Math.Max(0.0, Math.Round(bounds.Right) - Math.Round(bounds.Left) - 1.0), Math.Max(0.0, Math.Round(bounds.Height - 1.0)));
 						RectangleGeometry rectangleGeometry = new RectangleGeometry();
 						rectangleGeometry.Rect = rect;
-						RectangleGeometry rectangleGeometry2 = rectangleGeometry;
-						rectangleGeometry2.Freeze();
-						pathGeometry.AddGeometry(rectangleGeometry2);
+						rectangleGeometry.Freeze();
+						pathGeometry.AddGeometry(rectangleGeometry);
 					}
 				}
 			}
@@ -160,9 +158,8 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation
 						Rect rect = new Rect(Math.Round(bounds.Left) + 0.5, Math.Round(bounds.Top) + 0.5, Math.Max(0.0, Math.Round(bounds.Right) - Math.Round(bounds.Left) - 1.0), Math.Max(0.0, Math.Round(bounds.Height - 1.0)));
 						RectangleGeometry rectangleGeometry = new RectangleGeometry();
 						rectangleGeometry.Rect = rect;
-						RectangleGeometry rectangleGeometry2 = rectangleGeometry;
-						rectangleGeometry2.Freeze();
-						pathGeometry.AddGeometry(rectangleGeometry2);
+						rectangleGeometry.Freeze();
+						pathGeometry.AddGeometry(rectangleGeometry);
 					}
 				}
 			}
@@ -204,9 +201,8 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation
 			}
 			RectangleGeometry rectangleGeometry = new RectangleGeometry();
 			rectangleGeometry.Rect = new Rect(-1.0, top + 0.5, 1000000.0, bottom - top - 1.0);
-			RectangleGeometry rectangleGeometry2 = rectangleGeometry;
-			rectangleGeometry2.Freeze();
-			return rectangleGeometry2.GetOutlinedPathGeometry();
+			rectangleGeometry.Freeze();
+			return rectangleGeometry.GetOutlinedPathGeometry();
 		}
 
 		private static void AddRowConnectors(PathGeometry pathGeometry, IList<IList<TextBounds>> rows)
@@ -239,9 +235,8 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation
 						connector.Y -= 1.0;
 						RectangleGeometry rectangleGeometry = new RectangleGeometry();
 						rectangleGeometry.Rect = connector;
-						RectangleGeometry rectangleGeometry2 = rectangleGeometry;
-						rectangleGeometry2.Freeze();
-						pathGeometry.AddGeometry(rectangleGeometry2);
+						rectangleGeometry.Freeze();
+						pathGeometry.AddGeometry(rectangleGeometry);
 					}
 					if (row[index].Right == previousRow[previousIndex].Right)
 					{
