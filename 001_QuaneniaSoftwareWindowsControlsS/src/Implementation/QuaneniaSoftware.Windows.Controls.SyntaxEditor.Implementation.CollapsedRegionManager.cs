@@ -64,14 +64,14 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation
 			public int BinarySearchForOffset(TextSnapshotOffset snapshotOffset)
 			{
 				int i = 0;
-				int num = this.recordList.Count - 1;
-				while (i <= num)
+				int high = this.recordList.Count - 1;
+				while (i <= high)
 				{
-					int num2 = (i + num) / 2;
+					int mid = (i + high) / 2;
 					TextSnapshotRange range;
-					if (this.recordList[num2].Document == snapshotOffset.Snapshot.Document)
+					if (this.recordList[mid].Document == snapshotOffset.Snapshot.Document)
 					{
-						range = this.recordList[num2].Translate(snapshotOffset.Snapshot);
+						range = this.recordList[mid].Translate(snapshotOffset.Snapshot);
 					}
 					else
 					{
@@ -79,33 +79,33 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation
 					}
 					if (range.IsDeleted)
 					{
-						this.recordList.RemoveAt(num2);
-						num--;
+						this.recordList.RemoveAt(mid);
+						high--;
 						continue;
 					}
 					if (range.Contains(snapshotOffset.Offset))
 					{
-						return num2;
+						return mid;
 					}
 					if (range.EndOffset <= snapshotOffset.Offset)
 					{
-						i = num2 + 1;
+						i = mid + 1;
 					}
 					else
 					{
-						num = num2 - 1;
+						high = mid - 1;
 					}
 				}
-				if (num < 0)
+				if (high < 0)
 				{
 					return -1;
 				}
-				TextSnapshotRange lastRange = this.recordList[num].Translate(snapshotOffset.Snapshot);
+				TextSnapshotRange lastRange = this.recordList[high].Translate(snapshotOffset.Snapshot);
 				if (lastRange.EndOffset <= snapshotOffset.Offset)
 				{
-					return ~(num + 1);
+					return ~(high + 1);
 				}
-				return ~num;
+				return ~high;
 			}
 
 			public TextSnapshotRange AddRange(TextSnapshotRange snapshotRange, NormalizedTextSnapshotRangeCollection expandedRanges)
@@ -115,19 +115,19 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation
 				int startOffset = (expandedRanges.Count > 0 ? expandedRanges[0].StartOffset : snapshotRange.StartOffset);
 				int endOffset = (expandedRanges.Count > 0 ? expandedRanges[expandedRanges.Count - 1].EndOffset : snapshotRange.EndOffset);
 				snapshotRange = new TextSnapshotRange(snapshotRange.Snapshot, Math.Min(snapshotRange.StartOffset, startOffset), Math.Max(snapshotRange.EndOffset, endOffset));
-				int num = this.BinarySearchForOffset(new TextSnapshotOffset(snapshotRange.Snapshot, snapshotRange.StartOffset));
-				if (num < 0)
+				int recordIndex = this.BinarySearchForOffset(new TextSnapshotOffset(snapshotRange.Snapshot, snapshotRange.StartOffset));
+				if (recordIndex < 0)
 				{
-					num = ~num;
+					recordIndex = ~recordIndex;
 				}
 				int j = 0;
-				while (num < this.recordList.Count && j < expandedRanges.Count)
+				while (recordIndex < this.recordList.Count && j < expandedRanges.Count)
 				{
-					TextSnapshotRange range = this.recordList[num].Translate(snapshotRange.Snapshot);
+					TextSnapshotRange range = this.recordList[recordIndex].Translate(snapshotRange.Snapshot);
 					TextSnapshotRange textSnapshotRange = expandedRanges[j];
 					if (range.IsDeleted)
 					{
-						this.recordList.RemoveAt(num);
+						this.recordList.RemoveAt(recordIndex);
 						continue;
 					}
 					if (range.StartOffset >= snapshotRange.EndOffset)
@@ -138,20 +138,20 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation
 					{
 						if (range.EndOffset == textSnapshotRange.EndOffset)
 						{
-							num++;
+							recordIndex++;
 							j++;
 						}
 						else if (range.EndOffset < textSnapshotRange.EndOffset)
 						{
 							newStart = Math.Min(newStart, range.EndOffset);
 							newEnd = Math.Max(newEnd, textSnapshotRange.EndOffset);
-							this.recordList.RemoveAt(num);
+							this.recordList.RemoveAt(recordIndex);
 						}
 						else
 						{
 							newStart = Math.Min(newStart, textSnapshotRange.EndOffset);
 							newEnd = Math.Max(newEnd, range.EndOffset);
-							this.recordList.RemoveAt(num);
+							this.recordList.RemoveAt(recordIndex);
 						}
 					}
 					else if (range.StartOffset >= textSnapshotRange.EndOffset)
@@ -159,18 +159,18 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation
 						newStart = Math.Min(newStart, textSnapshotRange.StartOffset);
 						newEnd = Math.Max(newEnd, textSnapshotRange.EndOffset);
 						j++;
-						this.recordList.Insert(num++, textSnapshotRange.ToVersionRange(RegionTrackingModes));
+						this.recordList.Insert(recordIndex++, textSnapshotRange.ToVersionRange(RegionTrackingModes));
 					}
 					else
 					{
 						newStart = Math.Min(newStart, range.StartOffset);
 						newEnd = Math.Max(newEnd, range.EndOffset);
-						this.recordList.RemoveAt(num);
+						this.recordList.RemoveAt(recordIndex);
 					}
 				}
-				while (num < this.recordList.Count)
+				while (recordIndex < this.recordList.Count)
 				{
-					TextSnapshotRange range = this.recordList[num].Translate(snapshotRange.Snapshot);
+					TextSnapshotRange range = this.recordList[recordIndex].Translate(snapshotRange.Snapshot);
 					if (!range.IsDeleted)
 					{
 						if (range.StartOffset >= snapshotRange.EndOffset)
@@ -180,14 +180,14 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation
 						newStart = Math.Min(newStart, range.StartOffset);
 						newEnd = Math.Max(newEnd, range.EndOffset);
 					}
-					this.recordList.RemoveAt(num);
+					this.recordList.RemoveAt(recordIndex);
 				}
 				while (j < expandedRanges.Count)
 				{
 					TextSnapshotRange textSnapshotRange = expandedRanges[j++];
 					newStart = Math.Min(newStart, textSnapshotRange.StartOffset);
 					newEnd = Math.Max(newEnd, textSnapshotRange.EndOffset);
-					this.recordList.Insert(num++, textSnapshotRange.ToVersionRange(RegionTrackingModes));
+					this.recordList.Insert(recordIndex++, textSnapshotRange.ToVersionRange(RegionTrackingModes));
 				}
 				if (newStart == int.MaxValue)
 				{
@@ -276,7 +276,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation
 				{
 					snapshotRange
 				}), this.View);
-				List<TextSnapshotRange> list = new List<TextSnapshotRange>();
+				List<TextSnapshotRange> ranges = new List<TextSnapshotRange>();
 				if (tags != null)
 				{
 					foreach (TagSnapshotRange<ICollapsedRegionTag> current in tags)
@@ -284,11 +284,11 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation
 						TextSnapshotRange snapshotRange2 = current.SnapshotRange;
 						if (!snapshotRange2.IsZeroLength)
 						{
-							list.Add(current.SnapshotRange);
+							ranges.Add(current.SnapshotRange);
 						}
 					}
 				}
-				NormalizedTextSnapshotRangeCollection expandedRanges = new NormalizedTextSnapshotRangeCollection(list, false);
+				NormalizedTextSnapshotRangeCollection expandedRanges = new NormalizedTextSnapshotRangeCollection(ranges, false);
 				TextSnapshotRange updatedRange = this.collapsedRegions.AddRange(snapshotRange, expandedRanges);
 				if (!updatedRange.IsDeleted)
 				{
@@ -326,11 +326,11 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation
 							return range;
 						}
 					}
-					int num = this.collapsedRegions.BinarySearchForOffset(snapshotOffset);
-					if (num >= 0)
+					int index = this.collapsedRegions.BinarySearchForOffset(snapshotOffset);
+					if (index >= 0)
 					{
-						this.currentIndex = num;
-						return this.collapsedRegions[num].Translate(snapshotOffset.Snapshot);
+						this.currentIndex = index;
+						return this.collapsedRegions[index].Translate(snapshotOffset.Snapshot);
 					}
 				}
 				return TextSnapshotRange.Deleted;
@@ -340,7 +340,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation
 		public NormalizedTextSnapshotRangeCollection GetCollapsedRanges(TextSnapshotRange snapshotRange)
 		{
 			NormalizedTextSnapshotRangeCollection result;
-			int num;
+			int index;
 			if (!this.flagManager[CollapsedRegionManager.Flags.IsActive])
 			{
 				return null;
@@ -351,40 +351,40 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation
 				{
 					return null;
 				}
-				num = this.collapsedRegions.BinarySearchForOffset(new TextSnapshotOffset(snapshotRange.Snapshot, snapshotRange.StartOffset));
-				if (num < 0)
+				index = this.collapsedRegions.BinarySearchForOffset(new TextSnapshotOffset(snapshotRange.Snapshot, snapshotRange.StartOffset));
+				if (index < 0)
 				{
-					num = ~num;
+					index = ~index;
 				}
-				if (num >= this.collapsedRegions.Count)
+				if (index >= this.collapsedRegions.Count)
 				{
 					return null;
 				}
-				List<TextSnapshotRange> list = null;
-				while (num < this.collapsedRegions.Count)
+				List<TextSnapshotRange> ranges = null;
+				while (index < this.collapsedRegions.Count)
 				{
-					TextSnapshotRange textSnapshotRange = this.collapsedRegions[num].Translate(snapshotRange.Snapshot);
+					TextSnapshotRange textSnapshotRange = this.collapsedRegions[index].Translate(snapshotRange.Snapshot);
 					if (!textSnapshotRange.IsDeleted)
 					{
 						if (!textSnapshotRange.OverlapsWith(snapshotRange))
 						{
 							break;
 						}
-						if (list == null)
+						if (ranges == null)
 						{
-							list = new List<TextSnapshotRange>();
+							ranges = new List<TextSnapshotRange>();
 						}
-						list.Add(textSnapshotRange);
+						ranges.Add(textSnapshotRange);
 					}
-					num++;
+					index++;
 				}
-				if (list == null)
+				if (ranges == null)
 				{
 					result = null;
 				}
 				else
 				{
-					result = new NormalizedTextSnapshotRangeCollection(list, false);
+					result = new NormalizedTextSnapshotRangeCollection(ranges, false);
 				}
 			}
 			return result;
