@@ -41,7 +41,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation
 
 		public class NormalizedTextVersionRangeCollection
 		{
-			private const TextRangeTrackingModes RegionTrackingModes = (TextRangeTrackingModes)12;
+			private const TextRangeTrackingModes RegionTrackingModes = TextRangeTrackingModes.DeleteWhenZeroLength | TextRangeTrackingModes.DeleteWhenEdgeChanged;
 
 			private List<ITextVersionRange> recordList = new List<ITextVersionRange>();
 
