@@ -310,74 +310,74 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives
 			outerGrid.Children.Add(scrollBarBlock);
 
 			// Add the horizontal scroll bar container
-			var scrollBarTrayContainer = new ScrollBarTrayContainer();
-			scrollBarTrayContainer.ColumnDefinitions.Add(new ColumnDefinition() { Width = GridLength.Auto });
-			scrollBarTrayContainer.ColumnDefinitions.Add(new ColumnDefinition() { Width = GridLength.Auto });
-			scrollBarTrayContainer.ColumnDefinitions.Add(new ColumnDefinition());
-			scrollBarTrayContainer.ColumnDefinitions.Add(new ColumnDefinition() { Width = GridLength.Auto });
+			var horizontalScrollBarTrayContainer = new ScrollBarTrayContainer();
+			horizontalScrollBarTrayContainer.ColumnDefinitions.Add(new ColumnDefinition() { Width = GridLength.Auto });
+			horizontalScrollBarTrayContainer.ColumnDefinitions.Add(new ColumnDefinition() { Width = GridLength.Auto });
+			horizontalScrollBarTrayContainer.ColumnDefinitions.Add(new ColumnDefinition());
+			horizontalScrollBarTrayContainer.ColumnDefinitions.Add(new ColumnDefinition() { Width = GridLength.Auto });
 
-			Grid.SetRow(scrollBarTrayContainer, 2);
-			Grid.SetColumn(scrollBarTrayContainer, 1);
-			outerGrid.Children.Add(scrollBarTrayContainer);
+			Grid.SetRow(horizontalScrollBarTrayContainer, 2);
+			Grid.SetColumn(horizontalScrollBarTrayContainer, 1);
+			outerGrid.Children.Add(horizontalScrollBarTrayContainer);
 
 			// Add side splitter
 			var sideZeroSizeContentControl = new ZeroSizeContentControl() { HasHeight = false, VerticalContentAlignment = VerticalAlignment.Stretch };
 			var sideScrollBarSplitter = new ScrollBarSplitter() { Orientation = System.Windows.Controls.Orientation.Vertical };
 			sideScrollBarSplitter.SetBinding(VisibilityProperty, new Binding(nameof(EditorView.CanSplitVertically)) { Source = this, Mode = BindingMode.OneWay, Converter = new BooleanToVisibilityConverter() });
 			sideZeroSizeContentControl.Content = sideScrollBarSplitter;
-			scrollBarTrayContainer.Children.Add(sideZeroSizeContentControl);
+			horizontalScrollBarTrayContainer.Children.Add(sideZeroSizeContentControl);
 
 			// Add left scroll bar tray
-			var scrollBarTray2 = new ScrollBarTray() { Orientation = Orientation.Horizontal };
-			Grid.SetColumn(scrollBarTray2, 1);
-			scrollBarTray2.SetBinding(ContentControl.ContentTemplateProperty, new Binding() { Source = SyntaxEditor, Path = new PropertyPath(QuaneniaSoftware.Windows.Controls.SyntaxEditor.SyntaxEditor.SyntaxEditorScrollBarTrayTemplateProperty), Mode = BindingMode.OneWay });
-			scrollBarTrayContainer.Children.Add(scrollBarTray2);
+			var leftScrollBarTray = new ScrollBarTray() { Orientation = Orientation.Horizontal };
+			Grid.SetColumn(leftScrollBarTray, 1);
+			leftScrollBarTray.SetBinding(ContentControl.ContentTemplateProperty, new Binding() { Source = SyntaxEditor, Path = new PropertyPath(QuaneniaSoftware.Windows.Controls.SyntaxEditor.SyntaxEditor.SyntaxEditorScrollBarTrayTemplateProperty), Mode = BindingMode.OneWay });
+			horizontalScrollBarTrayContainer.Children.Add(leftScrollBarTray);
 
 			// Add horizontal scroll bar
-			var scrollBarView = scrollBarManager.CreateHorizontalScrollBar();
-			Grid.SetColumn(scrollBarView, 2);
-			scrollBarTrayContainer.Children.Add(scrollBarView);
+			var horizontalScrollBarView = scrollBarManager.CreateHorizontalScrollBar();
+			Grid.SetColumn(horizontalScrollBarView, 2);
+			horizontalScrollBarTrayContainer.Children.Add(horizontalScrollBarView);
 
 			// Add right scroll bar tray
-			var scrollBarTray3 = new ScrollBarTray() { Orientation = Orientation.Horizontal };
-			Grid.SetColumn(scrollBarTray3, 3);
-			scrollBarTray3.SetBinding(ContentControl.ContentTemplateProperty, new Binding() { Source = SyntaxEditor, Path = new PropertyPath(QuaneniaSoftware.Windows.Controls.SyntaxEditor.SyntaxEditor.SyntaxEditorScrollBarTrayTemplateProperty), Mode = BindingMode.OneWay });
-			scrollBarTrayContainer.Children.Add(scrollBarTray3);
+			var rightScrollBarTray = new ScrollBarTray() { Orientation = Orientation.Horizontal };
+			Grid.SetColumn(rightScrollBarTray, 3);
+			rightScrollBarTray.SetBinding(ContentControl.ContentTemplateProperty, new Binding() { Source = SyntaxEditor, Path = new PropertyPath(QuaneniaSoftware.Windows.Controls.SyntaxEditor.SyntaxEditor.SyntaxEditorScrollBarTrayTemplateProperty), Mode = BindingMode.OneWay });
+			horizontalScrollBarTrayContainer.Children.Add(rightScrollBarTray);
 
 			// Add the vertical scroll bar container
-			var scrollBarTrayContainer2 = new ScrollBarTrayContainer();
-			scrollBarTrayContainer2.RowDefinitions.Add(new RowDefinition() { Height = GridLength.Auto });
-			scrollBarTrayContainer2.RowDefinitions.Add(new RowDefinition() { Height = GridLength.Auto });
-			scrollBarTrayContainer2.RowDefinitions.Add(new RowDefinition());
-			scrollBarTrayContainer2.RowDefinitions.Add(new RowDefinition() { Height = GridLength.Auto });
+			var verticalScrollBarTrayContainer = new ScrollBarTrayContainer();
+			verticalScrollBarTrayContainer.RowDefinitions.Add(new RowDefinition() { Height = GridLength.Auto });
+			verticalScrollBarTrayContainer.RowDefinitions.Add(new RowDefinition() { Height = GridLength.Auto });
+			verticalScrollBarTrayContainer.RowDefinitions.Add(new RowDefinition());
+			verticalScrollBarTrayContainer.RowDefinitions.Add(new RowDefinition() { Height = GridLength.Auto });
 
-			Grid.SetRow(scrollBarTrayContainer2, 1);
-			Grid.SetColumn(scrollBarTrayContainer2, 2);
-			outerGrid.Children.Add(scrollBarTrayContainer2);
+			Grid.SetRow(verticalScrollBarTrayContainer, 1);
+			Grid.SetColumn(verticalScrollBarTrayContainer, 2);
+			outerGrid.Children.Add(verticalScrollBarTrayContainer);
 
 			// Add top splitter
 			var topZeroSizeContentControl = new ZeroSizeContentControl() { HasWidth = false, HorizontalContentAlignment = HorizontalAlignment.Stretch };
 			var topScrollBarSplitter = new ScrollBarSplitter() { Orientation = Orientation.Horizontal };
 			topScrollBarSplitter.SetBinding(VisibilityProperty, new Binding(nameof(EditorView.CanSplitHorizontally)) { Source = this, Mode = BindingMode.OneWay, Converter = new BooleanToVisibilityConverter() });
 			topZeroSizeContentControl.Content = topScrollBarSplitter;
-			scrollBarTrayContainer2.Children.Add(topZeroSizeContentControl);
+			verticalScrollBarTrayContainer.Children.Add(topZeroSizeContentControl);
 
 			// Add top scroll bar tray
 			var topScrollBarTray = new ScrollBarTray() { Orientation = Orientation.Vertical };
 			Grid.SetRow(topScrollBarTray, 1);
 			topScrollBarTray.SetBinding(ContentControl.ContentTemplateProperty, new Binding() { Source = SyntaxEditor, Path = new PropertyPath(QuaneniaSoftware.Windows.Controls.SyntaxEditor.SyntaxEditor.SyntaxEditorScrollBarTrayTemplateProperty), Mode = BindingMode.OneWay });
-			scrollBarTrayContainer2.Children.Add(topScrollBarTray);
+			verticalScrollBarTrayContainer.Children.Add(topScrollBarTray);
 
 			// Add vertical scroll bar
-			var scrollBarView2 = scrollBarManager.CreateVerticalScrollBar();
-			Grid.SetRow(scrollBarView2, 2);
-			scrollBarTrayContainer2.Children.Add(scrollBarView2);
+			var verticalScrollBarView = scrollBarManager.CreateVerticalScrollBar();
+			Grid.SetRow(verticalScrollBarView, 2);
+			verticalScrollBarTrayContainer.Children.Add(verticalScrollBarView);
 
 			// Add bottom scroll bar tray
 			var bottomScrollBarTray = new ScrollBarTray() { Orientation = Orientation.Vertical };
 			Grid.SetRow(bottomScrollBarTray, 3);
 			bottomScrollBarTray.SetBinding(ContentControl.ContentTemplateProperty, new Binding() { Source = SyntaxEditor, Path = new PropertyPath(QuaneniaSoftware.Windows.Controls.SyntaxEditor.SyntaxEditor.SyntaxEditorScrollBarTrayTemplateProperty), Mode = BindingMode.OneWay });
-			scrollBarTrayContainer2.Children.Add(bottomScrollBarTray);
+			verticalScrollBarTrayContainer.Children.Add(bottomScrollBarTray);
 
 			Content = outerGrid; // Add the outer grid
 		}
