@@ -318,14 +318,14 @@ namespace QuaneniaSoftware.Internal.Implementation
 		{
 			// The complement form is turned into an insertion index, so overlapping removal starts
 			// at the first entry that could touch the range.
-			int num = this.FindIndex(invalidationRange.FirstOffset);
-			if (num < 0)
+			int index = this.FindIndex(invalidationRange.FirstOffset);
+			if (index < 0)
 			{
-				num = ~num;
+				index = ~index;
 			}
-			if (num >= 0)
+			if (index >= 0)
 			{
-				this.RemoveOverlapping(invalidationRange, num);
+				this.RemoveOverlapping(invalidationRange, index);
 			}
 			if (containerModificationCount == 0)
 			{
@@ -333,10 +333,10 @@ namespace QuaneniaSoftware.Internal.Implementation
 			}
 			// Every entry from the first one after the invalidated range to the end of the list is
 			// given the count.
-			while (num < this.points.Count)
+			while (index < this.points.Count)
 			{
-				this.points[num].ApplyOffsetDelta(containerModificationCount);
-				num++;
+				this.points[index].ApplyOffsetDelta(containerModificationCount);
+				index++;
 			}
 		}
 
