@@ -27,19 +27,19 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives
 		static TextStylePreview()
 		{
 			// Initialize properties
-			HighlightingStyleProperty = System.Windows.DependencyProperty.Register("HighlightingStyle", typeof(QuaneniaSoftware.Windows.Controls.SyntaxEditor.Highlighting.IHighlightingStyle), typeof(TextStylePreview), new System.Windows.FrameworkPropertyMetadata((object)null, System.Windows.FrameworkPropertyMetadataOptions.AffectsRender, new System.Windows.PropertyChangedCallback(OnHighlightingStyleChanged)));
-			HighlightingStyleRegistryProperty = System.Windows.DependencyProperty.Register("HighlightingStyleRegistry", typeof(QuaneniaSoftware.Windows.Controls.SyntaxEditor.Highlighting.IHighlightingStyleRegistry), typeof(TextStylePreview), new System.Windows.FrameworkPropertyMetadata((object)null, System.Windows.FrameworkPropertyMetadataOptions.AffectsRender, new System.Windows.PropertyChangedCallback(OnHighlightingStyleRegistryChanged)));
+			HighlightingStyleProperty = System.Windows.DependencyProperty.Register("HighlightingStyle", typeof(QuaneniaSoftware.Windows.Controls.SyntaxEditor.Highlighting.IHighlightingStyle), typeof(TextStylePreview), new System.Windows.FrameworkPropertyMetadata(null, System.Windows.FrameworkPropertyMetadataOptions.AffectsRender, new System.Windows.PropertyChangedCallback(OnHighlightingStyleChanged)));
+			HighlightingStyleRegistryProperty = System.Windows.DependencyProperty.Register("HighlightingStyleRegistry", typeof(QuaneniaSoftware.Windows.Controls.SyntaxEditor.Highlighting.IHighlightingStyleRegistry), typeof(TextStylePreview), new System.Windows.FrameworkPropertyMetadata(null, System.Windows.FrameworkPropertyMetadataOptions.AffectsRender, new System.Windows.PropertyChangedCallback(OnHighlightingStyleRegistryChanged)));
 
 			// Override metadata
 
 			// Override the Background dependency property's default value, but also coerce
-			System.Windows.Controls.Control.BackgroundProperty.OverrideMetadata(typeof(TextStylePreview), new System.Windows.FrameworkPropertyMetadata((object)System.Windows.SystemColors.WindowBrush, null, new System.Windows.CoerceValueCallback(OnCoerceBackgroundStyle)));
+			System.Windows.Controls.Control.BackgroundProperty.OverrideMetadata(typeof(TextStylePreview), new System.Windows.FrameworkPropertyMetadata(System.Windows.SystemColors.WindowBrush, null, new System.Windows.CoerceValueCallback(OnCoerceBackgroundStyle)));
 
 			// Override the Foreground
-			System.Windows.Controls.Control.ForegroundProperty.OverrideMetadata(typeof(TextStylePreview), new System.Windows.FrameworkPropertyMetadata((object)System.Windows.SystemColors.WindowTextBrush));
+			System.Windows.Controls.Control.ForegroundProperty.OverrideMetadata(typeof(TextStylePreview), new System.Windows.FrameworkPropertyMetadata(System.Windows.SystemColors.WindowTextBrush));
 
 			// Initialize the FontFamily
-			System.Windows.Controls.Control.FontFamilyProperty.OverrideMetadata(typeof(TextStylePreview), new System.Windows.FrameworkPropertyMetadata((object)new System.Windows.Media.FontFamily(SyntaxEditor.GetDefaultFontFamilyName())));
+			System.Windows.Controls.Control.FontFamilyProperty.OverrideMetadata(typeof(TextStylePreview), new System.Windows.FrameworkPropertyMetadata(new System.Windows.Media.FontFamily(SyntaxEditor.GetDefaultFontFamilyName())));
 
 			// Initialize the control's FontSize
 			System.Windows.Controls.Control.FontSizeProperty.OverrideMetadata(typeof(TextStylePreview), new System.Windows.FrameworkPropertyMetadata(12.0));
