@@ -281,8 +281,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation
 				{
 					foreach (TagSnapshotRange<ICollapsedRegionTag> current in tags)
 					{
-						TextSnapshotRange snapshotRange2 = current.SnapshotRange;
-						if (!snapshotRange2.IsZeroLength)
+						if (!current.SnapshotRange.IsZeroLength)
 						{
 							ranges.Add(current.SnapshotRange);
 						}
