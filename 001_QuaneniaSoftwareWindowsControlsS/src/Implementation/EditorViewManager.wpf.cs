@@ -227,13 +227,13 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation
                     // Only panes that show the same document as the changed snapshot get the
                     // change. The other panes keep their cached layout.
                     if ((this.upperLeftView != null) && (range.Snapshot.Document == this.upperLeftView.CurrentSnapshot.Document))
-                        ((TextView)this.upperLeftView).INTERNAL_InvalidateTextSnapshot(range);
+                        this.upperLeftView.INTERNAL_InvalidateTextSnapshot(range);
                     if ((this.upperView != null) && (range.Snapshot.Document == this.upperView.CurrentSnapshot.Document))
-                        ((TextView)this.upperView).INTERNAL_InvalidateTextSnapshot(range);
+                        this.upperView.INTERNAL_InvalidateTextSnapshot(range);
                     if ((this.leftView != null) && (range.Snapshot.Document == this.leftView.CurrentSnapshot.Document))
-                        ((TextView)this.leftView).INTERNAL_InvalidateTextSnapshot(range);
+                        this.leftView.INTERNAL_InvalidateTextSnapshot(range);
                     if ((this.defaultView != null) && (range.Snapshot.Document == this.defaultView.CurrentSnapshot.Document))
-                        ((TextView)this.defaultView).INTERNAL_InvalidateTextSnapshot(range);
+                        this.defaultView.INTERNAL_InvalidateTextSnapshot(range);
                 }), null);
         }
 
@@ -254,13 +254,13 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation
             DispatcherHelper.Invoke<object>(view.SyntaxEditor, (Action<object>)((obj) =>
                 {
                     if (this.upperLeftView != null)
-                        ((TextView)this.upperLeftView).INTERNAL_InvalidateTextSnapshot(e.NewSnapshot, e.TextChange);
+                        this.upperLeftView.INTERNAL_InvalidateTextSnapshot(e.NewSnapshot, e.TextChange);
                     if (this.upperView != null)
-                        ((TextView)this.upperView).INTERNAL_InvalidateTextSnapshot(e.NewSnapshot, e.TextChange);
+                        this.upperView.INTERNAL_InvalidateTextSnapshot(e.NewSnapshot, e.TextChange);
                     if (this.leftView != null)
-                        ((TextView)this.leftView).INTERNAL_InvalidateTextSnapshot(e.NewSnapshot, e.TextChange);
+                        this.leftView.INTERNAL_InvalidateTextSnapshot(e.NewSnapshot, e.TextChange);
                     if (this.defaultView != null)
-                        ((TextView)this.defaultView).INTERNAL_InvalidateTextSnapshot(e.NewSnapshot, e.TextChange);
+                        this.defaultView.INTERNAL_InvalidateTextSnapshot(e.NewSnapshot, e.TextChange);
                 }), null);
         }
         #endregion
