@@ -249,7 +249,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation
 			{
 				return;
 			}
-			this.AddRanges(((ITextDocument)e.NewValue).CurrentSnapshot.SnapshotRange);
+			this.AddRanges(e.NewValue.CurrentSnapshot.SnapshotRange);
 		}
 
 		private void OnSyntaxEditorDocumentTextChanged(object sender, EditorSnapshotChangedEventArgs e)

@@ -430,7 +430,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation {
 		public SavePointChangeType SavePointChangeType {
 			get {
 				if (this.ViewCore.SyntaxEditor.AreLineModificationMarksVisible)
-					return ((ITextDocument)this.ViewCore.SyntaxEditor.Document).UndoHistory.GetChangeTypeForLineRange(this.StartPosition.Line, this.EndPosition.Line);
+					return this.ViewCore.SyntaxEditor.Document.UndoHistory.GetChangeTypeForLineRange(this.StartPosition.Line, this.EndPosition.Line);
 				return SavePointChangeType.Unmodified;
 			}
 		}
@@ -488,7 +488,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation {
 		/// <remarks>Setting the <see cref="Text"/> property replaces just the text of the line and preserves the line terminator.</remarks>
 		public string Text {
 			get { return this.ViewCore.CurrentSnapshot.GetSubstring(this.TextRange, LineTerminator.None); }
-			set { ((ITextDocument)this.ViewCore.SyntaxEditor.Document).ReplaceText(TextChangeTypes.TextReplacement, this.TextRange, value); }
+			set { this.ViewCore.SyntaxEditor.Document.ReplaceText(TextChangeTypes.TextReplacement, this.TextRange, value); }
 		}
 
 		/// <summary>

@@ -80,7 +80,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives
 				if (document.OutliningManager != null)
 				{
 					// Get the tagged snapshot range translated to the current snapshot
-					QuaneniaSoftware.Text.TextSnapshotRange collapsedSnapshotRange = this.tag.SnapshotRange.TranslateTo(((QuaneniaSoftware.Text.ITextDocument)document).CurrentSnapshot, QuaneniaSoftware.Text.TextRangeTrackingModes.ExpandBothEdges);
+					QuaneniaSoftware.Text.TextSnapshotRange collapsedSnapshotRange = this.tag.SnapshotRange.TranslateTo(document.CurrentSnapshot, QuaneniaSoftware.Text.TextRangeTrackingModes.ExpandBothEdges);
 					if (!collapsedSnapshotRange.IsDeleted)
 					{
 						// Find the outlining node

@@ -177,7 +177,7 @@ namespace QuaneniaSoftware.SyntaxEditor
 			}
 
 			this.MoveTo(range.StartOffset);
-			this.mManager.NotifyRangeChanged(new TextSnapshotRange(((ITextDocument)this.mManager.Document).CurrentSnapshot, range));
+			this.mManager.NotifyRangeChanged(new TextSnapshotRange(this.mManager.Document.CurrentSnapshot, range));
 			return true;
 		}
 
@@ -187,7 +187,7 @@ namespace QuaneniaSoftware.SyntaxEditor
 			node.StartOffset = offset - this.mOffset - this.mNode.StartOffset;
 			node.EndOffset = node.StartOffset;
 			this.mNode.Nodes.Insert(this.mCurrentIndex, node);
-			this.mManager.NotifyRangeChanged(new TextSnapshotRange(((ITextDocument)this.mManager.Document).CurrentSnapshot, offset, offset));
+			this.mManager.NotifyRangeChanged(new TextSnapshotRange(this.mManager.Document.CurrentSnapshot, offset, offset));
 			this.SelectNode(this.mCurrentIndex);
 			this.OpenCurrentNode();
 		}
@@ -273,7 +273,7 @@ namespace QuaneniaSoftware.SyntaxEditor
 				OutliningStack stack = this.Clone();
 				stack.MoveNodesFrom(this.mStack[0].Node, this.mStack[0].Index + 1, this.mNode.StartOffset, localOffset);
 			}
-			this.mManager.NotifyRangeChanged(new TextSnapshotRange(((ITextDocument)this.mManager.Document).CurrentSnapshot, offset, offset));
+			this.mManager.NotifyRangeChanged(new TextSnapshotRange(this.mManager.Document.CurrentSnapshot, offset, offset));
 			this.Pop();
 			this.mCurrentIndex++;
 		}
@@ -368,7 +368,7 @@ namespace QuaneniaSoftware.SyntaxEditor
 					}
 				}
 			}
-			this.mManager.NotifyRangeChanged(new TextSnapshotRange(((ITextDocument)this.mManager.Document).CurrentSnapshot, oldEndOffset, this.EndOffset));
+			this.mManager.NotifyRangeChanged(new TextSnapshotRange(this.mManager.Document.CurrentSnapshot, oldEndOffset, this.EndOffset));
 		}
 
 		public void RemoveNode(bool keepChildren)
@@ -516,7 +516,7 @@ namespace QuaneniaSoftware.SyntaxEditor
 		{
 			get
 			{
-				return new TextSnapshotRange(((ITextDocument)this.mManager.Document).CurrentSnapshot, this.StartOffset, this.EndOffset);
+				return new TextSnapshotRange(this.mManager.Document.CurrentSnapshot, this.StartOffset, this.EndOffset);
 			}
 		}
 
