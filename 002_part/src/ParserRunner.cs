@@ -112,7 +112,7 @@ internal class ParserRunner
                     {
                         if (this.m_DebuggerState.TermStack.Count > 0)
                             this.m_DebuggerState.TermStack.Pop();
-                        EbnfNonTerminal nonTerminal = (object)this.m_Productions[this.m_OpCodes[this.m_ProgramCounter + 1]] as EbnfNonTerminal;
+                        EbnfNonTerminal nonTerminal = this.m_Productions[this.m_OpCodes[this.m_ProgramCounter + 1]] as EbnfNonTerminal;
                         if (nonTerminal != null)
                             this.m_DebuggerState.NonTerminalStack.Pop();
                     }
@@ -123,7 +123,7 @@ internal class ParserRunner
                 {
                     if (this.m_DebuggerState != null)
                     {
-                        EbnfTerm term = (EbnfTerm)(object)this.m_Productions[this.m_OpCodes[this.m_ProgramCounter + 1]];
+                        EbnfTerm term = (EbnfTerm)this.m_Productions[this.m_OpCodes[this.m_ProgramCounter + 1]];
                         this.m_DebuggerState.TermStack.Push(new DebuggableTerm(term));
                         EbnfNonTerminal nonTerminal = term as EbnfNonTerminal;
                         if (nonTerminal != null)
@@ -141,11 +141,11 @@ internal class ParserRunner
                     this.m_OpCode = this.m_OpCodes[this.m_ProgramCounter += 2];
                     break;
                 case -78:
-                    AstParser.BuildDefaultProductionNode((EbnfProduction)(object)this.m_Productions[this.m_OpCodes[this.m_ProgramCounter + 1]], tokenReader.Offset);
+                    AstParser.BuildDefaultProductionNode((EbnfProduction)this.m_Productions[this.m_OpCodes[this.m_ProgramCounter + 1]], tokenReader.Offset);
                     this.m_OpCode = this.m_OpCodes[this.m_ProgramCounter += 2];
                     break;
                 case -77:
-                    AstParser.BuildProductionNode((EbnfProduction)(object)this.m_Productions[this.m_OpCodes[this.m_ProgramCounter + 1]], tokenReader.Offset);
+                    AstParser.BuildProductionNode((EbnfProduction)this.m_Productions[this.m_OpCodes[this.m_ProgramCounter + 1]], tokenReader.Offset);
                     this.m_OpCode = this.m_OpCodes[this.m_ProgramCounter += 2];
                     break;
                 case -76:
@@ -181,7 +181,7 @@ internal class ParserRunner
                 case -67:
                 {
                     IParseError error = null;
-                    NonTerminal nonTerminal = (NonTerminal)(object)this.m_Productions[this.m_OpCodes[this.m_ProgramCounter + 1]];
+                    NonTerminal nonTerminal = (NonTerminal)this.m_Productions[this.m_OpCodes[this.m_ProgramCounter + 1]];
                     if (!lookAheadRange.HasValue)
                         error = ParseData.ReportNonTerminalExpectedError(nonTerminal);
                     else if (!this.m_LastErrorPosition.HasValue || (lookAheadRange.Value.StartPosition != this.m_LastErrorPosition.Value))
@@ -194,7 +194,7 @@ internal class ParserRunner
                 case -66:
                 {
                     IParseError error = null;
-                    Terminal terminal = (Terminal)(object)this.m_Productions[this.m_OpCodes[this.m_ProgramCounter + 1]];
+                    Terminal terminal = (Terminal)this.m_Productions[this.m_OpCodes[this.m_ProgramCounter + 1]];
                     if (!lookAheadRange.HasValue)
                         error = ParseData.ReportTerminalExpectedError(terminal);
                     else if (!this.m_LastErrorPosition.HasValue || (lookAheadRange.Value.StartPosition != this.m_LastErrorPosition.Value))
@@ -365,7 +365,7 @@ internal class ParserRunner
                     break;
                 case -23:
                 {
-                    lookAheadRange = TokenRangeFactory.GetTokenRange(tokenReader, (IToken)null);
+                    lookAheadRange = TokenRangeFactory.GetTokenRange(tokenReader, null);
                     IParserErrorResult errorResult = this.m_ProductionFailureCallbacks[this.m_OpCodes[this.m_ProgramCounter + 1]](ParseData);
                     this.m_OpCode = this.m_OpCodes[this.m_ProgramCounter += 2];
                     if (errorResult == null)
@@ -385,7 +385,7 @@ internal class ParserRunner
                 }
                 case -22:
                 {
-                    lookAheadRange = TokenRangeFactory.GetTokenRange(tokenReader, (IToken)null);
+                    lookAheadRange = TokenRangeFactory.GetTokenRange(tokenReader, null);
                     IParserErrorResult errorResult = this.m_ProductionFailureCallbacks[this.m_OpCodes[this.m_ProgramCounter + 1]](ParseData);
                     this.m_OpCode = this.m_OpCodes[this.m_ProgramCounter += 2];
                     if ((errorResult != null) && errorResult.CanContinue)
@@ -423,7 +423,7 @@ internal class ParserRunner
         if (this.m_codeStackPointer >= this.m_OpCodeStack.Length)
         {
             int[] numArray = new int[2 * this.m_OpCodeStack.Length];
-            Array.Copy((Array)this.m_OpCodeStack, 0, (Array)numArray, 0, this.m_codeStackPointer);
+            Array.Copy(this.m_OpCodeStack, 0, numArray, 0, this.m_codeStackPointer);
             this.m_OpCodeStack = numArray;
         }
         this.m_OpCodeStack[this.m_codeStackPointer++] = pAddress;
@@ -434,7 +434,7 @@ internal class ParserRunner
         if (this.m_LoopStackPointer >= this.m_LoopStack.Length)
         {
             int[] numArray = new int[2 * this.m_LoopStack.Length];
-            Array.Copy((Array)this.m_LoopStack, 0, (Array)numArray, 0, this.m_LoopStackPointer);
+            Array.Copy(this.m_LoopStack, 0, numArray, 0, this.m_LoopStackPointer);
             this.m_LoopStack = numArray;
         }
         this.m_LoopStack[this.m_LoopStackPointer++] = pAddress;
@@ -471,7 +471,7 @@ internal class ParserRunner
         lock (this)
         {
             this.Reset();
-            bool flag = this.InterpretGo(ParseData, AstParser, (QuaneniaSoftware.Text.Parsing.LLParser.Debugging.IDebugger)null);
+            bool flag = this.InterpretGo(ParseData, AstParser, null);
             this.Reset();
             return flag;
         }
