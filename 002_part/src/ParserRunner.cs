@@ -422,22 +422,22 @@ internal class ParserRunner
     {
         if (this.m_codeStackPointer >= this.m_OpCodeStack.Length)
         {
-            int[] numArray = new int[2 * this.m_OpCodeStack.Length];
-            Array.Copy(this.m_OpCodeStack, 0, numArray, 0, this.m_codeStackPointer);
-            this.m_OpCodeStack = numArray;
+            int[] largerStack = new int[2 * this.m_OpCodeStack.Length];
+            Array.Copy(this.m_OpCodeStack, 0, largerStack, 0, this.m_codeStackPointer);
+            this.m_OpCodeStack = largerStack;
         }
         this.m_OpCodeStack[this.m_codeStackPointer++] = pAddress;
     }
 
-    private void InterpePushLoop(int pAddress)
+    private void InterpePushLoop(int value)
     {
         if (this.m_LoopStackPointer >= this.m_LoopStack.Length)
         {
-            int[] numArray = new int[2 * this.m_LoopStack.Length];
-            Array.Copy(this.m_LoopStack, 0, numArray, 0, this.m_LoopStackPointer);
-            this.m_LoopStack = numArray;
+            int[] largerStack = new int[2 * this.m_LoopStack.Length];
+            Array.Copy(this.m_LoopStack, 0, largerStack, 0, this.m_LoopStackPointer);
+            this.m_LoopStack = largerStack;
         }
-        this.m_LoopStack[this.m_LoopStackPointer++] = pAddress;
+        this.m_LoopStack[this.m_LoopStackPointer++] = value;
     }
 
     private void Reset()
@@ -471,9 +471,9 @@ internal class ParserRunner
         lock (this)
         {
             this.Reset();
-            bool flag = this.InterpretGo(ParseData, AstParser, null);
+            bool succeeded = this.InterpretGo(ParseData, AstParser, null);
             this.Reset();
-            return flag;
+            return succeeded;
         }
     }
 
