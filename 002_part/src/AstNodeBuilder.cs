@@ -63,7 +63,7 @@ internal class AstNodeBuilder : IAstNodeBuilder
 
 	internal void AddEmptyMatch(int offset)
 	{
-		MatchBucket obj = currentBucket;
+		MatchBucket bucket = currentBucket;
 		int endOffset = offset;
 		int startOffset = offset;
 		DefaultAstNode node = new DefaultAstNode
@@ -76,12 +76,12 @@ internal class AstNodeBuilder : IAstNodeBuilder
 			Node = node
 		};
 		lastMatch = astNodeMatch;
-		obj.Add(astNodeMatch);
+		bucket.Add(astNodeMatch);
 	}
 
 	internal void AddLabeledMatch(string label, int offset)
 	{
-		MatchBucket obj = currentBucket;
+		MatchBucket bucket = currentBucket;
 		int endOffset = offset;
 		int startOffset = offset;
 		DefaultAstNode node = new DefaultAstNode
@@ -95,13 +95,13 @@ internal class AstNodeBuilder : IAstNodeBuilder
 			Node = node
 		};
 		lastMatch = astNodeMatch;
-		obj.Add(astNodeMatch);
+		bucket.Add(astNodeMatch);
 	}
 
 	internal void AddTokenMatch(ITokenReader reader)
 	{
 		IToken lookAheadToken = reader.LookAheadToken;
-		MatchBucket obj = currentBucket;
+		MatchBucket bucket = currentBucket;
 		int endOffset = lookAheadToken.EndOffset;
 		int startOffset = lookAheadToken.StartOffset;
 		string text = reader.GetTokenText(reader.LookAheadToken);
@@ -116,13 +116,13 @@ internal class AstNodeBuilder : IAstNodeBuilder
 			Node = node
 		};
 		lastMatch = astNodeMatch;
-		obj.Add(astNodeMatch);
+		bucket.Add(astNodeMatch);
 	}
 
 	internal void AddLabeledTokenMatch(string label, ITokenReader reader)
 	{
 		IToken lookAheadToken = reader.LookAheadToken;
-		MatchBucket obj = currentBucket;
+		MatchBucket bucket = currentBucket;
 		int endOffset = lookAheadToken.EndOffset;
 		int startOffset = lookAheadToken.StartOffset;
 		string text = reader.GetTokenText(reader.LookAheadToken);
@@ -138,7 +138,7 @@ internal class AstNodeBuilder : IAstNodeBuilder
 			Node = node
 		};
 		lastMatch = astNodeMatch;
-		obj.Add(astNodeMatch);
+		bucket.Add(astNodeMatch);
 	}
 
 	internal void PopMatchBucket()
