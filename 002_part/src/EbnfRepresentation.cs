@@ -84,11 +84,11 @@ internal class EbnfRepresentation : Dictionary<DependencyNode, TextPositionRange
 				this.Append(" ");
 			}
 			else {
-				for (int num = 0; num < alternation.Productions.Count; num++) {
-					var item = alternation.Productions[num];
+				for (int i = 0; i < alternation.Productions.Count; i++) {
+					var item = alternation.Productions[i];
 					this.AppendLine();
 					this.Append(new string('\t', indentLevel + 1));
-					this.Append((num > 0) ? "| " : "  ");
+					this.Append((i > 0) ? "| " : "  ");
 					this.Visit(indentLevel + 2, item);
 				}
 				if (isParentheticalGroup) {
@@ -166,14 +166,14 @@ internal class EbnfRepresentation : Dictionary<DependencyNode, TextPositionRange
 			this.Visit(indentLevel, production.PatternExpression, !(production.IsRoot));
 			if (!string.IsNullOrEmpty(text)) {
 				this.AppendLine();
-				int num = 0;
+				int extraIndent = 0;
 				if (production.IsRoot) {
-					num = 1;
+					extraIndent = 1;
 				}
 				else {
-					num = 2;
+					extraIndent = 2;
 				}
-				this.Append(new string('\t', indentLevel + num));
+				this.Append(new string('\t', indentLevel + extraIndent));
 				this.Append("--> ");
 				this.Append(text);
 			}
