@@ -337,7 +337,7 @@ internal class EbnfRepresentation : Dictionary<DependencyNode, TextPositionRange
 
 			// Look through quantifiers
 			case (NodeKind.Quantifier):
-				return this.IsGroupingTerm((EbnfTerm)((EbnfQuantifier)term).Child);
+				return this.IsGroupingTerm(((EbnfQuantifier)term).Child);
 
 			// Look through productions
 			case (NodeKind.Production2):
