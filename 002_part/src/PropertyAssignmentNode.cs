@@ -23,7 +23,7 @@ internal class PropertyAssignmentNode<TAstNode, TProperty> : ParseTreeNode<TAstN
 	private string propertyName;
 
 	// Delegate which allows the logic for each property type to be stored to avoid branching logic or reflection on each execution
-	private delegate void MatchHandler(TAstNode m_astNode, IAstNodeMatchCollection m_matches);
+	private delegate void MatchHandler(TAstNode astNode, IAstNodeMatchCollection matches);
 	private MatchHandler propertyApplier;
 
 	// A cached delegate used to set the property's value
@@ -447,7 +447,7 @@ internal class PropertyAssignmentNode<TAstNode, TProperty> : ParseTreeNode<TAstN
 	/// <param name="astNode">The <see cref="IAstNode"/> instance in which to apply the rule.</param>
 	/// <param name="matches">The collection of <see cref="IAstNode"/> matches in the order they appeared within the source code.</param>
 	private void SetStringProperty(TAstNode astNode, IAstNodeMatchCollection matches) {
-		string str = null;
+		string stringValue = null;
 		foreach (ITreeConstructionNode node in this.nodes) {
 			if (node == null) {
 				continue;
@@ -480,28 +480,28 @@ internal class PropertyAssignmentNode<TAstNode, TProperty> : ParseTreeNode<TAstN
 					if (childMatch == null) {
 						continue;
 					}
-					if (str == null) {
-						str = childMatch.Value;
+					if (stringValue == null) {
+						stringValue = childMatch.Value;
 					}
 					else {
-						str += childMatch.Value;
+						stringValue += childMatch.Value;
 					}
 				}
 			}
 			else {
-				if (str == null) {
-					str = match.Value;
+				if (stringValue == null) {
+					stringValue = match.Value;
 				}
 				else {
-					str += match.Value;
+					stringValue += match.Value;
 				}
 			}
 		}
-		if (str == null) {
+		if (stringValue == null) {
 			return;
 		}
 		else {
-			this.setter(astNode, (TProperty)(object) str);
+			this.setter(astNode, (TProperty)(object)stringValue);
 		}
 	}
 
