@@ -69,8 +69,8 @@ internal class SequenceNode : TreeConstructionNodeBase {
                     }
 
                     if (child.IsList) {
-                        foreach (IAstNode child2 in node.Children) 
-                            result.Children.Add(child2);
+                        foreach (IAstNode listChild in node.Children) 
+                            result.Children.Add(listChild);
                     }
                     else
                         result.Children.Add(node);
