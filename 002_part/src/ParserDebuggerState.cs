@@ -54,7 +54,7 @@ internal class ParserDebuggerState : InfiniteLifetimeObjectBase, IDebuggerState
 
 		this.EbnfSyntaxDefinition = new EbnfRepresentation(grammarImpl);
 		foreach (var node in this.EbnfSyntaxDefinition.Keys)
-			node.SetParent(this.EbnfSyntaxDefinition[node]);
+			node.SetEbnfPositionRange(this.EbnfSyntaxDefinition[node]);
 	}
 
 	/// <summary>

@@ -50,7 +50,7 @@ namespace QuaneniaSoftware.Text.Parsing.LLParser.Implementation {
 		}
 
 		/// <summary>Stores where the node stands in the grammar's EBNF text.</summary>
-		internal void SetParent(TextPositionRange range) {
+		internal void SetEbnfPositionRange(TextPositionRange range) {
 			ebnfPositionRange = range;
 		}
 
