@@ -509,7 +509,7 @@ internal class PropertyAssignmentNode<TAstNode, TProperty> : ParseTreeNode<TAstN
 	/// Gets whether the offsets of the matched nodes are merged into the AST node.
 	/// </summary>
 	/// <returns><c>true</c> if the offsets are merged; otherwise, <c>false</c>.</returns>
-	public bool GetIsEnabled() {
+	public bool GetMergeOffsets() {
 		return this.mergeOffsets;
 	}
 
@@ -517,7 +517,7 @@ internal class PropertyAssignmentNode<TAstNode, TProperty> : ParseTreeNode<TAstN
 	/// Sets whether the offsets of the matched nodes are merged into the AST node.
 	/// </summary>
 	/// <param name="value">Whether the offsets are merged.</param>
-	public void SetIsEnabled(bool value) {
+	public void SetMergeOffsets(bool value) {
 		this.mergeOffsets = value;
 	}
 
