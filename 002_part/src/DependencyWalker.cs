@@ -6,7 +6,7 @@ using QuaneniaSoftware.Text.Parsing.LLParser.Implementation;
 internal class DependencyWalker
 {
 	/// <summary>
-	/// Each node is walked once. Reaching a visited node whose d() is false throws, which makes the
+	/// Each node is walked once. Reaching a visited node whose IsWalked() is false throws, which makes the
 	/// first cycle found an invalid grammar.
 	/// </summary>
 	private void Walk(Dictionary<DependencyNode, DependencyNode> visited, DependencyNode node)
@@ -17,7 +17,7 @@ internal class DependencyWalker
 		}
 		if (visited.ContainsKey(node))
 		{
-			if (node.d())
+			if (node.IsWalked())
 			{
 				return;
 			}
@@ -27,7 +27,7 @@ internal class DependencyWalker
 		// Visiting fires before the dependencies are walked and Visited after, so overrides see
 		// nodes in pre- and post-order.
 		OnDependencyVisiting(node);
-		foreach (DependencyNode current in node.a())
+		foreach (DependencyNode current in node.GetDependencies())
 		{
 			if (current != null)
 			{

@@ -257,7 +257,7 @@ internal class EbnfRepresentation : Dictionary<DependencyNode, TextPositionRange
 	private void Visit(int indentLevel, DependencyNode ebnfTerm, bool isParentheticalGroup) {
 		if (ebnfTerm == null) throw new System.ArgumentNullException("ebnfTerm");
 		TextPosition startPosition = new TextPosition(this.line, this.column);
-		switch (ebnfTerm.e()) {
+		switch (ebnfTerm.GetKind()) {
 			case NodeKind.RuleDefinition:
 				this.VisitNonTerminal(indentLevel, (NonTerminal)ebnfTerm);
 				break;

@@ -35,15 +35,15 @@ namespace QuaneniaSoftware.Text.Parsing.LLParser.Implementation {
 		}
 
 		/// <summary>Returns the nodes that must be entered before any token is read: a cycle among them is left recursion.</summary>
-		internal abstract IEnumerable<DependencyNode> a();
+		internal abstract IEnumerable<DependencyNode> GetDependencies();
 
 		/// <summary>Returns whether a dependency walk may reach the node again (it has been walked completely).</summary>
-		internal bool d() {
+		internal bool IsWalked() {
 			return walked;
 		}
 
 		/// <summary>Returns the node's kind.</summary>
-		internal abstract NodeKind e();
+		internal abstract NodeKind GetKind();
 
 		internal void SetWalked(bool value) {
 			walked = value;
@@ -142,11 +142,11 @@ namespace QuaneniaSoftware.Text.Parsing.LLParser.Implementation {
 			get { return pattern; }
 		}
 
-		internal override IEnumerable<DependencyNode> a() {
+		internal override IEnumerable<DependencyNode> GetDependencies() {
 			return new DependencyNode[0];
 		}
 
-		internal override NodeKind e() {
+		internal override NodeKind GetKind() {
 			return NodeKind.Terminal;
 		}
 
@@ -188,11 +188,11 @@ namespace QuaneniaSoftware.Text.Parsing.LLParser.Implementation {
 			}
 		}
 
-		internal override IEnumerable<DependencyNode> a() {
+		internal override IEnumerable<DependencyNode> GetDependencies() {
 			return new DependencyNode[] { production };
 		}
 
-		internal override NodeKind e() {
+		internal override NodeKind GetKind() {
 			return NodeKind.RuleDefinition;
 		}
 

@@ -29,7 +29,7 @@ namespace QuaneniaSoftware.Text.Parsing.LLParser.Implementation {
 
 		/// <summary>Gets the term's kind.</summary>
 		public NodeKind Type {
-			get { return e(); }
+			get { return GetKind(); }
 		}
 
 		/// <summary>Returns the terms directly within this one.</summary>
@@ -72,11 +72,11 @@ namespace QuaneniaSoftware.Text.Parsing.LLParser.Implementation {
 			get { return terminal; }
 		}
 
-		internal override IEnumerable<DependencyNode> a() {
+		internal override IEnumerable<DependencyNode> GetDependencies() {
 			return new DependencyNode[0];
 		}
 
-		internal override NodeKind e() {
+		internal override NodeKind GetKind() {
 			return NodeKind.Terminal2;
 		}
 
@@ -102,11 +102,11 @@ namespace QuaneniaSoftware.Text.Parsing.LLParser.Implementation {
 			get { return nonTerminal; }
 		}
 
-		internal override IEnumerable<DependencyNode> a() {
+		internal override IEnumerable<DependencyNode> GetDependencies() {
 			return new DependencyNode[] { nonTerminal };
 		}
 
-		internal override NodeKind e() {
+		internal override NodeKind GetKind() {
 			return NodeKind.NonTerminalReference;
 		}
 
@@ -137,11 +137,11 @@ namespace QuaneniaSoftware.Text.Parsing.LLParser.Implementation {
 		/// <summary>Gets or sets the tree constructor.</summary>
 		public ITreeConstructionNode TreeConstructor { get; set; }
 
-		internal override IEnumerable<DependencyNode> a() {
+		internal override IEnumerable<DependencyNode> GetDependencies() {
 			return new DependencyNode[] { patternExpression };
 		}
 
-		internal override NodeKind e() {
+		internal override NodeKind GetKind() {
 			return NodeKind.Production2;
 		}
 
@@ -183,11 +183,11 @@ namespace QuaneniaSoftware.Text.Parsing.LLParser.Implementation {
 			get { return minimum; }
 		}
 
-		internal override IEnumerable<DependencyNode> a() {
+		internal override IEnumerable<DependencyNode> GetDependencies() {
 			return new DependencyNode[] { child };
 		}
 
-		internal override NodeKind e() {
+		internal override NodeKind GetKind() {
 			return NodeKind.Quantifier;
 		}
 
@@ -213,11 +213,11 @@ namespace QuaneniaSoftware.Text.Parsing.LLParser.Implementation {
 			get { return productions; }
 		}
 
-		internal override IEnumerable<DependencyNode> a() {
+		internal override IEnumerable<DependencyNode> GetDependencies() {
 			return productions.Cast<DependencyNode>();
 		}
 
-		internal override NodeKind e() {
+		internal override NodeKind GetKind() {
 			return NodeKind.Alternation;
 		}
 
@@ -243,7 +243,7 @@ namespace QuaneniaSoftware.Text.Parsing.LLParser.Implementation {
 			get { return terms; }
 		}
 
-		internal override IEnumerable<DependencyNode> a() {
+		internal override IEnumerable<DependencyNode> GetDependencies() {
 			// The terms up to the first one that reads a token
 			List<DependencyNode> result = new List<DependencyNode>();
 			foreach (EbnfTerm term in terms) {
@@ -254,7 +254,7 @@ namespace QuaneniaSoftware.Text.Parsing.LLParser.Implementation {
 			return result;
 		}
 
-		internal override NodeKind e() {
+		internal override NodeKind GetKind() {
 			return NodeKind.Concatenation;
 		}
 
