@@ -27,11 +27,11 @@ internal class EbnfRepresentation : Dictionary<DependencyNode, TextPositionRange
 	public EbnfRepresentation(Grammar grammar) {
 		if (grammar == null) throw new System.ArgumentNullException("grammar");
 		// Use the grammar's compiled data if available; otherwise generate it so it's up-to date as of the last grammar change
-		var data = grammar.CompiledData ?? grammar.d();
+		var data = grammar.CompiledData ?? grammar.GenerateCompiledData();
 
 		// Iterate all non-terminals in this grammar
 		this.Append("[" + grammar.Key + "]");
-		foreach (NonTerminal item in data.d()) {
+		foreach (NonTerminal item in data.GetNonTerminals()) {
 			this.AppendLine();
 			this.AppendLine();
 			this.Visit(0, item);

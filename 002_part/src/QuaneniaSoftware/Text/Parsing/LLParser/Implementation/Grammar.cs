@@ -47,11 +47,11 @@ namespace QuaneniaSoftware.Text.Parsing.LLParser.Implementation {
 		/// <summary>Compiles the grammar once; throws <see cref="InvalidGrammarException"/> for an invalid grammar.</summary>
 		public void Compile() {
 			if (compiledData == null)
-				compiledData = d();
+				compiledData = GenerateCompiledData();
 		}
 
 		/// <summary>Generates the compiled data from the grammar as it is now.</summary>
-		internal CompiledGrammar d() {
+		internal CompiledGrammar GenerateCompiledData() {
 			return new GrammarCompiler(this).Compile();
 		}
 
@@ -108,7 +108,7 @@ namespace QuaneniaSoftware.Text.Parsing.LLParser.Implementation {
 		}
 
 		/// <summary>Returns the non-terminals in the order they were reached from the root.</summary>
-		public IEnumerable<NonTerminal> d() {
+		public IEnumerable<NonTerminal> GetNonTerminals() {
 			return nonTerminals;
 		}
 
