@@ -255,8 +255,8 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.TextFormatting {
 				bool isLast = (characterIndex + textLine.Length > text.Length);
 				int startOffset = textRange.StartOffset + characterIndex;
 				foreach (TextRangeTagSnapshotItem item in hiddenItems) {
-					if (item.a() <= characterIndex)
-						startOffset += item.b();
+					if (item.GetCharacterIndex() <= characterIndex)
+						startOffset += item.GetLength();
 				}
 				TextViewLineLayout layout = new TextViewLineLayout(wordWrapIndex++, startOffset, characterIndex, isLast, lineHeight, textLine, transforms, (hiddenItems.Count > 0 ? hiddenItems : null));
 				layout.Transform = new TextViewLineTransform(1, 1);

@@ -254,7 +254,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.TextFormatting {
 				this.intraTextSpacerItems = new List<TextRangeTagSnapshotItem>();
 
 				foreach (TextRangeTagSnapshotItem r in inlineIntraTextSpacerItems) {
-					if (this.textSourceCharacterRange.Contains(r.a()))
+					if (this.textSourceCharacterRange.Contains(r.GetCharacterIndex()))
 						this.intraTextSpacerItems.Add(r);
 				}
 
@@ -263,14 +263,14 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.TextFormatting {
 						if (this.intraTextSpacerItemsByOffset == null)
 							this.intraTextSpacerItemsByOffset = new Dictionary<int, TextRangeTagSnapshotItem>();
 
-						this.intraTextSpacerItemsByOffset.Add(item.a(), item);
-						spacerLength += item.b();
+						this.intraTextSpacerItemsByOffset.Add(item.GetCharacterIndex(), item);
+						spacerLength += item.GetLength();
 
-						if ((item.c() != null) && (item.c().Tag != null) && (item.c().Tag.Key != null)) {
+						if ((item.GetTagRange() != null) && (item.GetTagRange().Tag != null) && (item.GetTagRange().Tag.Key != null)) {
 							if (this.intraTextSpacerItemsByKey == null)
 								this.intraTextSpacerItemsByKey = new Dictionary<object, TextRangeTagSnapshotItem>();
 
-							this.intraTextSpacerItemsByKey.Add(item.c().Tag.Key, item);
+							this.intraTextSpacerItemsByKey.Add(item.GetTagRange().Tag.Key, item);
 						}
 					}
 				}
@@ -470,7 +470,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.TextFormatting {
 				if (renderBounds.IsEmpty)
 					return TextBounds.Empty;
 
-				IList<TextBounds> textBoundsLegs = this.GetLayoutBounds(renderBounds, new Range(item.a(), item.a() + 1), false);
+				IList<TextBounds> textBoundsLegs = this.GetLayoutBounds(renderBounds, new Range(item.GetCharacterIndex(), item.GetCharacterIndex() + 1), false);
 				if (textBoundsLegs.Count > 0)
 					return textBoundsLegs[0];
 			}
@@ -485,8 +485,8 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.TextFormatting {
 		/// <returns>A <see cref="TagSnapshotRange{T}"/> instance if successful; otherwise, <b>null</b>.</returns>
 		public TagSnapshotRange<IIntraTextSpacerTag> GetIntraTextSpacerTagRange(int startOffset) {
 			TextRangeTagSnapshotItem item;
-			if ((this.intraTextSpacerItemsByOffset != null) && (this.intraTextSpacerItemsByOffset.TryGetValue(startOffset, out item)) && (item.c() != null) && (item.c().Tag != null))
-				return item.c();
+			if ((this.intraTextSpacerItemsByOffset != null) && (this.intraTextSpacerItemsByOffset.TryGetValue(startOffset, out item)) && (item.GetTagRange() != null) && (item.GetTagRange().Tag != null))
+				return item.GetTagRange();
 			else
 				return null;
 		}
@@ -499,7 +499,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.TextFormatting {
 		public IEnumerable<TagSnapshotRange<TIntraTextSpacerTag>> GetIntraTextSpacerTagRanges<TIntraTextSpacerTag>() where TIntraTextSpacerTag : IIntraTextSpacerTag {
 			if (this.intraTextSpacerItems != null) {
 				foreach (TextRangeTagSnapshotItem item in this.intraTextSpacerItems) {
-					TagSnapshotRange<IIntraTextSpacerTag> tagRange = item.c();
+					TagSnapshotRange<IIntraTextSpacerTag> tagRange = item.GetTagRange();
 					if ((tagRange != null) && (tagRange.Tag != null) && (tagRange.Tag.GetType() == typeof(TIntraTextSpacerTag)))
 						yield return new TagSnapshotRange<TIntraTextSpacerTag>(tagRange.SnapshotRange, (TIntraTextSpacerTag)(object)tagRange.Tag);
 				}
@@ -675,10 +675,10 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.TextFormatting {
 
 			if (this.intraTextSpacerItems != null) {
 				foreach (TextRangeTagSnapshotItem r in this.intraTextSpacerItems) {
-					if (r.a() + (r.d() > 0 ? 1 : 0) > result)
+					if (r.GetCharacterIndex() + (r.GetTagRangeLength() > 0 ? 1 : 0) > result)
 						break;
 
-					result -= r.b();
+					result -= r.GetLength();
 				}
 			}
 
@@ -738,10 +738,10 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.TextFormatting {
 
 			if (this.intraTextSpacerItems != null) {
 				foreach (TextRangeTagSnapshotItem r in this.intraTextSpacerItems) {
-					if (r.a() + (r.d() > 0 ? 1 : 0) > charIndex)
+					if (r.GetCharacterIndex() + (r.GetTagRangeLength() > 0 ? 1 : 0) > charIndex)
 						break;
 
-					startOffset += r.b();
+					startOffset += r.GetLength();
 				}
 			}
 

@@ -21,22 +21,22 @@ namespace QuaneniaSoftware.Text.Tagging {
 		}
 
 		/// <summary>Returns the character index the spacer sits at.</summary>
-		public int a() {
+		public int GetCharacterIndex() {
 			return characterIndex;
 		}
 
 		/// <summary>Returns the number of offsets the spacer takes.</summary>
-		public int b() {
+		public int GetLength() {
 			return length;
 		}
 
 		/// <summary>Returns the tagged range.</summary>
-		public TagSnapshotRange<IIntraTextSpacerTag> c() {
+		public TagSnapshotRange<IIntraTextSpacerTag> GetTagRange() {
 			return tagRange;
 		}
 
 		/// <summary>Returns the length of the tagged snapshot range.</summary>
-		public int d() {
+		public int GetTagRangeLength() {
 			return (tagRange != null ? tagRange.SnapshotRange.TextRange.AbsoluteLength : 0);
 		}
 
