@@ -296,11 +296,10 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 				this.collapsedRegionManager = null;
 			}
 
-			SyntaxEditor editor = this.SyntaxEditor;
 			TextViewEventArgs e = new TextViewEventArgs(this);
 			e.RoutedEvent = SyntaxEditor.ViewClosedEvent;
 			e.Source = this.SyntaxEditor;
-			editor.RaiseEvent(e);
+			this.SyntaxEditor.RaiseEvent(e);
 			this.OnClosed();
 			this.ClearLines();
 			this.backgroundLayer.NativeContentLayer = null;
