@@ -67,6 +67,15 @@ namespace QuaneniaSoftware.Text.Tagging.Tests {
 			// Deleting all the text removes the node
 			document.DeleteText(TextChangeTypes.Delete, 0, document.CurrentSnapshot.Length);
 			Assert.Null(manager.RootNode.FindNodeRecursive(0));
+
+			// A deletion that covers a child node removes it, moves the next child and shrinks the parent once
+			document.InsertText(TextChangeTypes.Typing, 0, "aa bb cc dd ee ff gg");
+			manager.AddManualNode(new TextSnapshotRange(document.CurrentSnapshot, 3, 17), null);
+			manager.AddManualNode(new TextSnapshotRange(document.CurrentSnapshot, 6, 8), null);
+			manager.AddManualNode(new TextSnapshotRange(document.CurrentSnapshot, 12, 14), null);
+			document.DeleteText(TextChangeTypes.Delete, 5, 4);
+			Assert.Equal("bbdd ee ff", NodeText(document, manager, 3));
+			Assert.Equal("ee", NodeText(document, manager, 8));
 		}
 
 		[Fact]

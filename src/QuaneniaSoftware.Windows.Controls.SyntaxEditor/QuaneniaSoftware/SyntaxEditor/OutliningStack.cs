@@ -468,9 +468,12 @@ namespace QuaneniaSoftware.SyntaxEditor
 					continue;
 				}
 
-				this.Pop();
+				// RemoveNode has already moved to the parent
 				if (!removed)
+				{
+					this.Pop();
 					this.mCurrentIndex++;
+				}
 				if (this.mCurrentIndex < this.mNode.Nodes.Count)
 					this.SelectNode(this.mCurrentIndex);
 			}
