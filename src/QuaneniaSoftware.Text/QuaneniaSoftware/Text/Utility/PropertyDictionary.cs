@@ -8,7 +8,7 @@ namespace QuaneniaSoftware.Text.Utility {
 		/// <summary>Gets the value of <paramref name="key"/> when it is present and of type <typeparamref name="T"/>.</summary>
 		public bool TryGetValue<T>(object key, out T value) {
 			object item;
-			if (this.TryGetValue(key, out item) && (item is T)) {
+			if (base.TryGetValue(key, out item) && (item is T)) {
 				value = (T)item;
 				return true;
 			}
