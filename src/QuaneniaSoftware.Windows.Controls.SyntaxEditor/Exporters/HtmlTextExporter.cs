@@ -44,7 +44,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Exporters
 			//   StartSelection:<9 digits>
 			//   EndSelection:<9 digits>
 			// DO NOT TRANSLATE
-			string templateHeader = "Version:0.9\r\nStartHTML:{0}\r\nEndHTML:{1}\r\nStartFragment:{2}\r\nEndFragment:{3}\r\n";
+			string templateHeader = "Version:0.9\r\nStartHTML:{0:D8}\r\nEndHTML:{1:D8}\r\nStartFragment:{2:D8}\r\nEndFragment:{3:D8}\r\n";
 
 			// DO NOT TRANSLATE
 			string fontFamily = "monospace";
@@ -63,24 +63,23 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Exporters
 				base.Export(snapshot, textRanges));
 
 			StringBuilder sb = new StringBuilder();
-			sb.Append(templateHeader);
+			sb.Append(string.Format(CultureInfo.InvariantCulture, templateHeader, 0, 0, 0, 0));
 
-			int startHTML = sb.Length;
+			// The offsets count the UTF-8 bytes of the clipboard data
+			int startHTML = Encoding.UTF8.GetByteCount(sb.ToString());
 			sb.Append(htmlBlockStart);
 
-			int startFragment = sb.Length;
+			int startFragment = Encoding.UTF8.GetByteCount(sb.ToString());
 			sb.Append(html);
 
-			int endFragment = sb.Length;
+			int endFragment = Encoding.UTF8.GetByteCount(sb.ToString());
 			sb.Append(htmlBlockEnd);
 
-			int endHTML = sb.Length;
+			int endHTML = Encoding.UTF8.GetByteCount(sb.ToString());
 
-			// replace the placeholders with actual indexes.
-			sb.Replace("{0}", string.Format(CultureInfo.InvariantCulture, "{0:D8}", startHTML));
-			sb.Replace("{1}", string.Format(CultureInfo.InvariantCulture, "{0:D8}", endHTML));
-			sb.Replace("{2}", string.Format(CultureInfo.InvariantCulture, "{0:D8}", startFragment));
-			sb.Replace("{3}", string.Format(CultureInfo.InvariantCulture, "{0:D8}", endFragment));
+			// replace the header's zero offsets with actual indexes (the header is ASCII, startHTML long).
+			sb.Remove(0, startHTML);
+			sb.Insert(0, string.Format(CultureInfo.InvariantCulture, templateHeader, startHTML, endHTML, startFragment, endFragment));
 
 			return sb.ToString();
 		}
