@@ -39,7 +39,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Exporters
 				else if (c == '\n')
 				{
 					// the \line command is perfectly reliable, contrary to "\n"
-					sb.Append(@"\line");
+					sb.Append(@"\line ");
 					continue;
 				}
 				else if (c == '\r')
@@ -279,7 +279,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Exporters
 				(FontFamily != null) ? @"\fcharset0 " + FontFamily + @";" : string.Empty,
 				colorTableStringBuilder,
 				(FontFamily != null) ? @"\viewkind4\uc1\pard\f0\fs20 " : string.Empty,
-				FontSizeInPoints > 0.1 ? @"\highlight0\loch\f0\hich\af0\dbch\af13\insrsid1642662\charrsid5382116\fs" + (Math.Round(FontSizeInPoints) * 2).ToString(CultureInfo.InvariantCulture) : string.Empty,
+				FontSizeInPoints > 0.1 ? @"\highlight0\loch\f0\hich\af0\dbch\af13\insrsid1642662\charrsid5382116\fs" + (Math.Round(FontSizeInPoints) * 2).ToString(CultureInfo.InvariantCulture) + " " : string.Empty,
 				sbText,
 				"\r\n"
 			);
