@@ -38,7 +38,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.EditActions {
 				}
 				else {
 					// Determine the count to move left by
-					int tabSize = (virtualCharacterFill.EndsWith("", StringComparison.OrdinalIgnoreCase) ? view.SyntaxEditor.Document.TabSize : 1);
+					int tabSize = (virtualCharacterFill.EndsWith("\t", StringComparison.OrdinalIgnoreCase) ? view.SyntaxEditor.Document.TabSize : 1);
 					
 					// Move the selection start left by that count.  
 					// Don't allow the caret to go left of column 0.
