@@ -91,7 +91,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.EditActions
 					}
 					else if (bufferReader.Offset - startWhitespace > 2) {
 						// Whitespace run within the line
-						textChange.ReplaceText(startWhitespace, bufferReader.Offset - 1 - startWhitespace, "");
+						textChange.ReplaceText(startWhitespace, bufferReader.Offset - 1 - startWhitespace, " ");
 					}
 				}
 
