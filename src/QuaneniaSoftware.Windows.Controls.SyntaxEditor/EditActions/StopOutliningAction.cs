@@ -24,7 +24,6 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.EditActions {
 				QuaneniaSoftware.Windows.Controls.SyntaxEditor.Outlining.OutliningMode mode = document.OutliningMode;
 				switch (mode) {
 					case QuaneniaSoftware.Windows.Controls.SyntaxEditor.Outlining.OutliningMode.None:
-					case QuaneniaSoftware.Windows.Controls.SyntaxEditor.Outlining.OutliningMode.Automatic:
 						return false;
 				}
 				
