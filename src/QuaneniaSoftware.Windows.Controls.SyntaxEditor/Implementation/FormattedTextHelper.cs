@@ -101,7 +101,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Implementation {
 		public static FormattedText CreateFormattedText(UIElement element, string text, System.Globalization.CultureInfo culture, FlowDirection flowDirection, Typeface typeface, double emSize, Brush foreground) {
 			if ((element != null) && (dummyCtor != null)) {
 				object value = element.GetValue(TextRenderingModeProperty);
-				if (dummyDpi.Equals(value)) {
+				if (dummyTrue.Equals(value)) {
 					FormattedText textDummy = dummyCtor.Invoke(new object[]{text, culture, flowDirection, typeface, emSize, foreground, null, dummyDpi}) as FormattedText;
 					if (textDummy != null)
 						return textDummy;
