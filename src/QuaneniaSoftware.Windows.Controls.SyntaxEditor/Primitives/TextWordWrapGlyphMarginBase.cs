@@ -39,7 +39,7 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Primitives {
 
 			ITextViewLineCollection lines = view.VisibleViewLines;
 			foreach (ITextViewLine line in lines) {
-				if (!line.HasHardLineBreak) continue;
+				if (line.HasHardLineBreak || line.IsLastLine) continue;
 
 				// Get the bounds of the line
 				Rect bounds = view.TransformFromTextArea(line.Bounds);
