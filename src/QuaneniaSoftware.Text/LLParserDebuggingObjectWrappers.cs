@@ -500,7 +500,9 @@ class DebuggableTokenReader : MarshalByRefObject, ITokenReader
 	/// </returns>
 	public IToken GetLookAheadToken (int count)
 	{
-		return new DebuggableTokenWrapper (_member.GetLookAheadToken (count));
+		IToken member = _member.GetLookAheadToken (count);
+		if (member == null) return null;
+		return new DebuggableTokenWrapper (member);
 	}
 
 	/// <summary>
