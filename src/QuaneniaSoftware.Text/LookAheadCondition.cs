@@ -96,7 +96,10 @@ internal class LookAheadCondition : IMatchCondition
     }
     public override int GetHashCode()
     {
-        return tokenIds.GetHashCode();
+        int hash = 0;
+        foreach (var tokenId in tokenIds)
+            hash ^= tokenId;
+        return hash;
     }
     public int? FindFirstCommonTokenId(LookAheadCondition otherToken)
     {
