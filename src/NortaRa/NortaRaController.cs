@@ -324,8 +324,10 @@ namespace NortaRa
 			}
 		}
 
-		public void SaveAsReport(string _strFileName)
+		// SaveAsReport() - Save the workbook to the given file; false when the save fails.
+		public bool SaveAsReport(string _strFileName)
 		{
+			bool fResult = true;
 			try
 			{
 				// Determine the format by the given filname extension
@@ -354,6 +356,7 @@ namespace NortaRa
 			}
 			catch (Exception e)
 			{
+				fResult = false;
 				IZDumpManager.DumpException(e);
 				String strMessage = e.Message;
 			}
@@ -361,6 +364,7 @@ namespace NortaRa
 			{
 				m_view.ReleaseLock();
 			}
+			return fResult;
 		}
 
 

@@ -345,7 +345,8 @@ namespace NortaRa
 				dlg.InitialDirectory = m_strReportDirectory;
 				if (dlg.ShowDialog(this) != DialogResult.OK)
 					return;
-				m_ctrllr.SaveAsReport(dlg.FileName);
+				if (!m_ctrllr.SaveAsReport(dlg.FileName))
+					return;
 				m_strReportFilename = dlg.FileName;
 				m_ctrllr.RequestLogFileSaveToActionLogFile(dlg.FileName);
 			}

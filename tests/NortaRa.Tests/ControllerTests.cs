@@ -90,12 +90,13 @@ namespace NortaRa.Tests
 		}
 
 		[Fact]
-		public void SavedReport_OpensAsATemplate_AndAMissingTemplateReportsFalse()
+		public void SavedReport_OpensAsATemplate_AndAFailedSaveOrAMissingTemplateReportsFalse()
 		{
 			string strFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
 			NortaRaController ctrllr = Grid.Create();
 			Grid.Feed(ctrllr, false, 3);
-			ctrllr.SaveAsReport(strFile);
+			Assert.False(ctrllr.SaveAsReport(Path.Combine(strFile + ".missing", "report.xlsx")));
+			Assert.True(ctrllr.SaveAsReport(strFile));
 			try
 			{
 				NortaRaController ctrllrOpen = Grid.Create();
