@@ -65,19 +65,19 @@ namespace QuaneniaSoftware.Windows.Controls.SyntaxEditor.Exporters
 			StringBuilder sb = new StringBuilder();
 			sb.Append(string.Format(CultureInfo.InvariantCulture, templateHeader, 0, 0, 0, 0));
 
-			// The offsets count the UTF-8 bytes of the clipboard data
-			int startHTML = Encoding.UTF8.GetByteCount(sb.ToString());
+			int startHTML = sb.Length;
 			sb.Append(htmlBlockStart);
 
-			int startFragment = Encoding.UTF8.GetByteCount(sb.ToString());
+			int startFragment = sb.Length;
 			sb.Append(html);
 
-			int endFragment = Encoding.UTF8.GetByteCount(sb.ToString());
+			// The offsets count the UTF-8 bytes of the clipboard data; only the exported text can be other than ASCII
+			int endFragment = startFragment + Encoding.UTF8.GetByteCount(html);
 			sb.Append(htmlBlockEnd);
 
-			int endHTML = Encoding.UTF8.GetByteCount(sb.ToString());
+			int endHTML = endFragment + htmlBlockEnd.Length;
 
-			// replace the header's zero offsets with actual indexes (the header is ASCII, startHTML long).
+			// replace the header's zero offsets with actual indexes.
 			sb.Remove(0, startHTML);
 			sb.Insert(0, string.Format(CultureInfo.InvariantCulture, templateHeader, startHTML, endHTML, startFragment, endFragment));
 
